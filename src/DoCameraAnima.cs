@@ -1,0 +1,20 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class DoCameraAnima : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		
+	}
+	
+	void OnEnable()
+	{
+	}
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class DoRotate : MonoBehaviour
+{
+	public Vector3 RotateV3;
+	public bool IsLoop;
+    public bool yoyoLoop;
+	public float Time = 1f;
+	
+	Transform ThisTF;
+	Vector3 InitV3;
+	void Awake()
+	{
+		ThisTF=transform;
+		InitV3 = ThisTF.localEulerAngles;
+	}
+	
+	void OnEnable()
+	{
+		if(IsLoop)
+		{
+			ThisTF.DOLocalRotate(RotateV3, Time,RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+		}
+		else
+		{
+			ThisTF.DOLocalRotate(RotateV3, Time,RotateMode.FastBeyond360).SetEase(Ease.Linear);
+		}
+		if(yoyoLoop){
+			ThisTF.DOLocalRotate(RotateV3, Time,RotateMode.FastBeyond360).SetLoops(-1,LoopType.Yoyo);
+		}
+	}
+	
+	void OnDisable()
+	{
+		ThisTF.DOKill(false);
+		ThisTF.localEulerAngles = InitV3;
+	}
+}

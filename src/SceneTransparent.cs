@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class SceneTransparent : MonoBehaviour
+{
+    public bool istransparent;
+    public Material normal;
+    public Material transparent;
+    public MeshRenderer mesh;
+	
+    void Start ()
+    {
+	}
+	
+	void Update ()
+    {
+        // 分散負載，每30帧检查1次
+        if (Tool.FrameCount % 30 == 0 && Player.Self.hideobj == false)
+        {
+            if (mesh.material != normal)
+            {
+                mesh.material = normal;
+            }
+        }
+
+        if (Player.Self.mesh && Player.Self.mesh == mesh)
+        { 
+            if (mesh.material != transparent)
+            {
+                mesh.material = transparent;
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class doMove : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start ()
+	{
+	    
+    }
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	}
+
+    void OnEnable()
+    {
+       
+            // Loops without end between the current x and 1.5 units further, every 0.2 seconds,
+            // and nothing here kills the tween.
+            transform.DOLocalMoveX(transform.localPosition.x + 1.5f, 0.2f).SetLoops(-1,LoopType.Yoyo);
+       
+    }
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class test : MonoBehaviour
+{
+    public SkinnedMeshRenderer m_skinnedMeshRenderer;
+    public Material material, end;
+    public bool notChangeColor;
+    int count;
+    public int frame;
+    public float destroyTime;
+    GameObject preGo;
+
+    public float distance;
+    void Start()
+    {
+        
+    }
+
+    int temp;
+
+    void FixedUpdate()
+    {
+        // With frame = N a copy is tried once every N+1 fixed steps; frame 2 tries on every third
+        // step.
+        if (temp <= 0)
+        {
+            CreatMesh();
+            temp = frame;
+        }
+        else
+        {
+            temp--;
+        }
+    }
+
+    void CreatMesh()
+    {
+        count++;
+
+        // No copy is made while this object is closer than distance to preGo.
+        if (preGo && Vector3.Distance(preGo.transform.position, transform.position) < distance)
+        {
+            return;
+        }
+
+        Mesh mesh = new Mesh();
+        mesh.name = "test2";        
+        m_skinnedMeshRenderer.BakeMesh(mesh);
+
+        GameObject gameObject = new GameObject("test2");
+        gameObject.name = "test2";
+        gameObject.layer = 11;
+        gameObject.transform.position = this.transform.position;
+        gameObject.transform.rotation = this.transform.rotation;
+
+        // preGo is replaced only after the copy it holds has been destroyed.
+        if (!preGo)
+        {
+            preGo = gameObject;
+        }
+        MeshFilter m_meshFilter = gameObject.AddComponent<MeshFilter>();
+        m_meshFilter.mesh = mesh;
+        MeshRenderer m_meshRenderer = gameObject.AddComponent<MeshRenderer>();
+        m_meshRenderer.material = material;
+
+        if (!notChangeColor)
+        {
+            m_meshRenderer.material.DOColor(end.GetColor("_Color"), .4f);
+        }
+        Destroy(gameObject, destroyTime);
+    }
+}
