@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class Data : MonoBehaviour 
 {
-	public enum BuildType{Baidu,S_360, Tongyong}
+	public enum BuildType{Baidu,S_360, Tongyong, INJOY}
 	public static Data Self;
 	
 	public Pool UiPool;

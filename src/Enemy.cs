@@ -673,7 +673,7 @@ public class Enemy : MonoBehaviour
         }
         // While the player has a pending click action the enemy state machine is frozen. Only a
         // dying enemy keeps running.
-        if (Player.Self.playclick != Player.playclickType.none && _StateEnum != StateEnum.Dead)
+        if (Player.Self.playclick != clickEnum.all && _StateEnum != StateEnum.Dead)
         {
             return;
         }

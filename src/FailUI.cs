@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using Umeng;
 using UnityEngine.UI;
 using System;
 using System.Text;

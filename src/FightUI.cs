@@ -3,7 +3,6 @@ using System.Collections;
 using LitJson;
 using UnityEngine.UI;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 
 /// <summary>
 /// Battle HUD. OnEnable decides whether play starts at once or stays paused behind a trial-unlock
@@ -312,7 +311,7 @@ public class FightUI : MonoBehaviour {
 		Data.GameRun = false;
 		UIManager.Self.SettingFace.SetActive (true);
 
-		if (Data.Self.buildtype == AppBuildType.INJOY) {
+		if (Data.Self.buildtype == Data.BuildType.INJOY) {
 			BaiduInit.instance.Pause();
 		}
 	}
@@ -344,6 +343,7 @@ public class FightUI : MonoBehaviour {
 		}
 	}
 
+	public static class UINum { public const int ViolenceUI = 4; }
 	public void SetTrue(int i){
 		ReadyLight [i].SetActive (true);
 		NotOverTime [i].SetActive (false);

@@ -27,6 +27,7 @@ public enum EffectEnum
 public enum BuffEnum
 {
     Poison,  // 中毒
+    State = Poison,
 
 }
 
@@ -38,6 +39,7 @@ public enum LevelType
     KillBoss,
     SaveGuarder,
     Newerguide,
+    AllKill = KillEnemy,
 }
 
 public enum MissionEnum

@@ -88,6 +88,7 @@ public class Logment:MonoBehaviour
         CLICK_TYPE = 7,
         PAGE_TYPE = 8
     }
+    public enum logType { logTypeClick = LogParam.CLICK_TYPE }
     private AndroidJavaClass mJavaClass;
     public static Logment self;
 

@@ -1,9 +1,7 @@
 using UnityEngine.UI;
 using UnityEngine;
-using Aldenia.SimpleJson;
 using LitJson;
 using System;
-using Aldenia;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
 

@@ -2854,7 +2854,7 @@ public class Player : Host
             enemy._StateEnum = Enemy.StateEnum.Idle;
             enemy.ThisTF.rigidbody.isKinematic = false;
             // 100000 damage works as a guaranteed kill on the combo target.
-            enemy.SetReceiveAttack(100000, Vector3.zero);
+            enemy.SetReceiveAttack(100000, Vector3.zero, EnemyHurtType.flyToDown);
             UIManager.Self.pool.Spawn(_ComboAttack.moveEffect, ThisTF.position, ThisTF.rotation);
 
             for (int i = 0; i < Data.Self._Enemys.Count; i++)

@@ -1,11 +1,8 @@
 using UnityEngine;
 using LitJson;
-using Assets.Scripts.Common.Common;
-using Assets.Scripts.Common.Common.AttributeTool;
 using UnityEngine.UI;
 using DG.Tweening;
 using System;
-using DG.Tweening.Plugins.Core.PathCore;
 
 public class PopWindow : MonoBehaviour
 {

@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// One builder per scene name, doing what the scene files do: the objects with the game's own
+/// components, named where the code finds them by name, linked where it reaches them by field.
+/// </summary>
+public static partial class SceneBuilders
+{
+    public const string First = "UIScene";
+
+    public static void Register()
+    {
+        Engine.RegisterScene(First, BuildUI);
+        Engine.RegisterScene("kong", () => { });
+    }
+}

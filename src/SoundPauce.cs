@@ -1,0 +1,8 @@
+// Stand-in for the game's SoundPauce, missing from the sources (issue 4).
+/// <summary>
+/// Set while a screen has the sound paused.
+/// </summary>
+public class SoundPauce
+{
+    public static bool pause;
+}
