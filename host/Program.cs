@@ -19,11 +19,13 @@ public static class Program
         return 0;
     }
 
-    /// <summary>Sets up the engine stand-in and loads the first scene, as Unity's player does on launch.</summary>
-    public static void Boot(string prefsPath)
+    /// <summary>Sets up the engine stand-in and loads the first scene, as Unity's player does on launch;
+    /// saved, when given, sets what a player's earlier runs left in PlayerPrefs.</summary>
+    public static void Boot(string prefsPath, Action saved = null)
     {
         Engine.Reset();
         Engine.PlayerPrefsPath = prefsPath;
+        saved?.Invoke();
         SceneBuilders.Register();
         Application.LoadLevel(SceneBuilders.First);
         Engine.Step(Step);

@@ -13,5 +13,13 @@ public static partial class SceneBuilders
     {
         Engine.RegisterScene(First, BuildUI);
         Engine.RegisterScene("kong", () => { });
+        RegisterBattles();
+        RegisterTutorial();
     }
+
+    /// <summary>The battle scenes ("1-1" ... "4-10", "BossN", "endlessN", "shiwan"): BattleScene.cs.</summary>
+    static partial void RegisterBattles();
+
+    /// <summary>"GuiderScene": TutorialScene.cs.</summary>
+    static partial void RegisterTutorial();
 }

@@ -37,16 +37,83 @@ public static class SceneKit
 
     static readonly List<GameObject> roots = new List<GameObject>();
 
-    /// <summary>Fills the blank inspector fields of every object made since the last call; builders call it last.</summary>
+    /// <summary>
+    /// Fills the blank inspector fields of every object made for the scenes so far. Builders call it
+    /// once their own values are set; a second call fills only what is still blank.
+    /// </summary>
     public static void Finish()
     {
-        List<GameObject> made = new List<GameObject>(roots);
-        roots.Clear();
-        foreach (GameObject root in made)
+        roots.RemoveAll(go => go == null);
+        foreach (GameObject root in roots.ToArray())
         {
             foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true))
             {
                 Fill(mb, mb.transform, 0);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Registers with a pool every object that the components under the roots hold in a field, as the
+    /// scene's pool lists the prefabs that the code spawns by name.
+    /// </summary>
+    public static void Targets(Pool pool, params GameObject[] roots)
+    {
+        List<Pool.TargetClass> targets = new List<Pool.TargetClass>(pool._Targets ?? new Pool.TargetClass[0]);
+        HashSet<string> names = new HashSet<string>();
+        foreach (Pool.TargetClass t in targets)
+        {
+            names.Add(t.Obj.name);
+        }
+        foreach (GameObject root in roots)
+        {
+            foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true))
+            {
+                Collect(mb, targets, names, 0);
+            }
+        }
+        pool._Targets = targets.ToArray();
+    }
+
+    static void Collect(object value, List<Pool.TargetClass> targets, HashSet<string> names, int depth)
+    {
+        if (value is GameObject go)
+        {
+            if (names.Add(go.name))
+            {
+                Pool.TargetClass target = new Pool.TargetClass();
+                target.Obj = go;
+                target.isUInumber = go.GetComponent<UINumber>() != null;
+                target.isSlide = go.GetComponent<UnityEngine.UI.Slider>() != null;
+                target.isBullet = go.GetComponent<SkillBullet>() != null;
+                targets.Add(target);
+            }
+            return;
+        }
+        if (value is IList list && depth < 4)
+        {
+            foreach (object item in list)
+            {
+                Collect(item, targets, names, depth + 1);
+            }
+            return;
+        }
+        if (value == null || depth > 3 || value is UnityEngine.Object && !(value is MonoBehaviour) || value is string || value.GetType().IsPrimitive)
+        {
+            return;
+        }
+        if (value is MonoBehaviour ? depth > 0 : !value.GetType().IsDefined(typeof(SerializableAttribute)))
+        {
+            return;
+        }
+        for (Type t = value.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (Serialized(f))
+                {
+                    Collect(f.GetValue(value), targets, names, depth + 1);
+                }
             }
         }
     }
@@ -94,7 +161,12 @@ public static class SceneKit
             GameObject go = Obj(name, owner);
             return type == typeof(Transform) ? go.transform : go.AddComponent(type);
         }
-        if (typeof(UnityEngine.Object).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+        if (type == typeof(AnimationCurve))
+        {
+            return new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        }
+        if (typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && !type.IsAbstract
+            && type.GetConstructor(Type.EmptyTypes) != null)
         {
             UnityEngine.Object blank = (UnityEngine.Object)Activator.CreateInstance(type);
             blank.name = name;

@@ -18,7 +18,7 @@ namespace UnityEngine
             { "com.letang.sdk360.api.SDK360API", typeof(com.letang.sdk360.api.SDK360API) },
         };
 
-        protected readonly Type standIn;
+        private readonly Type standIn;
         private readonly string className;
 
         internal AndroidJavaObject(string className)

@@ -162,6 +162,7 @@ namespace UnityEngine
             posts.Clear();
             scenes.Clear();
             pendingScene = null;
+            Errors.Clear();
             deferring = 0;
             fixedAccumulator = 0;
             Time.Reset();
@@ -480,8 +481,12 @@ namespace UnityEngine
         }
 
         // A script exception is logged and the frame goes on, as in Unity.
+        /// <summary>Exceptions that game code threw since the last Reset (stand-in only, for tests).</summary>
+        public static readonly List<Exception> Errors = new List<Exception>();
+
         internal static void LogException(Exception e)
         {
+            Errors.Add(e);
             Console.WriteLine(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
         }
 
