@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class SceneBuilders
 {
@@ -67,9 +68,85 @@ public static partial class SceneBuilders
         SetUpResults(ui);
         SetUpBattleAssets(ui, pool);
         SceneKit.Finish();
+        SetUpStart(ui, main);
         SceneKit.Targets(pool, ui.gameObject);
         ui.YellowNumSprites = ui.RedNumSprites = ui.WhiteNumSprites = Digits();
         audio.Bgm.clip = audio.guiBGM;
+    }
+
+    /// <summary>
+    /// Values the title and the main menu's arrival read (jobs 2-6, 31, 32): the title's intro pictures,
+    /// the tutorial's steps (Teach.num runs up to 43; each step highlights a copy of one button whose
+    /// click closes it), the hero face's countdown texts, the sound clips, and the title panels' back key.
+    /// </summary>
+    static void SetUpStart(UIManager ui, MainUI main)
+    {
+        Cover cover = ui.CoverUi.GetComponent<Cover>();
+        cover.Sailuo.gameObject.SetActive(false);
+        cover.Tailuo.gameObject.SetActive(false);
+        cover.cover.gameObject.SetActive(false);
+        Number(cover.SurPlusDay);
+
+        Teach teach = ui.Teach.GetComponent<Teach>();
+        Transform target = SceneKit.Add<Button>("Target", ui.Teach.transform, false).transform;
+        teach.Step = new TeachStep[44];
+        for (int i = 0; i < teach.Step.Length; i++)
+        {
+            teach.Step[i] = new TeachStep { Sth = target };
+        }
+
+        FigureInterface figure = main.FigureFace.GetComponent<FigureInterface>();
+        Number(figure.Daojishi);
+        Number(figure.Fen);
+        Number(figure.Miao);
+
+        // The title's sound buttons and the voices: every source has a clip that plays for a while.
+        AudioManager audio = ui.GetComponentInChildren<AudioManager>(true);
+        if (audio.GetComponent<AudioSource>() == null)
+        {
+            audio.gameObject.AddComponent<AudioSource>();
+        }
+        foreach (System.Reflection.FieldInfo f in typeof(AudioManager).GetFields())
+        {
+            if (f.GetValue(audio) is AudioSource source && source.clip == null)
+            {
+                source.clip = new AudioClip { name = f.Name, length = 1 };
+            }
+            if (f.GetValue(audio) is AudioClip clip)
+            {
+                clip.length = 60;
+            }
+        }
+        audio.Bgm.loop = true;
+
+        // The title's panels close with the back key.
+        foreach (GameObject panel in new[] { cover.aboutUI, cover.helpUI, cover.soundUI, cover.CDkeyUI })
+        {
+            panel.AddComponent<getfuntion>().function = new UnityEngine.Events.UnityEvent();
+        }
+    }
+
+    /// <summary>A Text drawn as digit images, as NumberToImage reads it: blank text starts at "0".</summary>
+    public static NumberToImage Number(Text text, int digits = 6)
+    {
+        NumberToImage number = text.GetComponent<NumberToImage>();
+        if (number != null)
+        {
+            return number;
+        }
+        if (text.text == "")
+        {
+            text.text = "0";
+        }
+        number = text.gameObject.AddComponent<NumberToImage>();
+        number.UseSameImageArray = true;
+        number.imageArray = new[] { new ImageArray { sprite = Digits() } };
+        number.image = new Image[digits];
+        for (int i = 0; i < digits; i++)
+        {
+            number.image[i] = SceneKit.Add<Image>("Digit" + i, text.transform);
+        }
+        return number;
     }
 
     /// <summary>Values and objects of the menu screens: MenuScreens.cs.</summary>

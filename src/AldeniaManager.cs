@@ -863,7 +863,7 @@ public class AldeniaManager : MonoBehaviour
                         PlayerPrefs.SetInt("Diamond", PlayerPrefs.GetInt("Diamond") - ItemAmount(item));//钻石
                         break;
                     case "2":
-                        PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + ItemAmount(item));//金币
+                        PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") - ItemAmount(item));//金币
                         break;
                     case "72":
                         PlayerPrefs.SetInt("BigBook", PlayerPrefs.GetInt("BigBook", 0) - ItemAmount(item));//大书
@@ -881,7 +881,7 @@ public class AldeniaManager : MonoBehaviour
                         PlayerPrefs.SetInt("PurpleS", PlayerPrefs.GetInt("PurpleS", 0) - ItemAmount(item));//紫色源素
                         break;
                     case "6":
-                        PlayerPrefs.SetInt("BlueS", PlayerPrefs.GetInt("BlueS", 0) + ItemAmount(item));//蓝色源素
+                        PlayerPrefs.SetInt("BlueS", PlayerPrefs.GetInt("BlueS", 0) - ItemAmount(item));//蓝色源素
                         break;
                     case "7":
                         PlayerPrefs.SetInt("RedS", PlayerPrefs.GetInt("RedS", 0) - ItemAmount(item));//红色源素

@@ -14,10 +14,9 @@ public class DownLoadMap : MonoBehaviour
 	{
 		if (downloadWWW != null)
 		{
-			// Error path from Update; the coroutine also reports when the request finishes.
+			// Error text from Update; the coroutine reports and closes when the request finishes.
 			if (downloadWWW.error != null)
 			{
-				downloadWWW = null;
 				NormalInterface.self.tip.text = "下载更新包失败";
 				Invoke("SetFalse", 2f);
 			}

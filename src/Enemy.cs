@@ -509,6 +509,7 @@ public class Enemy : MonoBehaviour
     public bool isShowBlood;
     void Update()
     {
+        misstime -= Time.deltaTime;
         // When the game is not running, only dying or boss-intro enemies keep updating, so death
         // and intro clips can finish.
         if (!Data.GameRun && _StateEnum != StateEnum.Dead && _StateEnum != StateEnum.BossShow)
@@ -2125,8 +2126,8 @@ public class Enemy : MonoBehaviour
         {
             return;
         }
-        // While misstime is positive every hit is ignored. A miss sets it to MissKeepTime, so a
-        // miss grants a window of immunity rather than dodging one blow.
+        // While misstime is positive every hit is ignored. A miss sets it to MissKeepTime and Update
+        // counts it down, so a miss grants a window of immunity rather than dodging one blow.
         if (misstime > 0)
         {
             return;

@@ -391,12 +391,11 @@ public class FightUI : MonoBehaviour {
 			Run = true;
 			Continue ();
 			break;
-		// Unlike the other cases, case 2 does not call Continue, so closing the SailuoFree popup
-		// restarts time but does not set up the HUD.
 		case 2:
 			SailuoFree.SetActive (false);
 			Time.timeScale=1;
 			Run = true;
+			Continue ();
 			break;
 		case 3:
 			Weapon1Free.SetActive (false);

@@ -185,8 +185,8 @@ public class LvUpInterface : MonoBehaviour
                 AtmLevel++;
                 AddLevel++;
                 addTimes += 1;
-                // A single book can still step one level past 50 before the loop stops.
-                if (AtmLevel>50)
+                // The loop stops at the cap of 50.
+                if (AtmLevel>=50)
                 {
                     break;
                 }

@@ -195,7 +195,7 @@ public class MainUI : MonoBehaviour
 					UIManager.Self.SuperGift.SetActive (true);
 					supVipCount++;
 				}
-			} else if (PlayerPrefs.GetString ("WeaponGift") != "true" && !UIManager.Self.Teach.activeSelf && supVipCount<3) {
+			} else if (PlayerPrefs.GetString ("WeaponsGift") != "true" && !UIManager.Self.Teach.activeSelf && supVipCount<3) {
 				UIManager.Self.WeaponGift.SetActive (true);
 				supVipCount++;
 			}

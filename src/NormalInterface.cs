@@ -343,7 +343,7 @@ public class NormalInterface : MonoBehaviour
 			}
 		}
 
-		int Opened = PassPoint;
+		int Opened = PlayerPrefs.GetInt("Opened");
 		for(int i = 0; i < OpenPoint; i ++)
 		{
 			checkPoint[i].image.sprite = OpenImg;

@@ -39,6 +39,7 @@ public class Payment : MonoBehaviour {
 		private int payPointI;
 		public void handleResult(string result)
 		{
+			isPaying = false;
 			if(result == "1")
 			{
 				paySucceedAction();
@@ -48,7 +49,6 @@ public class Payment : MonoBehaviour {
 			{
 				payLoseAction();
 			}
-			isPaying = false;
 			
 		}
 		

@@ -2753,11 +2753,11 @@ public class Player : Host
         }
     }
     /// <summary>
-    /// The result is the centre-to-centre distance. targetBodyRadius does not enter it.
+    /// The result is measured to the target's edge: the centre distance less targetBodyRadius.
     /// </summary>
     public float GetDistanceDisBody(Transform targetTF, float targetBodyRadius)
     {
-        float Distance = Vector3.Distance(targetTF.position, ThisTF.position);
+        float Distance = Vector3.Distance(targetTF.position, ThisTF.position) - targetBodyRadius;
 
         return Distance;
     }
@@ -3837,16 +3837,13 @@ public class Player : Host
                                 for (int i = 0; i < Data.Self._Enemys.Count; i++)
                                 {
                                     TempEnemy = Data.Self._Enemys[i];
-                                    if (GetDistanceDisBody(TempEnemy.ThisTF, TempEnemy.BodyRadius) < _playSkill[CurSkillI].Distance)
+                                    if ((distance = GetDistanceDisBody(TempEnemy.ThisTF, TempEnemy.BodyRadius)) < _playSkill[CurSkillI].Distance)
                                     {
                                         Vector3 DirectV3 = TempEnemy.ThisTF.position - ThisTF.position;
                                         // Enemies already in Hurt are skipped, so a DOT tick
                                         // cannot re-hit a target that is still reeling.
                                         if (Vector3.Angle(DirectV3, ThisTF.forward) < _playSkill[CurSkillI].Angle * 0.5f && TempEnemy._StateEnum != Enemy.StateEnum.Hurt)
                                         {
-                                            // distance here is the field left over from the last
-                                            // non-DOT computation. It is not refreshed in this
-                                            // loop, so the ratio may not match the current enemy.
                                             TempEnemy.receiveEffect(_playSkill[CurSkillI].specialEffect, distance / _playSkill[CurSkillI].Distance);
                                             TempEnemy.SetReceiveAttack(_playSkill[CurSkillI].damage, DirectV3.normalized * _playSkill[CurSkillI].Force,
                                                _playSkill[CurSkillI].enemyHurtType);
@@ -3857,7 +3854,7 @@ public class Player : Host
                                 for (int i = 0; i < Data.Self._Batterys.Count; i++)
                                 {
                                     TempEnemy = Data.Self._Batterys[i];
-                                    if (GetDistanceDisBody(TempEnemy.ThisTF, TempEnemy.BodyRadius) < _playSkill[CurSkillI].Distance)
+                                    if ((distance = GetDistanceDisBody(TempEnemy.ThisTF, TempEnemy.BodyRadius)) < _playSkill[CurSkillI].Distance)
                                     {
                                         Vector3 DirectV3 = TempEnemy.ThisTF.position - ThisTF.position;
                                         if (Vector3.Angle(DirectV3, ThisTF.forward) < _playSkill[CurSkillI].Angle * 0.5f && TempEnemy._StateEnum != Enemy.StateEnum.Hurt)
@@ -3889,9 +3886,6 @@ public class Player : Host
                         {
                             _playSkill[CurSkillI].selfEffect.SetActive(false);
                         }
-                        // CurSkillI is reset to 0 before the cleanup below, so those two checks
-                        // act on skill 0's effects and not the skill that just ended.
-                        CurSkillI = 0;
                         if (_playSkill[CurSkillI].selfEffect)
                         {
                             _playSkill[CurSkillI].selfEffect.SetActive(false);
@@ -3900,6 +3894,7 @@ public class Player : Host
                         {
                             _playSkill[CurSkillI].weaponEffect.SetActive(false);
                         }
+                        CurSkillI = 0;
                         if (skilldir)
                         {
                             skilldir.SetActive(false);

@@ -37,13 +37,12 @@ public class PopWindow : MonoBehaviour
     /// <summary>
     /// Reopens the pop-up for a new pay point. Toggling it off and then on makes OnEnable run again
     /// even when the window is already showing, so the price, the tips and the buttons are rebuilt
-    /// for the new point. The tips argument is not stored here; the text comes from the static
-    /// Tips.
+    /// for the new point. The tips argument becomes the static Tips that the window shows.
     /// </summary>
     public void SetPayPoint(int payPoint = -1, string tips = "")
     {
         UIManager.Self.PopWindow.SetActive(false);
-        PayPoint = payPoint;
+        PayPoint = payPoint; Tips = tips;
         UIManager.Self.PopWindow.SetActive(true);
         // The revive-stone panel is tied to pay point 34 only. OnEnable repeats this check so the
         // panel is also correct when the window is opened some other way.
@@ -596,8 +595,7 @@ public class PopWindow : MonoBehaviour
                     chargeLog.consumeItem = "1_68_0_0_" + FigureInterface.AtmLevel + "_-9999";
                     chargeLog.uiPos = DiamongUIPos;
                     Logment.self.setCharge(chargeLog);
-                    // Reopening with -1 turns the window into a confirm-only notice. SetPayPoint
-                    // does not set Tips, so the text shown comes from the static Tips.
+                    // Reopening with -1 turns the window into a confirm-only notice.
                     SetPayPoint(-1, "恭喜您成为周卡用户！已为您发放今日的1000钻石奖励");
                 }, () =>
                 {

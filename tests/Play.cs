@@ -14,6 +14,11 @@ public static class Play
         DG.Tweening.DOTween.KillAll();
         com.aldenia.PaymentSdkV2.PaymentJoy.NextAnswer = null;
         com.aldenia.PaymentSdkV2.PaymentJoy.PayInfo = "1";
+        // A new process: what the remote config and the back key left in statics starts blank.
+        AldeniaManager.characterbananer = AldeniaManager.weaponbananer = AldeniaManager.levelbananer = false;
+        AldeniaManager.failbananer = AldeniaManager.soundbananer = MainUI.isSpecialGiftBox = false;
+        DoubleGiftBoxDataManager.doubleGiftBoxList.Clear();
+        UIManager.action.Clear();
         Program.Boot(Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt"), saved);
     }
 

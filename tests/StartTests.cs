@@ -46,4 +46,18 @@ public class StartTests
         Assert.False(cover.gameObject.activeSelf);
         Play.NoErrors();
     }
+
+    [Fact]
+    public void AFirstRunStartsTheTutorialScene()
+    {
+        Play.Start();
+        Play.Run(6.1f);
+        Cover.self.ButtStart();
+        Assert.True(LoadInterface.isFirst);
+        Assert.True(UIManager.Self.LoadingUI.activeSelf);
+        Play.Run(0.1f);
+        Assert.Equal("GuiderScene", Application.loadedLevelName);
+        Assert.False(UIManager.Self.mainUI.activeSelf);
+        Play.NoErrors();
+    }
 }

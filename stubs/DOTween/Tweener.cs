@@ -70,7 +70,7 @@ namespace DG.Tweening
         }
 
         // A killed tween stays where it is, unless complete is true (then it jumps to its end first).
-        public void Kill(bool complete = false)
+        internal void KillTween(bool complete)
         {
             if (!active)
                 return;
@@ -96,7 +96,7 @@ namespace DG.Tweening
         }
 
         // Back to the start value and paused.
-        public void Rewind()
+        internal void RewindTween()
         {
             if (!active)
                 return;
@@ -184,6 +184,22 @@ namespace DG.Tweening
                 default:
                     return -t * (t - 2);
             }
+        }
+    }
+
+    // Kill and Rewind are DOTween's extension methods: on a null tween they do nothing.
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tweener t, bool complete = false)
+        {
+            if (t != null)
+                t.KillTween(complete);
+        }
+
+        public static void Rewind(this Tweener t)
+        {
+            if (t != null)
+                t.RewindTween();
         }
     }
 }

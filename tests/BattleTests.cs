@@ -1,0 +1,308 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 13, 15, 16, 17, 22: stage select, endless mode, battle start and HUD, player combat, auto battle and pause.</summary>
+public class BattleTests
+{
+    /// <summary>A returning player on the stage screen, reached from the title through the hero screen.</summary>
+    static NormalInterface Stages(System.Action saved = null)
+    {
+        NormalInterface.isSelecting = false; // a fresh process
+        Play.StartReturning(() =>
+        {
+            // Offers bought, so the stage screen pushes none.
+            PlayerPrefs.SetString("isShouchong", "true");
+            PlayerPrefs.SetString("BargainGift", "true");
+            PlayerPrefs.SetString("isVip", "true");
+            saved?.Invoke();
+        });
+        Cover.self.ButtStart();
+        Play.Run(0.1f);
+        MainUI.self.FigureFace.SetActive(true);
+        Play.Find<FigureInterface>().ButtNormal();
+        Play.Run(0.1f);
+        return Play.Find<NormalInterface>();
+    }
+
+    /// <summary>Stage 1 chosen and its battle begun.</summary>
+    static Player Battle(System.Action saved = null)
+    {
+        Stages(saved).Select(1);
+        Play.Run(1.5f);
+        return Player.Self;
+    }
+
+    static void Tap(Vector3 world, bool release = true)
+    {
+        Engine.SetMouse(Camera.main.WorldToScreenPoint(world), true);
+        Play.Run(0.02f);
+        if (release)
+        {
+            Engine.SetMouse(Camera.main.WorldToScreenPoint(world), false);
+            Play.Run(0.02f);
+        }
+    }
+
+    static T Field<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+    }
+
+    [Fact]
+    public void AChosenStageLoadsItsBattleWithTheHeroPetAndHud()
+    {
+        Player hero = Battle(() => PlayerPrefs.SetInt("PlayPet", 0));
+        Assert.Equal("1-1", Application.loadedLevelName);
+        Assert.False(UIManager.Self.mainUI.activeSelf);
+        Assert.Equal(0, hero.playType);
+        Assert.Equal(FigureInterface.CurrAtm.hp, hero.curHp);
+        Assert.Equal(FigureInterface.CurrAtm.attack, hero._Attacks[0].damage);
+        Assert.NotNull(Object.FindObjectOfType<pet>());
+        Assert.True(UIManager.Self.Fightui.activeSelf && FightUI.fighUI.PauseButton.activeSelf && Data.GameRun);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void StarGatesPowerAndBossPanelsHoldStagesBackAndTheNewPathOpens()
+    {
+        NormalInterface stages = Stages(() => { PlayerPrefs.SetInt("PassPoint", 15); PlayerPrefs.SetInt("Opened", 14); });
+        Assert.Equal(15, PlayerPrefs.GetInt("Opened")); // the path to the newly opened stage 16 grows (issue 11.6)
+        stages.Select(11);
+        Play.Run(1.2f);
+        Assert.True(UIManager.Self.PopWindow.activeSelf);
+        Assert.Contains("20", PopWindow.Tips);
+        Play.Find<PopWindow>().Exit();
+        stages.Select(15);
+        Play.Run(1.2f);
+        Assert.True(stages.bossTip[2].BossTipPanel.activeSelf);
+        stages.EnterBossTip(2); // 7000 power needed
+        Assert.True(stages.LesserPower.activeSelf);
+        stages.SelectPanel(1);
+        Play.Run(0.6f);
+        stages.Select(14); // 6500 power needed
+        Play.Run(1.2f);
+        Assert.True(stages.LesserPower.activeSelf);
+        Assert.Equal("UIScene", Application.loadedLevelName);
+        stages.ForcedEnter();
+        Play.Run(0.1f);
+        Assert.Equal("2-4", Application.loadedLevelName);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void EndlessRunsMoveThroughLevelsThenScoreAndReward()
+    {
+        NormalInterface stages = Stages(() => { PlayerPrefs.SetInt("PassPoint", 7); PlayerPrefs.SetInt("ReLiveStone", 1); });
+        stages.ButtEndless();
+        EndlessInterface endless = Play.Find<EndlessInterface>();
+        Assert.Equal("2", endless.TSurplusTimes.text);
+        endless.ButtBegin(1);
+        Play.Run(0.1f);
+        Assert.Equal("endless1", Application.loadedLevelName);
+        Assert.Equal(1, PlayerPrefs.GetInt("SurplusTimes"));
+        Assert.True(PlayerManager.playmanager.isEndLess);
+        Player.Self.playerWin(); // the last wave falls
+        Play.Run(2.5f);
+        Assert.Equal("endless2", Application.loadedLevelName);
+        Assert.Equal("0*0*2", FightUI.EndNum);
+        int gold = PlayerPrefs.GetInt("Gold");
+        Player.Self.SetReceiveAttack(1000000, Vector3.zero);
+        Play.Run(2.5f);
+        EDAccountFace face = Play.Find<EDAccountFace>();
+        Assert.True(face.gameObject.activeSelf && face.end0.activeSelf);
+        face.ButtReWake();
+        Assert.Equal(Player.Self.HP, Player.Self.curHp);
+        Assert.Equal(0, PlayerPrefs.GetInt("ReLiveStone"));
+        Player.Self.SetReceiveAttack(1000000, Vector3.zero);
+        Play.Run(13f);
+        Assert.True(face.end1.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("BestScore"));
+        Assert.Equal(gold + 100, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(1, PlayerPrefs.GetInt("SmallBook"));
+        face.ButtSure();
+        Play.Run(0.1f);
+        Assert.Equal("kong", Application.loadedLevelName);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void OneKeyEndlessIsForVipsAndStartsAtTheBest()
+    {
+        NormalInterface stages = Stages(() => { PlayerPrefs.SetString("isVip", "false"); PlayerPrefs.SetInt("BestScore", 6); });
+        stages.ButtEndless();
+        EndlessInterface endless = Play.Find<EndlessInterface>();
+        endless.Onekey(1);
+        Assert.True(UIManager.Self.VIPFace.activeSelf);
+        PlayerPrefs.SetString("isVip", "true");
+        endless.Onekey(1);
+        Play.Run(0.1f);
+        Assert.Equal("endless6", Application.loadedLevelName);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void TheHeroMovesAttacksDodgesChargesCastsAndRages()
+    {
+        Player hero = Battle();
+        hero.invincible = true; // the grunts' blows would break the moves off
+        Play.Run(1f);
+        Enemy enemy = Data.Self._Enemys[0];
+        int hp = enemy.HP;
+        Tap(enemy.ThisTF.position);
+        Play.Run(3f);
+        Assert.True(Field<int>(enemy, "CurHp") < hp || enemy.IsDead);
+
+        Tap(hero.ThisTF.position + Vector3.forward * 5);
+        Tap(hero.ThisTF.position + Vector3.forward * 5);
+        Assert.Equal(Player.StateEnum.Dodge, hero._StateEnum);
+        Play.Run(1.5f);
+
+        int mp = hero.curMp;
+        UIManager.Self.SetSkill(0);
+        Assert.Equal(Player.StateEnum.Skill, hero._StateEnum);
+        Assert.Equal(mp - 20, hero.curMp);
+        Play.Run(1f);
+        UIManager.Self.SetSkill(0); // cooling down
+        Assert.Equal(mp - 20, hero.curMp);
+
+        hero.curViolent = hero.playViolent;
+        UIManager.Self.VoilentAttack();
+        Play.Run(4.5f);
+        Assert.True(hero.IsViolent);
+        Assert.Equal(0, hero.curViolent);
+
+        UIManager.Self.changeWeapon();
+        Assert.True(hero.weapons[1].activeSelf && !hero.weapons[0].activeSelf);
+        Play.NoErrors();
+    }
+
+    /// <summary>The grunts held still, all but the first sent far off; the first is returned.</summary>
+    static Enemy Quiet()
+    {
+        foreach (Enemy e in Data.Self._Enemys)
+        {
+            e.siglepause = true;
+            e.ThisTF.position = new Vector3(100, 0, 100);
+            e.distance = 100;
+        }
+        return Data.Self._Enemys[0];
+    }
+
+    [Fact]
+    public void AHeavyHitReachesTheEdgeOfALargeEnemy()
+    {
+        Player hero = Battle();
+        Play.Run(1f);
+        Enemy enemy = Quiet();
+        enemy.BodyRadius = 2;
+        enemy.ThisTF.position = hero.ThisTF.position + Vector3.right * 6.5f; // 4.5 from its edge, heavy hit reaches 5
+        int hp = Field<int>(enemy, "CurHp");
+        Tap(hero.ThisTF.position + Vector3.forward * -3, false);
+        Play.Run(1.2f);
+        Assert.Equal(Player.StateEnum.HeavyHit, hero._StateEnum);
+        Engine.SetMouse(Vector3.zero, false);
+        Play.Run(0.5f);
+        Assert.True(Field<int>(enemy, "CurHp") < hp);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void ADotSkillMeasuresEachEnemyAndEndsItsOwnEffects()
+    {
+        Player hero = Battle();
+        Play.Run(1f);
+        Enemy enemy = Quiet();
+        foreach (Enemy e in Data.Self._Enemys.ToArray())
+        {
+            e.gameObject.SetActive(e == enemy);
+        }
+        enemy.ThisTF.position = hero.ThisTF.position + Vector3.right * 3.5f;
+        UIManager.Self.SetSkill(3); // the DOT skill
+        Play.Run(0.5f);
+        Assert.True(hero._playSkill[3].weaponEffect.activeSelf);
+        Assert.Equal(3.5f - enemy.BodyRadius, Field<float>(hero, "distance"), 1);
+        Play.Run(0.6f);
+        Assert.NotEqual(Player.StateEnum.Skill, hero._StateEnum);
+        Assert.False(hero._playSkill[3].weaponEffect.activeSelf);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void AutoBattleIsForVipsAndPauseOpensTheSettings()
+    {
+        Player hero = Battle(() => PlayerPrefs.SetString("isVip", "false"));
+        FightUI.fighUI.autoPlay();
+        Assert.True(UIManager.Self.VIPFace.activeSelf);
+        Assert.False(hero.automatic);
+        UIManager.Self.VIPFace.SetActive(false);
+        PlayerPrefs.SetString("isVip", "true");
+        FightUI.fighUI.autoPlay();
+        Assert.True(hero.automatic && FightUI.fighUI.BtnStopA.activeSelf);
+        Play.Run(8f);
+        Assert.NotEqual(Player.StateEnum.Idle, hero._StateEnum);
+        Assert.True(Data.Self._Enemys.Count < 3 || Data.Self._Enemys.Exists(e => Field<int>(e, "CurHp") < e.HP));
+        FightUI.fighUI.PauseGame();
+        Assert.True(UIManager.Self.SettingFace.activeSelf && SettingInterface.isGaming);
+        Assert.False(Data.GameRun);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void EliteChallengesHaveTwoTriesADayAndLoadTheBoss()
+    {
+        NormalInterface stages = Stages(() =>
+        {
+            PlayerPrefs.SetInt("PassPoint", 10);
+            PlayerPrefs.SetInt("EveryDayTimes", System.DateTime.Today.DayOfYear);
+            PlayerPrefs.SetInt("chanllengeTimes0", 0);
+        });
+        stages.SelectElite();
+        Assert.Equal("0/2", stages.times[0].text);
+        Assert.True(stages.BtnChanllenge[0].activeSelf);
+        PlayerPrefs.SetInt("EveryDayTimes", 0);
+        stages.SelectElite();
+        Assert.Equal("2/2", stages.times[0].text);
+        Assert.False(stages.BtnChanllenge[0].activeSelf);
+        Assert.True(stages.BtnChanllenge[1].activeSelf);
+        stages.EnterElite(0);
+        Play.Run(0.1f);
+        Assert.Equal("Boss1", Application.loadedLevelName);
+        Assert.True(UIManager.Self.Fightui.activeSelf);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void TrialStagesLendTheHeroOrWeaponBehindAPopUp()
+    {
+        NormalInterface stages = Stages(() => PlayerPrefs.SetInt("PassPoint", 3));
+        int attack = FigureInterface.CurrAtm.attack;
+        stages.Select(4);
+        Play.Run(1.2f);
+        // Stage 4 lends 能量宽刃 at level 20 for the battle (issue 11.7), and puts the own weapon back.
+        Assert.True(Player.Self._Attacks[0].damage > attack);
+        Assert.Equal(0, PlayerPrefs.GetInt("迪迦EquippedID"));
+        Assert.True(FightUI.fighUI.Weapon1Free.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        FightUI.fighUI.BtnExit(3);
+        Assert.True(FightUI.fighUI.PauseButton.activeSelf && Data.GameRun);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void StageSixLendsTheFifthHeroAndClosingItsPopUpStartsTheBattle()
+    {
+        NormalInterface stages = Stages(() => PlayerPrefs.SetInt("PassPoint", 5));
+        stages.SelectPanel(0);
+        stages.Select(6);
+        Play.Run(1.2f);
+        Assert.Equal(4, Player.Self.playType);
+        Assert.Equal(FigureInterface.CurrAtm.hp, Player.Self.HP);
+        Assert.True(FightUI.fighUI.SailuoFree.activeSelf);
+        Assert.False(FightUI.fighUI.PauseButton.activeSelf);
+        FightUI.fighUI.BtnExit(2); // issue 11.4
+        Assert.True(FightUI.fighUI.PauseButton.activeSelf && Data.GameRun);
+        Assert.Equal(1f, Time.timeScale);
+        Play.NoErrors();
+    }
+}

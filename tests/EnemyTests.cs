@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 18-21: enemies and waves, pickups, allies, escort level.</summary>
+public class EnemyTests
+{
+    /// <summary>A returning player with hero 1 (no pet unless told) enters the level.</summary>
+    static void Battle(string level, int pet = -1)
+    {
+        Play.StartReturning(() => PlayerPrefs.SetInt("PlayPet", pet));
+        Cover.self.ButtStart();
+        Play.Run(0.1f);
+        MainUI.self.FigureFace.SetActive(true);
+        Play.Run(0.1f);
+        LoadInterface.Names = level;
+        Application.LoadLevel(level);
+        Play.Run(0.1f);
+    }
+
+    /// <summary>Runs frames until cond holds (at most seconds); true when it held.</summary>
+    static bool Until(Func<bool> cond, float seconds)
+    {
+        for (float t = 0; t < seconds; t += Program.Step)
+        {
+            if (cond())
+            {
+                return true;
+            }
+            Engine.Step(Program.Step);
+        }
+        return cond();
+    }
+
+    /// <summary>A killing blow, as the hero's strike deals it.</summary>
+    static void Strike(Enemy e, int damage = 100000)
+    {
+        e.SetReceiveAttack(damage, Vector3.zero, EnemyHurtType.normalHurt);
+    }
+
+    static Enemy[] Living()
+    {
+        return Data.Self._Enemys.Where(e => e._StateEnum != Enemy.StateEnum.Dead).ToArray();
+    }
+
+    static T[] Live<T>() where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>();
+    }
+
+    [Fact]
+    public void WavesSpawnChaseAndHitThePlayerBossesUseSkillsTheLastWaveWins()
+    {
+        Battle("1-1");
+        Assert.True(Until(() => Data.Self._Enemys.Count == 3, 3));
+        Assert.True(Until(() => Player.Self.curHp < Player.Self.HP, 8));
+        foreach (Enemy e in Living())
+        {
+            Strike(e);
+        }
+        Play.Run(1.5f);
+        Assert.True(Live<Prop>().Length + Live<moveToPlay>().Length > 0);
+        Assert.True(Until(() => FightUI.fighUI.bosslaile.activeSelf, 2));
+        Assert.True(Until(() => Data.Self._Enemys.Count == 1, 4));
+        Enemy boss = Data.Self._Enemys[0];
+        Assert.Equal(EnemyType.Boss, boss.enemyType);
+        HashSet<int> used = new HashSet<int>();
+        Until(() =>
+        {
+            if (boss._StateEnum == Enemy.StateEnum.Skill)
+            {
+                used.Add(boss.CurSkillI);
+            }
+            if (Time.frameCount % 50 == 0) System.Console.WriteLine("DBG " + Time.time + " " + boss._StateEnum + boss.CurSkillI + " " + boss.gameObject.activeSelf + " " + Data.GameRun + " " + Player.Self._StateEnum + Player.Self.curHp + " " + boss.siglepause);
+            return used.Count == 3;
+        }, 40);
+        Assert.Equal(3, used.Count);
+        Strike(boss);
+        Assert.True(Until(() => Player.Self._StateEnum == Player.StateEnum.Win, 3));
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void PickupsAddHpMpCoinsRageAndAWeapon()
+    {
+        Battle("1-1");
+        Assert.True(Until(() => Living().Length == 3, 3));
+        Player hero = Player.Self;
+        hero.curHp = 1;
+        hero.curMp = 0;
+        foreach (Enemy e in Living())
+        {
+            Strike(e);
+        }
+        Assert.True(Until(() => hero.curViolent == 3, 3));
+        Prop[] drops = Live<Prop>();
+        Assert.Equal(3, drops.Length);
+        foreach (Prop p in drops)
+        {
+            hero.ThisTF.position = p.transform.position;
+            Play.Run(0.1f);
+            Assert.False(p.gameObject.activeSelf);
+        }
+        int hp = drops.Count(p => p.proptype == PropType.Hp), mp = drops.Count(p => p.proptype == PropType.Mp);
+        Assert.Equal(1 + hp * (int)(hero.HP * 0.25f), hero.curHp);
+        Assert.Equal(mp * (int)(hero.MP * 0.25f), hero.curMp);
+        Assert.Equal(10 * (3 - hp - mp), hero.playcoins);
+
+        Battle("Boss1");
+        Assert.True(Until(() => Living().Length == 1 && Living()[0]._StateEnum == Enemy.StateEnum.Run, 10));
+        int damage = Player.Self._Attacks[0].damage;
+        Strike(Living()[0]);
+        Assert.True(Until(() => Player.Self._StateEnum == Player.StateEnum.Win, 3));
+        Prop weapon = Live<Prop>().Single(p => p.proptype == PropType.Weapon);
+        Player.Self.ThisTF.position = weapon.transform.position;
+        Play.Run(0.1f);
+        Assert.True(Player.Self.weapons[1].activeSelf);
+        Assert.Equal(damage + 20, Player.Self._Attacks[0].damage);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void PetAndSummonsAttackEnemies()
+    {
+        Battle("1-1", 0);
+        pet buddy = Live<pet>().Single();
+        Assert.True(Until(() => Data.Self._Enemys.Any(e => e._StateEnum == Enemy.StateEnum.Dead), 30));
+        buddy.gameObject.SetActive(false);
+        Assert.True(Until(() => Living().Length > 0 && Living().All(e => Vector3.Distance(e.ThisTF.position, Player.Self.ThisTF.position) < 6), 10));
+        UIManager.Self.pool.Spawn(SceneBuilders.SummonerPrefab, Player.Self.ThisTF.position, Quaternion.identity);
+        Assert.Single(Player.Self.Summoners);
+        Assert.True(Until(() => Data.Self._Enemys.Any(e => e._StateEnum == Enemy.StateEnum.Dead), 30));
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void TheGuardedCraftTakesHitsAndReachesItsGoal()
+    {
+        Battle("1-5");
+        Assert.Equal(LevelType.SaveGuarder, NpcWave.npcWave.leveType);
+        UnityEngine.Object.FindObjectOfType<ClickClose>().Close();
+        Guarder craft = Guarder.guarder;
+        Assert.True(Until(() => craft.curHp < craft.hp, 20));
+        float z = craft.transform.position.z;
+        Assert.True(Until(() =>
+        {
+            foreach (Enemy e in Living())
+            {
+                Strike(e);
+            }
+            return Player.Self._StateEnum == Player.StateEnum.Win;
+        }, 40));
+        Assert.True(craft.transform.position.z > z + 30);
+        Assert.True(craft.curHp > 0);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void AnUnguardedCraftFallsAndTheLevelFails()
+    {
+        Battle("2-5");
+        UnityEngine.Object.FindObjectOfType<ClickClose>().Close();
+        Assert.True(Until(() => UIManager.Self.FailUI.activeSelf, 90));
+        Assert.True(Guarder.guarder.curHp <= 0);
+        Assert.False(FailUI.canRevive);
+    }
+
+    /// <summary>Issue 11 slip 1: a miss is a window of MissKeepTime; after it hits land again.</summary>
+    [Fact]
+    public void AMissShieldsTheEnemyOnlyForMissKeepTime()
+    {
+        Battle("1-1");
+        Assert.True(Until(() => Living().Length > 0, 3));
+        Enemy grunt = Living()[0];
+        grunt._Levels.MissRate = 1000;
+        grunt.data_instatiate();
+        Strike(grunt);
+        grunt._Levels.MissRate = 0;
+        grunt.data_instatiate();
+        Strike(grunt);
+        Assert.NotEqual(Enemy.StateEnum.Dead, grunt._StateEnum);
+        Play.Run(grunt.MissKeepTime + 0.1f);
+        Strike(grunt);
+        Assert.Equal(Enemy.StateEnum.Dead, grunt._StateEnum);
+    }
+}

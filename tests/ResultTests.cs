@@ -1,0 +1,126 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 23 and 24: win screen, fail screen and the death-gift offer.</summary>
+public class ResultTests
+{
+    /// <summary>A returning player picks stage 1 on the stage screen; the battle "1-1" loads.</summary>
+    public static Player Battle(System.Action saved = null)
+    {
+        Play.StartReturning(() => { PlayerPrefs.SetInt("PlayTimes", 100); saved?.Invoke(); });
+        Cover.self.ButtStart();
+        Play.Run(0.1f);
+        Play.Find<FigureInterface>().ButtNormal();
+        Play.Run(0.1f);
+        NormalInterface.self.Select(1);
+        Play.Run(1.5f);
+        Assert.Equal("1-1", LoadInterface.Names);
+        return Player.Self;
+    }
+
+    /// <summary>The server pushes the death-gift settings "probability_clickTimes_showTimes" (a new game has shown none).</summary>
+    public static void DeadGift(string args)
+    {
+        DeadGiftBoxDataManager.showCount = 0;
+        AldeniaManager.self.getPacksListBack("{\"param\":{\"levelbananer\":\"1\",\"characterbananer\":\"1\",\"weaponbananer\":\"1\",\"failbananer\":\"1\",\"soundbananer\":\"1\","
+            + "\"SpecialGiftBox\":\"\",\"DeadGiftBox\":\"" + args + "\",\"DoubleGiftBox\":\"\"}}");
+    }
+
+    /// <summary>A killing blow; the death clip plays twice, then the fail screen opens.</summary>
+    public static FailUI Die(Player p)
+    {
+        p.SetReceiveAttack(p.curHp + 1, Vector3.zero);
+        Play.Run(2.2f);
+        return Play.Find<FailUI>();
+    }
+
+    [Fact]
+    public void AWonBattleShowsStarsCreditsLootAndPaysTheChosenBox()
+    {
+        Player p = Battle();
+        int gold = PlayerPrefs.GetInt("Gold"), books = PlayerPrefs.GetInt("BigBook");
+        p.bbooks = 2;
+        p.playcoins = 30;
+        p.playerWin();
+        Play.Run(2.5f);
+        SuccessUI win = Play.Find<SuccessUI>();
+        Assert.True(win.gameObject.activeSelf);
+        Assert.Equal(3, PlayerPrefs.GetInt(SuccessUI.PointName + "StarNum"));
+        Assert.True(win.Stars[2].gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("PassPoint"));
+        Assert.Equal(books + 2, PlayerPrefs.GetInt("BigBook"));
+        Assert.Equal("+2", win.GetValue[0].text);
+        Assert.Equal(gold + SuccessUI.Money, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(NpcWave.npcWave.levelCoins + 30, SuccessUI.Money);
+
+        win.ButtContinue();
+        Assert.True(win._clickMe.activeSelf);
+        win.ClickBox(0);
+        Play.Run(1.6f);
+        Assert.False(win.GoodsBoxs[0].activeSelf);
+        Assert.True(win.goods[0].good.activeSelf);
+        string prize = win.goods[0].GoodsText.text == "2000" ? "Gold" : win.goods[0].GoodsText.text == "2" ? "SmallBook" : "WeaponStone";
+        int before = PlayerPrefs.GetInt(prize);
+        win.ClickBlank();
+        Assert.Equal(before + int.Parse(win.goods[0].GoodsText.text), PlayerPrefs.GetInt(prize));
+        Play.Run(0.1f);
+        Assert.True(Player.Self == null);
+        Assert.False(win.gameObject.activeSelf);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void AFallenHeroIsOfferedTheDeathGiftRevivesWithAStoneThenRetries()
+    {
+        Player p = Battle(() => PlayerPrefs.SetInt("ReLiveStone", 1));
+        DeadGift("100_10_2");
+        FailUI fail = Die(p);
+        Assert.True(fail.gameObject.activeSelf);
+        DeadGiftBoxUI gift = Play.Find<DeadGiftBoxUI>();
+        Assert.True(gift.gameObject.activeSelf);
+        gift.BtnExit();
+        Assert.True(fail.Fail1.activeSelf);
+        Assert.Equal("1", fail.StoneTxt.text);
+        fail.ButtReWake();
+        Assert.False(fail.gameObject.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("ReLiveStone"));
+        Assert.Equal(p.HP, p.curHp);
+        Assert.Equal(1, p.reviveCount);
+
+        Play.Run(0.5f);
+        Die(p);
+        Assert.True(gift.gameObject.activeSelf);
+        Play.Run(10.5f); // the gift's countdown runs out, then the revive countdown
+        Assert.False(gift.gameObject.activeSelf);
+        Play.Run(10.5f);
+        Assert.True(fail.Fail2.activeSelf);
+        Assert.False(fail.Fail1.activeSelf);
+        fail.ButtAgain();
+        Play.Run(0.5f);
+        Assert.True(Player.Self != null && Player.Self != p);
+        Assert.False(fail.gameObject.activeSelf);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void TappedHeartsReviveAndTheGiftIsOfferedOnlyShowTimesTimes()
+    {
+        Player p = Battle();
+        DeadGift("100_30_1");
+        FailUI fail = Die(p);
+        DeadGiftBoxUI gift = Play.Find<DeadGiftBoxUI>();
+        for (int i = 0; i < 25 && gift.gameObject.activeSelf; i++)
+        {
+            gift.BtnClick();
+        }
+        Assert.False(gift.gameObject.activeSelf);
+        Assert.False(fail.gameObject.activeSelf);
+        Assert.Equal(p.HP, p.curHp);
+
+        Play.Run(0.5f);
+        Die(p);
+        Assert.False(gift.gameObject.activeSelf);
+        Assert.True(fail.Fail1.activeSelf);
+        Play.NoErrors();
+    }
+}
