@@ -42,7 +42,7 @@ public static partial class SceneBuilders
 
         GruntPrefab = Asset(MakeEnemy("Grunt", EnemyType.normalEnemy, hurtNum, miss, blood).gameObject);
         Enemy boss = MakeEnemy("BossEnemy", EnemyType.Boss, hurtNum, miss, blood);
-        boss._Levels = new Enemy.LevelClass { Hp = 600, addHp = 100, dagame = 10, adddamage = 2 };
+        boss._Levels = new Enemy.LevelClass { Hp = 3000, addHp = 500, dagame = 10, adddamage = 2 };
         boss.BodyRadius = 1;
         boss.skillCD = 1;
         boss.skills = new Enemy.Skill[3];

@@ -28,6 +28,18 @@ public static partial class SceneBuilders
     {
         Transform t = win.transform;
         win.delay = 0.2f;
+        // Three grey stars and three empty marks, hidden until the stars are counted.
+        win.StarImg2 = new Sprite { name = "StarImg2" };
+        win.WrongImg = new Sprite { name = "WrongImg" };
+        win.Stars = new Image[3];
+        win.Rights = new Image[3];
+        for (int i = 0; i < 3; i++)
+        {
+            win.Stars[i] = SceneKit.Add<Image>("Star" + i, t, false);
+            win.Stars[i].sprite = win.StarImg2;
+            win.Rights[i] = SceneKit.Add<Image>("Right" + i, t, false);
+            win.Rights[i].sprite = win.WrongImg;
+        }
         // The book icon sits in a frame that UpdateItems shows or hides.
         win.SpecailThing = SceneKit.Add<Image>("SpecailThing", SceneKit.Obj("Special", t, false).transform);
         // Seven prize boxes; the last is the VIP box.
@@ -44,8 +56,8 @@ public static partial class SceneBuilders
             g.GoodsText = SceneKit.Add<Text>("Num", g.good.transform);
         }
         // Box rolls: 0..100 for the normal boxes, 0..110 for the VIP box.
-        win.NormalBox = new[] { WinPrize("Gold", 2000, 0, 50), WinPrize("SmallBook", 2, 50, 80), WinPrize("WeaponStone", 2, 80, 101) };
-        win.VIPBox = new[] { WinPrize("Diamond", 50, 0, 111) };
+        win.NormalBox = new[] { WinPrize("Gold", 2000, 0, 50), WinPrize("SmallBook", 2, 50, 80), WinPrize("WeaponStone", 3, 80, 101) };
+        win.VIPBox = new[] { WinPrize("BlueBook", 1, 0, 111) };
     }
 
     static void SetUpFail(FailUI fail)

@@ -18,7 +18,6 @@ public static partial class SceneBuilders
 
     static void BuildTutorial()
     {
-        if (GruntPrefab == null) MakeEnemyAssets(UIManager.Self.pool); // TEMP until SetUpBattleAssets calls it
         FirstHero();
         BuildBattle("GuiderScene");
         UIManager ui = UIManager.Self;
@@ -41,7 +40,7 @@ public static partial class SceneBuilders
         W_BUI fade = points[5].AddComponent<W_BUI>();
         fade.img = SceneKit.Add<Image>("Black", points[5].transform);
         fade.time = 0.3f;
-        points[6] = Waypoint(6, course, new Vector3(0, 0, 20));
+        points[6] = Waypoint(6, course, new Vector3(8, 0, 26));
         points[7] = Fade(7, course);
         npc.guiderPoints = points;
         npc.guideBithPoint = new Transform[points.Length];

@@ -58,9 +58,8 @@ public class FailUI : MonoBehaviour {
 			// directly to the revive countdown.
 			if(PlayerPrefs.GetString("isShouchong")!="true" && PlayerPrefs.GetString("YetBuy")!="true" && Loading.AutoOpenWindow && Application.internetReachability!=NetworkReachability.NotReachable){
 				int probabity=UnityEngine.Random.Range(0, 100);
-				// Roll 0..99 against the configured percentage; showCount is compared with <=, so
-				// the box can appear showTimes + 1 times before it stops.
-				if(probabity<DeadGiftBoxDataManager.probability && DeadGiftBoxDataManager.showCount<=DeadGiftBoxDataManager.showTimes){
+				// Roll 0..99 against the configured percentage; the box appears showTimes times at most.
+				if(probabity<DeadGiftBoxDataManager.probability && DeadGiftBoxDataManager.showCount<DeadGiftBoxDataManager.showTimes){
 					DeadGiftBoxDataManager.self.deadGiftBoxUI.SetActive(true);
 					DeadGiftBoxDataManager.showCount+=1;
 				}

@@ -453,7 +453,7 @@ public class NormalInterface : MonoBehaviour
 						FightUI.SetFree = 3;
 						// The equipped weapon id is swapped the same way: set, Calcuiate, then
 						// restored.
-						WId = PlayerPrefs.GetInt(atm.name+"EquippedID");
+						WId = PlayerPrefs.GetInt((atm = FigureInterface.atm).name+"EquippedID");
 						PlayerPrefs.SetInt(atm.name+"EquippedID",1);
 						level = Loading.ReadLevel("能量宽刃");
 						Loading.SaveLevel("能量宽刃",20);
@@ -479,7 +479,7 @@ public class NormalInterface : MonoBehaviour
 					else if(names==8&&FigureInterface.CurrAtm.name=="迪迦"&&!Loading.ReadisBuy("荣耀宽刃"))
 					{
 						FightUI.SetFree = 4;
-						WId = PlayerPrefs.GetInt(atm.name+"EquippedID");
+						WId = PlayerPrefs.GetInt((atm = FigureInterface.atm).name+"EquippedID");
 						PlayerPrefs.SetInt(atm.name+"EquippedID",5);
 						level = Loading.ReadLevel("荣耀宽刃");
 						Loading.SaveLevel("荣耀宽刃",20);

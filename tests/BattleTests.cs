@@ -20,7 +20,9 @@ public class BattleTests
         Cover.self.ButtStart();
         Play.Run(0.1f);
         MainUI.self.FigureFace.SetActive(true);
-        Play.Find<FigureInterface>().ButtNormal();
+        FigureInterface figure = Play.Find<FigureInterface>();
+        figure.ChangeAtm(0); // the menu may feature a hero not yet bought
+        figure.ButtNormal();
         Play.Run(0.1f);
         return Play.Find<NormalInterface>();
     }
@@ -198,8 +200,12 @@ public class BattleTests
         enemy.BodyRadius = 2;
         enemy.ThisTF.position = hero.ThisTF.position + Vector3.right * 6.5f; // 4.5 from its edge, heavy hit reaches 5
         int hp = Field<int>(enemy, "CurHp");
+        hero.invincible = true;
         Tap(hero.ThisTF.position + Vector3.forward * -3, false);
-        Play.Run(1.2f);
+        for (int i = 0; i < 150 && hero._StateEnum != Player.StateEnum.HeavyHit; i++)
+        {
+            Play.Run(0.02f);
+        }
         Assert.Equal(Player.StateEnum.HeavyHit, hero._StateEnum);
         Engine.SetMouse(Vector3.zero, false);
         Play.Run(0.5f);

@@ -73,7 +73,6 @@ public class EnemyTests
             {
                 used.Add(boss.CurSkillI);
             }
-            if (Time.frameCount % 50 == 0) System.Console.WriteLine("DBG " + Time.time + " " + boss._StateEnum + boss.CurSkillI + " " + boss.gameObject.activeSelf + " " + Data.GameRun + " " + Player.Self._StateEnum + Player.Self.curHp + " " + boss.siglepause);
             return used.Count == 3;
         }, 40);
         Assert.Equal(3, used.Count);

@@ -99,4 +99,65 @@ public class PurchaseTests
         Assert.False(notice.gameObject.activeSelf);
         Play.NoErrors();
     }
+
+    [Fact]
+    public void TheDeathGiftAndReviveStonesAreSoldForMoney()
+    {
+        // a billing channel that sells goods for money (pay info other than "1")
+        Player p = ResultTests.Battle(() => { com.aldenia.PaymentSdkV2.PaymentJoy.PayInfo = "2"; PlayerPrefs.SetInt("ReLiveStone", 1); });
+        ResultTests.DeadGift("100_10_2");
+        FailUI fail = ResultTests.Die(p);
+        DeadGiftBoxUI gift = Play.Find<DeadGiftBoxUI>();
+        BuyGift(gift);
+        Play.Run(0.1f); // unpaid: the revive countdown instead
+        Assert.False(gift.gameObject.activeSelf);
+        Assert.True(fail.Fail1.activeSelf);
+        Assert.NotEqual("true", PlayerPrefs.GetString("isShouchong"));
+        fail.ButtReWake();
+        Play.Run(0.5f);
+
+        ResultTests.Die(p);
+        int gold = PlayerPrefs.GetInt("Gold"), books = PlayerPrefs.GetInt("SmallBook");
+        com.aldenia.PaymentSdkV2.PaymentJoy.NextAnswer = "1";
+        BuyGift(gift);
+        Play.Run(0.1f);
+        Assert.Equal(gold + 10000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(books + 5, PlayerPrefs.GetInt("SmallBook"));
+        Assert.True(Loading.ReadisBuy("能量双刃"));
+        Assert.True(UIManager.Self.GetWindow.activeSelf);
+        Assert.False(fail.gameObject.activeSelf);
+        Assert.Equal(p.HP, p.curHp);
+        Play.Find<GetWindow>().Click();
+        Play.Find<GetWindow>().Click();
+        Play.Find<GetWindow>().Click();
+        Assert.False(UIManager.Self.GetWindow.activeSelf);
+        Play.Run(0.5f);
+
+        ResultTests.Die(p); // a buyer is offered no gift; without stones, stones are offered
+        Assert.False(gift.gameObject.activeSelf);
+        fail.ButtReWake();
+        PopWindow pop = Play.Find<PopWindow>();
+        Assert.Equal("复活石不足,是否\n花费10元购买5个复活石?", pop.PayTips.text);
+        Assert.True(UIManager.Self.Fuhuoshi.activeSelf);
+        com.aldenia.PaymentSdkV2.PaymentJoy.NextAnswer = "1";
+        pop.PayMoney();
+        Play.Run(0.1f);
+        Assert.Equal("5", fail.StoneTxt.text);
+        fail.ButtReWake();
+        Assert.Equal(4, PlayerPrefs.GetInt("ReLiveStone"));
+        Assert.False(fail.gameObject.activeSelf);
+        Play.NoErrors();
+    }
+
+    /// <summary>Taps the heart until the buy button shows, then buys.</summary>
+    static void BuyGift(DeadGiftBoxUI gift)
+    {
+        Assert.True(gift.gameObject.activeSelf);
+        for (int i = 0; i < 10; i++)
+        {
+            gift.BtnClick();
+        }
+        Assert.True(gift.BuyButton.activeSelf);
+        gift.BtnBuyGift();
+    }
 }

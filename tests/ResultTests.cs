@@ -59,12 +59,88 @@ public class ResultTests
         Play.Run(1.6f);
         Assert.False(win.GoodsBoxs[0].activeSelf);
         Assert.True(win.goods[0].good.activeSelf);
-        string prize = win.goods[0].GoodsText.text == "2000" ? "Gold" : win.goods[0].GoodsText.text == "2" ? "SmallBook" : "WeaponStone";
+        string prize = Prize(win.goods[0]);
         int before = PlayerPrefs.GetInt(prize);
         win.ClickBlank();
         Assert.Equal(before + int.Parse(win.goods[0].GoodsText.text), PlayerPrefs.GetInt(prize));
         Play.Run(0.1f);
         Assert.True(Player.Self == null);
+        Assert.False(win.gameObject.activeSelf);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void AWeakerReplayKeepsTheBestStarsAndProgressThenReturnsToTheMenu()
+    {
+        Player p = Battle(() => { PlayerPrefs.SetInt("PassPoint", 3); PlayerPrefs.SetInt("1-1StarNum", 3); });
+        p.SetReceiveAttack(p.curHp - p.HP / 4, Vector3.zero);
+        p.playerWin();
+        Play.Run(2.5f);
+        SuccessUI win = Play.Find<SuccessUI>();
+        Assert.True(win.Stars[1].gameObject.activeSelf);
+        Assert.False(win.Stars[2].gameObject.activeSelf);
+        Assert.Same(win.WrongImg, win.Rights[1].sprite);
+        Assert.Equal(3, PlayerPrefs.GetInt("1-1StarNum"));
+        Assert.Equal(3, PlayerPrefs.GetInt("PassPoint"));
+        win.ButtReturn();
+        Play.Run(0.1f);
+        Assert.True(UIManager.Self.mainUI.activeSelf);
+        Assert.False(win.gameObject.activeSelf);
+        Assert.True(Player.Self == null);
+        Play.NoErrors();
+    }
+
+    /// <summary>What a box holds, by its count (the UI scene's prize tables give each prize its own count).</summary>
+    static string Prize(Goods box)
+    {
+        switch (box.GoodsText.text)
+        {
+            case "2000": return "Gold";
+            case "2": return "SmallBook";
+            case "3": return "WeaponStone";
+            default: return "BlueBook";
+        }
+    }
+
+    [Fact]
+    public void TheVipBoxNeedsVipAndTakingAllCostsAHundredDiamonds()
+    {
+        Player p = Battle();
+        p.playerWin();
+        Play.Run(2.5f);
+        SuccessUI win = Play.Find<SuccessUI>();
+        win.ButtContinue();
+        win.ClickBox(6);
+        Assert.True(UIManager.Self.VIPFace.activeSelf);
+        Assert.False(win.kai.activeSelf);
+        UIManager.Self.VIPFace.SetActive(false);
+        win.ClickBox(1);
+        Play.Run(1.6f);
+
+        int diamond = PlayerPrefs.GetInt("Diamond");
+        System.Collections.Generic.Dictionary<string, int> expected = new System.Collections.Generic.Dictionary<string, int>();
+        foreach (Goods box in win.goods)
+        {
+            string key = Prize(box);
+            expected[key] = (expected.ContainsKey(key) ? expected[key] : PlayerPrefs.GetInt(key)) + int.Parse(box.GoodsText.text);
+        }
+        win.ReceiveAll(); // short of diamonds: the top-up window opens, nothing is taken
+        PopWindow pop = Play.Find<PopWindow>();
+        Assert.True(pop.gameObject.activeSelf);
+        Assert.Equal(103, PopWindow.PayPoint);
+        Assert.True(win.gameObject.activeSelf);
+        Assert.Equal(diamond, PlayerPrefs.GetInt("Diamond"));
+        com.aldenia.PaymentSdkV2.PaymentJoy.NextAnswer = "1";
+        pop.PayMoney();
+        Play.Run(0.1f);
+        Assert.Equal(diamond + 800, PlayerPrefs.GetInt("Diamond"));
+
+        win.ReceiveAll();
+        Assert.Equal(diamond + 700, PlayerPrefs.GetInt("Diamond"));
+        foreach (var e in expected)
+        {
+            Assert.Equal(e.Value, PlayerPrefs.GetInt(e.Key));
+        }
         Assert.False(win.gameObject.activeSelf);
         Play.NoErrors();
     }
@@ -121,6 +197,31 @@ public class ResultTests
         Die(p);
         Assert.False(gift.gameObject.activeSelf);
         Assert.True(fail.Fail1.activeSelf);
+        Play.Run(10.5f);
+        fail.ButtOk();
+        Play.Run(0.1f);
+        Assert.True(UIManager.Self.mainUI.activeSelf);
+        Assert.True(MainUI.self.FigureFace.activeSelf);
+        Assert.True(Player.Self == null);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void AFailedBattleIsLeftForTheChosenUpgradeScreen()
+    {
+        Player p = Battle();
+        DeadGift("0_10_2");
+        FailUI fail = Die(p);
+        Assert.True(fail.Fail1.activeSelf);
+        Play.Run(10.5f);
+        Assert.True(fail.Fail2.activeSelf);
+        fail.Butt(1);
+        Assert.True(MainUI.self.TalentFace.activeSelf);
+        Assert.False(MainUI.self.NormalFace.activeSelf);
+        Assert.Equal("kong", LoadInterface.Names);
+        Play.Run(0.1f);
+        Assert.True(Player.Self == null);
+        Assert.False(fail.gameObject.activeSelf);
         Play.NoErrors();
     }
 }

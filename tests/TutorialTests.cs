@@ -45,7 +45,7 @@ public class TutorialTests
         return NpcWave.npcWave.guiderPoints[i];
     }
 
-    /// <summary>Taps the nearest enemy until none is left.</summary>
+    /// <summary>Taps an enemy until none is left (a tap near one lets the hero run at it and strike).</summary>
     static void Fight()
     {
         Until(() => Data.Self._Enemys.Count == 0, () => Tap(Data.Self._Enemys[0].transform.position));
