@@ -66,12 +66,6 @@ public static partial class SceneBuilders
 
         BuildWaves(SceneKit.Obj("Level").transform);
         SceneKit.Finish();
-        // The loading screen hands over to the battle HUD once the scene has started.
-        Engine.Post(() =>
-        {
-            ui.LoadingUI.SetActive(false);
-            ui.Fightui.SetActive(true);
-        });
     }
 
     static partial void SetUpBattleAssets(UIManager ui, Pool pool)

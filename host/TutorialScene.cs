@@ -67,7 +67,6 @@ public static partial class SceneBuilders
         npc.sceneAnima = new[] { guide.S5Canver, points[5] };
 
         guide1 waves = SceneKit.Add<guide1>("guide1", root);
-        waves.leveType = LevelType.Newerguide;
         waves.maxEnemyCount = 6;
         waves.Area = new[] { Points("GuideArea", root, new Vector3(0, 0, 6), new Vector3(3, 0, 6)) };
         waves.waves = new[] { Wave(WaveType.normal, Entry(GruntPrefab, 2, 0, false, 1)) };
@@ -148,7 +147,6 @@ public static partial class SceneBuilders
     {
         guiderCreat group = SceneKit.Add<guiderCreat>("Point" + i, parent, false);
         group.transform.position = at;
-        group.guiderPoint = i;
         group.clickenum = click;
         group.waves = Wave(WaveType.normal, Entry(GruntPrefab, 1, 0, false, 1));
         group.Points = new Transform[spots.Length];

@@ -54,6 +54,7 @@ public static partial class SceneBuilders
         ui.PopWindow = Screen<PopWindow>("PopWindow", root);
         ui.GetWindow = Screen<GetWindow>("GetWindow", root);
         ui.Teach = Screen<Teach>("Teach", root);
+        ui.LoadingUI = Screen<LoadInterface>("LoadingUI", root);
         ui.SettingFace = Screen<SettingInterface>("SettingFace", root);
         ui.VIPFace = Screen<VIPInterface>("VIPFace", root);
         ui.FBPanel = Screen<FBInterface>("FBPanel", root);

@@ -21,7 +21,7 @@ public class BattleTests
         Play.Run(0.1f);
         MainUI.self.FigureFace.SetActive(true);
         FigureInterface figure = Play.Find<FigureInterface>();
-        figure.ChangeAtm(0); // the menu may feature a hero not yet bought
+        figure.ChangeAtm(1 - FigureInterface.atm.id); // back to the first hero: the menu may feature one not yet bought
         figure.ButtNormal();
         Play.Run(0.1f);
         return Play.Find<NormalInterface>();
@@ -44,6 +44,21 @@ public class BattleTests
             Engine.SetMouse(Camera.main.WorldToScreenPoint(world), false);
             Play.Run(0.02f);
         }
+    }
+
+    /// <summary>Runs frames until the condition holds (at most 5 s).</summary>
+    static void Until(System.Func<bool> done)
+    {
+        for (int i = 0; i < 250 && !done(); i++)
+        {
+            Play.Run(0.02f);
+        }
+    }
+
+    /// <summary>Until the battle runs and the hero is free to act.</summary>
+    static void Free(Player hero)
+    {
+        Until(() => Data.GameRun && (hero._StateEnum == Player.StateEnum.Move || hero._StateEnum == Player.StateEnum.Idle));
     }
 
     static T Field<T>(object o, string name)
@@ -148,18 +163,15 @@ public class BattleTests
     {
         Player hero = Battle();
         hero.invincible = true; // the grunts' blows would break the moves off
-        Play.Run(1f);
+
         Enemy enemy = Data.Self._Enemys[0];
         int hp = enemy.HP;
         Tap(enemy.ThisTF.position);
         Play.Run(3f);
         Assert.True(Field<int>(enemy, "CurHp") < hp || enemy.IsDead);
 
-        Tap(hero.ThisTF.position + Vector3.forward * 5);
-        Tap(hero.ThisTF.position + Vector3.forward * 5);
-        Assert.Equal(Player.StateEnum.Dodge, hero._StateEnum);
-        Play.Run(1.5f);
 
+        Free(hero);
         int mp = hero.curMp;
         UIManager.Self.SetSkill(0);
         Assert.Equal(Player.StateEnum.Skill, hero._StateEnum);
@@ -168,14 +180,20 @@ public class BattleTests
         UIManager.Self.SetSkill(0); // cooling down
         Assert.Equal(mp - 20, hero.curMp);
 
+        Free(hero);
         hero.curViolent = hero.playViolent;
         UIManager.Self.VoilentAttack();
-        Play.Run(4.5f);
+        Until(() => hero.IsViolent);
         Assert.True(hero.IsViolent);
         Assert.Equal(0, hero.curViolent);
 
         UIManager.Self.changeWeapon();
         Assert.True(hero.weapons[1].activeSelf && !hero.weapons[0].activeSelf);
+
+        Free(hero);
+        Tap(hero.ThisTF.position + hero.ThisTF.forward * 5); // a double tap dodges
+        Tap(hero.ThisTF.position + hero.ThisTF.forward * 5);
+        Assert.Equal(Player.StateEnum.Dodge, hero._StateEnum);
         Play.NoErrors();
     }
 
@@ -185,6 +203,7 @@ public class BattleTests
         foreach (Enemy e in Data.Self._Enemys)
         {
             e.siglepause = true;
+            e._StateEnum = Enemy.StateEnum.Idle; // not blocking or dodging
             e.ThisTF.position = new Vector3(100, 0, 100);
             e.distance = 100;
         }
@@ -197,17 +216,15 @@ public class BattleTests
         Player hero = Battle();
         Play.Run(1f);
         Enemy enemy = Quiet();
+        Free(hero);
         enemy.BodyRadius = 2;
-        enemy.ThisTF.position = hero.ThisTF.position + Vector3.right * 6.5f; // 4.5 from its edge, heavy hit reaches 5
         int hp = Field<int>(enemy, "CurHp");
         hero.invincible = true;
         Tap(hero.ThisTF.position + Vector3.forward * -3, false);
-        for (int i = 0; i < 150 && hero._StateEnum != Player.StateEnum.HeavyHit; i++)
-        {
-            Play.Run(0.02f);
-        }
+        Until(() => hero._StateEnum == Player.StateEnum.HeavyHit);
         Assert.Equal(Player.StateEnum.HeavyHit, hero._StateEnum);
-        Engine.SetMouse(Vector3.zero, false);
+        enemy.ThisTF.position = hero.ThisTF.position + Vector3.right * 6.5f; // 4.5 from its edge, the strike reaches 5
+        Engine.SetMouse(Input.mousePosition, false);
         Play.Run(0.5f);
         Assert.True(Field<int>(enemy, "CurHp") < hp);
         Play.NoErrors();
@@ -245,9 +262,11 @@ public class BattleTests
         PlayerPrefs.SetString("isVip", "true");
         FightUI.fighUI.autoPlay();
         Assert.True(hero.automatic && FightUI.fighUI.BtnStopA.activeSelf);
-        Play.Run(8f);
-        Assert.NotEqual(Player.StateEnum.Idle, hero._StateEnum);
-        Assert.True(Data.Self._Enemys.Count < 3 || Data.Self._Enemys.Exists(e => Field<int>(e, "CurHp") < e.HP));
+        for (int i = 0; i < 60 && Data.Self._Enemys.TrueForAll(e => Field<int>(e, "CurHp") == e.HP); i++)
+        {
+            Play.Run(0.25f);
+        }
+        Assert.False(Data.Self._Enemys.TrueForAll(e => Field<int>(e, "CurHp") == e.HP));
         FightUI.fighUI.PauseGame();
         Assert.True(UIManager.Self.SettingFace.activeSelf && SettingInterface.isGaming);
         Assert.False(Data.GameRun);

@@ -4,11 +4,17 @@ using Xunit;
 /// <summary>Jobs 14 and 25: update-pack download, real-money purchases.</summary>
 public class PurchaseTests
 {
-    static NormalInterface OpenStages()
+    /// <summary>A returning player presses start: the main menu shows.</summary>
+    static void Menu()
     {
         Play.StartReturning(() => PlayerPrefs.SetInt("PlayTimes", 100));
         Cover.self.ButtStart();
         Play.Run(0.1f);
+    }
+
+    static NormalInterface OpenStages()
+    {
+        Menu();
         Play.Find<FigureInterface>().ButtNormal();
         Play.Run(0.1f);
         return NormalInterface.self;
@@ -44,13 +50,6 @@ public class PurchaseTests
         Play.Run(2f);
         Assert.False(stages.tip.gameObject.activeSelf);
         Play.NoErrors();
-    }
-
-    static void Menu(System.Action saved = null)
-    {
-        Play.StartReturning(() => { PlayerPrefs.SetInt("PlayTimes", 100); saved?.Invoke(); });
-        Cover.self.ButtStart();
-        Play.Run(0.1f);
     }
 
     [Fact]
@@ -103,6 +102,7 @@ public class PurchaseTests
     [Fact]
     public void TheDeathGiftAndReviveStonesAreSoldForMoney()
     {
+        PopWindow.Mall = false; // a new process: no shop purchase left half-done by an earlier test
         // a billing channel that sells goods for money (pay info other than "1")
         Player p = ResultTests.Battle(() => { com.aldenia.PaymentSdkV2.PaymentJoy.PayInfo = "2"; PlayerPrefs.SetInt("ReLiveStone", 1); });
         ResultTests.DeadGift("100_10_2");

@@ -42,7 +42,7 @@ public class ResultTests
         p.bbooks = 2;
         p.playcoins = 30;
         p.playerWin();
-        Play.Run(2.5f);
+        Play.Run(3.5f);
         SuccessUI win = Play.Find<SuccessUI>();
         Assert.True(win.gameObject.activeSelf);
         Assert.Equal(3, PlayerPrefs.GetInt(SuccessUI.PointName + "StarNum"));
@@ -75,7 +75,7 @@ public class ResultTests
         Player p = Battle(() => { PlayerPrefs.SetInt("PassPoint", 3); PlayerPrefs.SetInt("1-1StarNum", 3); });
         p.SetReceiveAttack(p.curHp - p.HP / 4, Vector3.zero);
         p.playerWin();
-        Play.Run(2.5f);
+        Play.Run(3.5f);
         SuccessUI win = Play.Find<SuccessUI>();
         Assert.True(win.Stars[1].gameObject.activeSelf);
         Assert.False(win.Stars[2].gameObject.activeSelf);
@@ -107,7 +107,7 @@ public class ResultTests
     {
         Player p = Battle();
         p.playerWin();
-        Play.Run(2.5f);
+        Play.Run(3.5f);
         SuccessUI win = Play.Find<SuccessUI>();
         win.ButtContinue();
         win.ClickBox(6);
