@@ -28,6 +28,8 @@ public static class Program
         saved?.Invoke();
         SceneBuilders.Register();
         Application.LoadLevel(SceneBuilders.First);
+        // The scene loads at the end of the first frame; its scripts start in the second.
+        Engine.Step(Step);
         Engine.Step(Step);
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -14,15 +13,8 @@ public class LoadInterface : MonoBehaviour
     public static bool isFirst;
     public static bool isEilet;
 
-    void OnEnable()
+    void OnLevelWasLoaded(int level)
     {
-        StartCoroutine(Loaded());
-    }
-
-    IEnumerator Loaded()
-    {
-        // The scene loads at the end of the frame that asked for it.
-        yield return null;
         gameObject.SetActive(false);
         if (isExit)
         {

@@ -17,6 +17,7 @@ public class EnemyTests
         Play.Run(0.1f);
         LoadInterface.Names = level;
         Application.LoadLevel(level);
+        UIManager.Self.LoadingUI.SetActive(true);
         Play.Run(0.1f);
     }
 

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -14,12 +16,36 @@ public static class Play
         DG.Tweening.DOTween.KillAll();
         com.aldenia.PaymentSdkV2.PaymentJoy.NextAnswer = null;
         com.aldenia.PaymentSdkV2.PaymentJoy.PayInfo = "1";
-        // A new process: what the remote config and the back key left in statics starts blank.
-        AldeniaManager.characterbananer = AldeniaManager.weaponbananer = AldeniaManager.levelbananer = false;
-        AldeniaManager.failbananer = AldeniaManager.soundbananer = MainUI.isSpecialGiftBox = false;
-        DoubleGiftBoxDataManager.doubleGiftBoxList.Clear();
-        UIManager.action.Clear();
+        FreshStatics();
         Program.Boot(Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt"), saved);
+    }
+
+    /// <summary>The game's statics as a new process has them: blank, then their initial values.</summary>
+    static void FreshStatics()
+    {
+        foreach (Type t in typeof(Loading).Assembly.GetTypes())
+        {
+            if (t.IsGenericTypeDefinition)
+            {
+                continue;
+            }
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!f.IsLiteral && !f.IsInitOnly)
+                {
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                }
+            }
+            if (t.TypeInitializer != null)
+            {
+                // A type initializer runs once a process; a call in IL runs its field initializers again.
+                DynamicMethod again = new DynamicMethod("again", null, Type.EmptyTypes, t.Module, true);
+                ILGenerator il = again.GetILGenerator();
+                il.Emit(OpCodes.Call, t.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                again.Invoke(null, null);
+            }
+        }
     }
 
     /// <summary>A returning player: tutorial done, so start goes to the main UI.</summary>

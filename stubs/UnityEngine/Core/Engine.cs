@@ -17,7 +17,6 @@ namespace UnityEngine
         private static List<Action> posts = new List<Action>();
         private static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         private static string pendingScene;
-        private static bool inFrame;
         private static int deferring;
         private static int phase;
         private static double fixedAccumulator;
@@ -70,7 +69,6 @@ namespace UnityEngine
 
         public static void Step(float dt)
         {
-            inFrame = true;
             try
             {
                 Time.Advance(dt);
@@ -121,8 +119,8 @@ namespace UnityEngine
                     if (o)
                         DestroyNow(o);
                 }
-                // Application.LoadLevel/SceneManager.LoadScene called during a frame take effect here, at the end
-                // of that frame (as in Unity), so the calling script carries on with a sane scene.
+                // Application.LoadLevel/SceneManager.LoadScene take effect here, at the end of the frame (as in
+                // Unity), so the calling script carries on with a sane scene.
                 if (pendingScene != null)
                 {
                     string scene = pendingScene;
@@ -133,7 +131,6 @@ namespace UnityEngine
             }
             finally
             {
-                inFrame = false;
                 phase = PhaseNone;
             }
         }
@@ -166,13 +163,15 @@ namespace UnityEngine
             deferring = 0;
             fixedAccumulator = 0;
             Time.Reset();
+            // Each run draws the same random numbers, so a run can be repeated.
+            Random.Generator = new System.Random(1);
             Application.Reset();
             SystemsReset();
         }
 
         // ---- scenes ----
 
-        // Outside a frame (host or test code) the load happens at once; during a frame at its end.
+        // As in Unity, the load happens at the end of the frame (outside a frame: at the end of the next one).
         internal static void LoadScene(string name)
         {
             if (!scenes.ContainsKey(name))
@@ -180,10 +179,7 @@ namespace UnityEngine
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
                 return;
             }
-            if (inFrame)
-                pendingScene = name;
-            else
-                LoadSceneNow(name);
+            pendingScene = name;
         }
 
         private static void LoadSceneNow(string name)
@@ -195,6 +191,12 @@ namespace UnityEngine
             }
             Application.loadedLevelName = name;
             Build(scenes[name]);
+            // Then every active script hears that a level was loaded, before the new scene's Start.
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (go.transform.parent == null && !go.isPrefab)
+                    go.BroadcastMessage("OnLevelWasLoaded", 0, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         // Awake/OnEnable of objects made by a scene builder wait until the builder is done, as Unity

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's WWW and AssetBundle (fetches file:// paths and http(s) URLs with System.Net.Http on a background task).
+// Stand-in for UnityEngine's WWW and AssetBundle (reads file:// paths, fetches http(s) URLs with System.Net.Http in the background).
 using System;
 using System.IO;
 using System.Net.Http;
@@ -17,7 +17,8 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            task = Task.Run(() => Fetch(url));
+            // A local file is read at once; a network fetch goes on in the background.
+            task = Fetch(url);
         }
 
         // There is no bundle cache here: every call downloads.
