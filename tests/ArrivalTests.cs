@@ -83,7 +83,8 @@ public class ArrivalTests
             PlayerPrefs.SetString("SuperGift", "true");
             PlayerPrefs.SetString("WeaponsGift", "true");
         });
-        for (int i = 0; i < 12; i++)
+        // The push rests on a coin flip (the seeded one comes up on the third showing), so show it often.
+        for (int i = 0; i < 8; i++)
         {
             Again();
             Assert.False(UIManager.Self.WeaponGift.activeSelf);

@@ -8,7 +8,6 @@ public class BattleTests
     /// <summary>A returning player on the stage screen, reached from the title through the hero screen.</summary>
     static NormalInterface Stages(System.Action saved = null)
     {
-        NormalInterface.isSelecting = false; // a fresh process
         Play.StartReturning(() =>
         {
             // Offers bought, so the stage screen pushes none.

@@ -102,7 +102,6 @@ public class PurchaseTests
     [Fact]
     public void TheDeathGiftAndReviveStonesAreSoldForMoney()
     {
-        PopWindow.Mall = false; // a new process: no shop purchase left half-done by an earlier test
         // a billing channel that sells goods for money (pay info other than "1")
         Player p = ResultTests.Battle(() => { com.aldenia.PaymentSdkV2.PaymentJoy.PayInfo = "2"; PlayerPrefs.SetInt("ReLiveStone", 1); });
         ResultTests.DeadGift("100_10_2");

@@ -18,10 +18,9 @@ public class ResultTests
         return Player.Self;
     }
 
-    /// <summary>The server pushes the death-gift settings "probability_clickTimes_showTimes" (a new game has shown none).</summary>
+    /// <summary>The server pushes the death-gift settings "probability_clickTimes_showTimes".</summary>
     public static void DeadGift(string args)
     {
-        DeadGiftBoxDataManager.showCount = 0;
         AldeniaManager.self.getPacksListBack("{\"param\":{\"levelbananer\":\"1\",\"characterbananer\":\"1\",\"weaponbananer\":\"1\",\"failbananer\":\"1\",\"soundbananer\":\"1\","
             + "\"SpecialGiftBox\":\"\",\"DeadGiftBox\":\"" + args + "\",\"DoubleGiftBox\":\"\"}}");
     }

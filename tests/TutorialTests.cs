@@ -5,15 +5,9 @@ using Xunit;
 /// <summary>Job 30: the first run's tutorial, "GuiderScene".</summary>
 public class TutorialTests
 {
-    /// <summary>A fresh process: the tutorial's statics as the game starts them.</summary>
+    /// <summary>A first run: start on the title loads the tutorial.</summary>
     static void FirstRun()
     {
-        Data.guideCount = 0;
-        guide1.iscreat = guide1.cancreat = false;
-        guide1.curwave = guide1.curEnemyNum = 0;
-        DialogueMG.count = 0;
-        DialogueMG.nexPtAfterAnima = AnimaControl.animastop = false;
-        AnimaControl.stopAnima.Clear();
         Play.Start();
         Play.Find<Cover>().ButtStart();
         Play.Run(0.1f);

@@ -228,21 +228,7 @@ namespace DG.Tweening
 
         // UI
 
-        public static Tweener DOFade(this Image target, float endValue, float duration)
-        {
-            return new Tweener(target, duration, () =>
-            {
-                float s = target.color.a;
-                return t =>
-                {
-                    Color c = target.color;
-                    c.a = F(s, endValue, t);
-                    target.color = c;
-                };
-            });
-        }
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             return new Tweener(target, duration, () =>
             {
