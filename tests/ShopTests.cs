@@ -98,6 +98,32 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheAllStarGiftBuysWithDiamondsAndTheDoubleGiftSendsItsPayPoint()
+    {
+        MenuTests.Menu(() => Set("Diamond", 1600));
+        GameObject allStars = Play.Find<BigGift>().gameObject; // nothing in the code opens it: shown as the scene would
+        allStars.SetActive(true);
+        allStars.GetComponent<BigGift>().BtnBuy();
+        Assert.True(Loading.ReadisBuy("艾克斯") && PlayerPrefs.GetString("SuperGift") == "true");
+        Assert.Equal(300, PlayerPrefs.GetInt("Diamond"));
+        Assert.False(allStars.activeSelf);
+        Play.Run(0.4f);
+        UIManager.Self.GetWindow.SetActive(false);
+        DoubleGiftBoxUI box = Play.Find<DoubleGiftBoxUI>();
+        box.gameObject.SetActive(true); // as DoubleGiftBoxDataManager.OpenDoubleGiftBox shows it
+        int gold = PlayerPrefs.GetInt("Gold");
+        box.BtnGetFreeGift1();
+        Assert.Equal(gold + 100, PlayerPrefs.GetInt("Gold"));
+        box.BtnBuyGift();
+        Assert.Equal(202, PopWindow.PayPoint);
+        Play.Find<PopWindow>().PayMoney();
+        Play.Run(0.5f);
+        Assert.False(Payment.self.isPaying);
+        Assert.Equal(300, PlayerPrefs.GetInt("Diamond"));
+        Play.NoErrors();
+    }
+
+    [Fact]
     public void AWheelSpinAddsItsPrizeAndRaisesThePrice()
     {
         FigureInterface figure = MenuTests.Menu(() => Set("Diamond", 100));
