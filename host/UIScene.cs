@@ -56,6 +56,7 @@ public static partial class SceneBuilders
         ui.Teach = Screen<Teach>("Teach", root);
         ui.LoadingUI = Screen<LoadInterface>("LoadingUI", root);
         ui.SettingFace = Screen<SettingInterface>("SettingFace", root);
+        SceneKit.Add<Button>("Close", ui.SettingFace.transform).onClick.AddListener(ui.SettingFace.GetComponent<SettingInterface>().Close);
         ui.VIPFace = Screen<VIPInterface>("VIPFace", root);
         ui.FBPanel = Screen<FBInterface>("FBPanel", root);
         ui.BarGiftPanel = Screen<bargainGiftface>("BarGiftPanel", root);

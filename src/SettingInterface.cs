@@ -15,4 +15,14 @@ public class SettingInterface : MonoBehaviour
     {
         self = this;
     }
+
+    /// <summary>The close button: in a battle the paused game goes on.</summary>
+    public void Close()
+    {
+        gameObject.SetActive(false);
+        if (isGaming)
+        {
+            Data.GameRun = true;
+        }
+    }
 }

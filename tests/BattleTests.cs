@@ -1,5 +1,6 @@
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs 13, 15, 16, 17, 22: stage select, endless mode, battle start and HUD, player combat, auto battle and pause.</summary>
@@ -269,6 +270,8 @@ public class BattleTests
         FightUI.fighUI.PauseGame();
         Assert.True(UIManager.Self.SettingFace.activeSelf && SettingInterface.isGaming);
         Assert.False(Data.GameRun);
+        UIManager.Self.SettingFace.GetComponentInChildren<Button>().onClick.Invoke(); // issue 14.3
+        Assert.True(!UIManager.Self.SettingFace.activeSelf && Data.GameRun);
         Play.NoErrors();
     }
 
@@ -307,7 +310,9 @@ public class BattleTests
         Assert.True(Player.Self._Attacks[0].damage > attack);
         Assert.Equal(0, PlayerPrefs.GetInt("迪迦EquippedID"));
         Assert.True(FightUI.fighUI.Weapon1Free.activeSelf);
+        Tap(Player.Self.ThisTF.position + Vector3.forward * 5); // the pop-up holds the battle (issue 14.1)
         Assert.Equal(0f, Time.timeScale);
+        Assert.False(Data.GameRun);
         FightUI.fighUI.BtnExit(3);
         Assert.True(FightUI.fighUI.PauseButton.activeSelf && Data.GameRun);
         Play.NoErrors();

@@ -140,6 +140,8 @@ public class EnemyTests
     {
         Battle("1-5");
         Assert.Equal(LevelType.SaveGuarder, NpcWave.npcWave.leveType);
+        Play.Run(1f);
+        Assert.True(!Data.GameRun && Guarder.guarder.transform.position.z == 5); // the briefing holds the battle (issue 14.1)
         UnityEngine.Object.FindObjectOfType<ClickClose>().Close();
         Guarder craft = Guarder.guarder;
         Assert.True(Until(() => craft.curHp < craft.hp, 20));

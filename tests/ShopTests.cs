@@ -31,6 +31,9 @@ public class ShopTests
         Assert.Equal(104, PopWindow.PayPoint);
         Assert.Equal(10, PlayerPrefs.GetInt("Diamond"));
         ClosePop();
+        top.Setting();
+        UIManager.Self.SettingFace.GetComponentInChildren<Button>().onClick.Invoke(); // issue 14.3
+        Assert.False(UIManager.Self.SettingFace.activeSelf);
         top.BuyGold(0);
         Assert.True(MainUI.self.MallFace.activeSelf);
         Play.Run(0.5f);

@@ -67,6 +67,10 @@ public class TutorialTests
         Until(() => Point(0).activeSelf);
         Assert.True(tips.guideTips[0].activeSelf);
         Until(() => Data.Self._Enemys.Count == 2);
+        Vector3 away = Player.Self.transform.position + new Vector3(-4, 0, -4);
+        Tap(away); // a double tap dodges (issue 14.2)
+        Tap(away);
+        Assert.Equal(Player.StateEnum.Dodge, Player.Self._StateEnum);
         Fight();
         Talk();
         Until(() => Point(1).activeSelf && tips.gameObject.activeSelf);
