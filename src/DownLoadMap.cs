@@ -5,7 +5,7 @@ public class DownLoadMap : MonoBehaviour
 {
 	public WWW downloadWWW;
 
-	private void Start()
+	private void OnEnable()
 	{
 		SetDataUpdate();
 	}

@@ -37,9 +37,10 @@ public class PurchaseTests
     }
 
     [Fact]
-    public void AFailedDownloadSavesNoVersion()
+    public void AFailedDownloadSavesNoVersionAndARetryFetches()
     {
         NormalInterface stages = OpenStages();
+        string address = Data.Self.address;
         Data.Self.address = "file:///nonexistent/pack.txt";
         stages.Select(101);
         stages.DownLoad();
@@ -49,6 +50,10 @@ public class PurchaseTests
         Assert.False(stages.downmap.gameObject.activeSelf);
         Play.Run(2f);
         Assert.False(stages.tip.gameObject.activeSelf);
+        Data.Self.address = address;
+        stages.DownLoad();
+        Play.Run(1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("curVersion"));
         Play.NoErrors();
     }
 

@@ -11,13 +11,15 @@ namespace UnityEngine
     {
         private static readonly HttpClient client = new HttpClient();
         private readonly Task task;
+        private readonly int frame = Time.frameCount;
         private float _progress;
         private byte[] _bytes;
         private string _error;
 
         public WWW(string url)
         {
-            // A local file is read at once; a network fetch goes on in the background.
+            // A local file is read at once (done from the next frame on, as in Unity); a network
+            // fetch goes on in the background.
             task = Fetch(url);
         }
 
@@ -29,7 +31,7 @@ namespace UnityEngine
 
         public bool isDone
         {
-            get { return task.IsCompleted; }
+            get { return task.IsCompleted && Time.frameCount > frame; }
         }
 
         public float progress
