@@ -27,13 +27,11 @@ public class DayGiftFace : MonoBehaviour {
     private Transform g;
     void OnEnable() {
         Received = PlayerPrefs.GetInt("Received",0);
-        // A count above 5 means all six claimable rewards are taken. The check just below can
-        // switch the button back on the next day.
+        // A count above 5 means all six claimable rewards are taken, so the button stays off.
         if (Received > 5) {                      //领取奖励全部为true
             yilingqu.SetActive(true);
             buttGet.SetActive(false);
-        }
-        if (PlayerPrefs.GetInt("DayNum") == DateTime.Today.DayOfYear) {
+        } else if (PlayerPrefs.GetInt("DayNum") == DateTime.Today.DayOfYear) {
             yilingqu.SetActive(true);
             buttGet.SetActive(false);
         } else {

@@ -55,6 +55,7 @@ public class DeadGiftBoxUI : MonoBehaviour
 	//复活成功
 	public void ReviveSuccess(){
 		Debug.Log("succ");
+		FailUI.self.StoneNum = PlayerPrefs.GetInt ("ReLiveStone", 0);
 		FailUI.self.Revive();
 		gameObject.SetActive(false);
 	}

@@ -98,8 +98,8 @@ public class LvUpInterface : MonoBehaviour
     {
         SmallNum.text = SmallBook.ToString();
         BigNum.text = BigBook.ToString();
-        // Shows current stats plus addLevel levels gained on this screen. The second column
-        // previews one more level.
+        // Shows current stats plus addLevel levels not yet in them (SetBigPower refreshes atm after
+        // each level-up and AddLevel restarts). The second column previews one more level.
         hp0.text = (atm.hp + atm0.addhp * addLevel).ToString();
         mp0.text = (atm.mp + atm0.addmp * addLevel).ToString();
         attack0.text = (atm.attack + atm0.addattack * addLevel).ToString();
@@ -225,6 +225,7 @@ public class LvUpInterface : MonoBehaviour
                     Exp.DOValue((float)EXP / (atm0.exp + (AtmLevel - 1) * atm0.addexp), 0.5f);
                     Screen.SetActive(false);
                     MainUI.self.SetBigPower();
+                    AddLevel = 0;
                 });
             }
             else

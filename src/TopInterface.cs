@@ -219,6 +219,7 @@ public class TopInterface : MonoBehaviour {
         if (PlayerPrefs.GetString("SuperGift") == "true")
         {
             PopWindow.Tips = "您已经购买过奥特曼全明星了";
+            PopWindow.PayPoint = -1;
             UIManager.Self.PopWindow.SetActive(true);
             return;
         }
@@ -240,6 +241,7 @@ public class TopInterface : MonoBehaviour {
         if (PlayerPrefs.GetString("isVip") == "true")
         {
             PopWindow.Tips = "您已经是超级VIP了";
+            PopWindow.PayPoint = -1;
             UIManager.Self.PopWindow.SetActive(true);
             return;
         }

@@ -636,6 +636,7 @@ public class WeaponLvUpFace : MonoBehaviour
                 }
                 return;
             }
+            return;
         }
         PopWindow.PayPoint = (int)ConsumPath.武器满级;
         UIManager.Self.PopWindow.SetActive(true);

@@ -84,6 +84,7 @@ public class MenuTests
         // 10000 buys level 2; 50000 pays 12000 + 14000 + 16000 for levels 3-5 and keeps 8000.
         Assert.Equal(new[] { 5, 8000, 0, 0 }, new[] { Loading.ReadLevel("迪迦"), Loading.ReadEXP("迪迦"),
             PlayerPrefs.GetInt("SmallBook"), PlayerPrefs.GetInt("BigBook") });
+        Assert.Equal(FigureInterface.CurrAtm.hp.ToString(), up.hp0.text); // the preview counts each level once
         Assert.False(up.Screen.activeSelf);
         up.ButtLevelUp(0);
         Assert.True(up.SCailiaobuzu.activeSelf);
@@ -152,6 +153,8 @@ public class MenuTests
         Assert.Equal(new[] { 5, 0 }, new[] { Loading.ReadLevel("迪迦长剑"), PlayerPrefs.GetInt("Diamond") });
         up.ButtLevel("jinjie");
         Assert.Equal(new[] { 6, 4900, 0 }, new[] { Loading.ReadLevel("迪迦长剑"), PlayerPrefs.GetInt("Gold"), PlayerPrefs.GetInt("BlueBook") });
+        up.MaxLv(); // no diamonds left: the top-up window keeps the shortfall's point
+        Assert.Equal(103, PopWindow.PayPoint);
         Play.Run(2f);
         Play.NoErrors();
     }

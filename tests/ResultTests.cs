@@ -180,7 +180,7 @@ public class ResultTests
     [Fact]
     public void TappedHeartsReviveAndTheGiftIsOfferedOnlyShowTimesTimes()
     {
-        Player p = Battle();
+        Player p = Battle(() => PlayerPrefs.SetInt("ReLiveStone", 1));
         DeadGift("100_30_1");
         FailUI fail = Die(p);
         DeadGiftBoxUI gift = Play.Find<DeadGiftBoxUI>();
@@ -191,6 +191,7 @@ public class ResultTests
         Assert.False(gift.gameObject.activeSelf);
         Assert.False(fail.gameObject.activeSelf);
         Assert.Equal(p.HP, p.curHp);
+        Assert.Equal(1, PlayerPrefs.GetInt("ReLiveStone")); // a free revive keeps the stones
 
         Play.Run(0.5f);
         Die(p);

@@ -88,12 +88,18 @@ public class ShopTests
         Play.Find<bargainGiftface>().Buy();
         Assert.Equal(200, PopWindow.PayPoint);
         ClosePop();
+        top.VIP("人物界面"); // bought already: a notice, not the last pay point
+        Assert.Equal(-1, PopWindow.PayPoint);
+        ClosePop();
+        Play.Run(0.4f);
         top.BuyDiamond(0);
         Play.Find<MallFace>().Buy(2);
         Assert.Equal(26, PopWindow.PayPoint);
         Play.Find<PopWindow>().PayMoney();
         Play.Run(0.5f);
         Assert.Equal(1795, PlayerPrefs.GetInt("Diamond"));
+        top.Shop("人物界面");
+        Assert.Equal(-1, PopWindow.PayPoint);
         Play.NoErrors();
     }
 
@@ -160,6 +166,10 @@ public class ShopTests
         Assert.Equal(100, PlayerPrefs.GetInt("Diamond"));
         Play.Run(2.5f);
         Assert.False(day.gameObject.activeSelf);
+        figure.BtnOpenMeiriPanel();
+        Assert.False(day.buttGet.activeSelf);
+        day.BtnExit();
+        Set("Received", 6); Set("DayNum", 0); // all six gifts taken, the last on an earlier day
         figure.BtnOpenMeiriPanel();
         Assert.False(day.buttGet.activeSelf);
         day.BtnExit();
