@@ -14,8 +14,10 @@ public static partial class SceneBuilders
         top.AllFace = new[] { main.FigureFace.transform, main.WeaponFace.transform, main.TalentFace.transform,
             main.HollowsFace.transform, main.PetFace.transform };
 
-        // The power digits are strips in a frame that InitBigPower shows for six-digit powers only.
+        // The power digits are strips in a frame that InitBigPower shows for six-digit powers only;
+        // each strip holds the digits 0 to 9 30 apart, and rises by 30 for each unit of its digit.
         main.BigPowerChild = MenuKids(SceneKit.Obj("BigPower", main.transform).transform, "Digit", 6);
+        main.ChildLength = 30;
         SetUpFigure(main.FigureFace.GetComponent<FigureInterface>());
         SetUpLevelUp(main.LevelUpFace.GetComponent<LvUpInterface>());
         SetUpWeapons(main.WeaponFace.GetComponent<WeaponInterface>());
@@ -154,11 +156,11 @@ public static partial class SceneBuilders
         w.CostDiamond = SceneKit.Add<Text>("CostDiamond", w.transform, false).gameObject;
     }
 
-    /// <summary>The seven days: Diamond, Gold and SmallBook on the days the code adds a named amount.</summary>
+    /// <summary>The seven days: diamonds on the days the code adds a named amount (it refreshes only the diamond display).</summary>
     static void SetUpDayGift(DayGiftFace d)
     {
-        string[] keys = { "Diamond", "", "Gold", "", "SmallBook", "", "" };
-        int[] nums = { 100, 0, 5000, 0, 5, 0, 0 };
+        string[] keys = { "Diamond", "", "Diamond", "", "Diamond", "", "" };
+        int[] nums = { 100, 0, 200, 0, 300, 0, 0 };
         d.gift = new Gift[7];
         for (int i = 0; i < 7; i++)
         {

@@ -64,6 +64,11 @@ public static partial class SceneBuilders
     {
         // The book icon's panel is two levels above it.
         fail.SpecailThing = SceneKit.Add<Image>("SpecailThing", SceneKit.Obj("Frame", SceneKit.Obj("Special", fail.transform, false).transform).transform);
+        // The upgrade shortcuts are shown; OnEnable hides them once the player is past stage 4 (hollows: 9).
+        fail._figure = SceneKit.Obj("_figure", fail.transform);
+        fail._telent = SceneKit.Obj("_telent", fail.transform);
+        fail._hollow = SceneKit.Obj("_hollow", fail.transform);
+        fail._weapon = SceneKit.Obj("_weapon", fail.transform);
     }
 
     static ItemsRange WinPrize(string name, int num, int min, int max)

@@ -87,6 +87,12 @@ public static partial class SceneBuilders
         cover.Tailuo.gameObject.SetActive(false);
         cover.cover.gameObject.SetActive(false);
         Number(cover.SurPlusDay);
+        // The button group is folded away until its first click; the 360 sign-in button is shown.
+        foreach (RectTransform button in cover.buttons)
+        {
+            button.gameObject.SetActive(false);
+        }
+        cover.loadBt.SetActive(true);
 
         Teach teach = ui.Teach.GetComponent<Teach>();
         Transform target = SceneKit.Add<Button>("Target", ui.Teach.transform, false).transform;

@@ -44,7 +44,8 @@ public class ArrivalTests
         Assert.True(FigureInterface.AtmPower > before);
         Assert.Equal(((int)FigureInterface.AtmPower - (int)before).ToString(), main.AddPower.text);
         Assert.True(main.AddPower.gameObject.activeSelf);
-        Play.Run(1f);
+        Play.Run(1.6f); // the digit strips roll, then rest on the power's digits
+        Assert.Equal(((int)FigureInterface.AtmPower).ToString("D6"), string.Concat(Array.ConvertAll(main.BigPowerChild, s => (int)(s.localPosition.y / main.ChildLength))));
         Play.NoErrors();
     }
 

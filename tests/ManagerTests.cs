@@ -23,7 +23,7 @@ public class ManagerTests
         Play.Run(0.1f);
         Assert.True(AldeniaManager.characterbananer && AldeniaManager.weaponbananer && AldeniaManager.levelbananer
             && AldeniaManager.failbananer && AldeniaManager.soundbananer);
-        Assert.Equal(new[] { 1, 1, 1 }, new[] { Loading.figureGift.Count, Loading.normalGift.Count, Loading.weaponGift.Count });
+        Assert.Equal(new[] { 3, 3, 3 }, new[] { Loading.figureGift.Count, Loading.normalGift.Count, Loading.weaponGift.Count });
         Assert.Equal(50, Loading.figureGift[0].probability);
         Assert.Equal(new[] { 30, 10, 2 }, new[] { DeadGiftBoxDataManager.probability, (int)DeadGiftBoxDataManager.clickTimes, DeadGiftBoxDataManager.showTimes });
         Assert.Equal(new[] { 0, 1 }, DoubleGiftBoxDataManager.doubleGiftBoxList.Select(b => b.boxPosition));

@@ -214,6 +214,7 @@ public class ResultTests
         Assert.True(fail.Fail1.activeSelf);
         Play.Run(10.5f);
         Assert.True(fail.Fail2.activeSelf);
+        Assert.True(fail._figure.activeSelf && fail._telent.activeSelf && fail._hollow.activeSelf && fail._weapon.activeSelf);
         fail.Butt(1);
         Assert.True(MainUI.self.TalentFace.activeSelf);
         Assert.False(MainUI.self.NormalFace.activeSelf);

@@ -84,7 +84,13 @@ public class ShopTests
         Assert.Equal(1795, PlayerPrefs.GetInt("Diamond"));
         Assert.Equal(110, PlayerPrefs.GetInt("RedS"));
         Play.Run(0.4f);
-        UIManager.Self.BarGiftPanel.SetActive(true); // as the hero face's gift push shows it
+        Set("PassPoint", 1); // the stage screen pushes the gifts the remote config names
+        for (int i = 0; i < 8 && !UIManager.Self.BarGiftPanel.activeSelf; i++)
+        {
+            MainUI.self.NormalFace.SetActive(false);
+            MainUI.self.NormalFace.SetActive(true);
+        }
+        Assert.True(UIManager.Self.BarGiftPanel.activeSelf);
         Play.Find<bargainGiftface>().Buy();
         Assert.Equal(200, PopWindow.PayPoint);
         ClosePop();
@@ -153,11 +159,12 @@ public class ShopTests
     [Fact]
     public void TheDailyGiftIsGrantedOnceADayAndTheRedPacketPaysAfterItsCountdown()
     {
-        FigureInterface figure = MenuTests.Menu(() => PlayerPrefs.SetString("HongbaoTime", DateTime.Now.AddMinutes(-21).ToString()));
+        FigureInterface figure = MenuTests.Menu(() => { PlayerPrefs.SetString("HongbaoTime", DateTime.Now.AddMinutes(-21).ToString()); Set("Received", 2); });
         DayGiftFace day = Play.Find<DayGiftFace>();
         Assert.True(day.gameObject.activeSelf && day.buttGet.activeSelf);
         day.ButtGet();
-        Assert.Equal(100, PlayerPrefs.GetInt("Diamond"));
+        Assert.Equal(200, PlayerPrefs.GetInt("Diamond"));
+        Assert.Equal("200", Play.Find<TopInterface>().ShowDiamond.text);
         Play.Run(2.5f);
         Assert.False(day.gameObject.activeSelf);
         figure.BtnOpenMeiriPanel();

@@ -40,6 +40,9 @@ public class StartTests
         Assert.True(cover.Tailuo.gameObject.activeSelf);
         Play.Run(2f);
         Assert.True(cover.cover.gameObject.activeSelf);
+        cover.clickButton(); // the button group slides out on the first click
+        Play.Run(0.4f);
+        Assert.Equal(108, cover.buttons[0].anchoredPosition3D.x);
         cover.ButtStart();
         Play.Run(0.1f);
         Assert.True(UIManager.Self.mainUI.activeSelf);

@@ -101,8 +101,11 @@ public class TitleTests
         SDK360API.Calls.Clear();
         Cover cover = Title();
         Assert.Equal(new[] { "init" }, SDK360API.Calls);
+        Assert.True(cover.loadBt.activeInHierarchy);
         cover.log();
         Assert.Equal(new[] { "init", "isLandScapeLogin" }, SDK360API.Calls);
+        Play.Run(0.1f);
+        Assert.False(cover.loadBt.activeSelf); // the SDK answered: signed in
         Play.NoErrors();
     }
 }

@@ -1,6 +1,7 @@
-// Stand-in for the 360 sign-in SDK's Java class com.letang.sdk360.api.SDK360API (no account service here: calls are recorded).
+// Stand-in for the 360 sign-in SDK's Java class com.letang.sdk360.api.SDK360API (no account service here: calls are recorded, a sign-in answers signed in).
 using System.Collections.Generic;
 using UnityEngine;
+using com.unity3d.player;
 
 namespace com.letang.sdk360.api
 {
@@ -19,6 +20,8 @@ namespace com.letang.sdk360.api
         {
             Calls.Add("isLandScapeLogin");
             Debug.Log("SDK360API: isLandScapeLogin " + landscape);
+            // The SDK's sign-in screen reports a sign-in to the game's AldeniaManager.
+            UnityPlayer.UnitySendMessage("AldeniaManager", "LoginQHSuccess", "");
         }
     }
 }
