@@ -25,7 +25,7 @@ public static partial class SceneBuilders
 
         OrbPrefab = SceneKit.Obj("RageOrb");
         OrbPrefab.AddComponent<moveToPlay>();
-        Trigger(OrbPrefab, 1);
+        Trigger(OrbPrefab, 2);
         Asset(OrbPrefab);
 
         PropPrefabs = new GameObject[4];

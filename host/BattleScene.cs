@@ -233,14 +233,14 @@ public static partial class SceneBuilders
     }
 
     /// <summary>A body for the prefabs: tagged, on layer 10 (out of the ground and scenery masks), with a
-    /// rigidbody, a collider, an audio source and an animator.</summary>
+    /// rigidbody, a collider around the body (not at the feet), an audio source and an animator.</summary>
     static GameObject Body(string name, string tag)
     {
         GameObject go = SceneKit.Obj(name);
         go.tag = tag;
         go.layer = 10;
         go.AddComponent<Rigidbody>();
-        go.AddComponent<CapsuleCollider>();
+        go.AddComponent<CapsuleCollider>().center = Vector3.up;
         go.AddComponent<AudioSource>();
         go.AddComponent<Animator>();
         return go;
@@ -257,6 +257,8 @@ public static partial class SceneBuilders
         p.playViolent = 100;
         p.WaitTime = 0.5f;
         p.canMouveAttack = 2;
+        p.bodyCenter = SceneKit.Obj("Center", go.transform).transform;
+        p.bodyCenter.localPosition = Vector3.up;
         p.tt = SceneKit.Add<test>("Trail", go.transform);
         p.tt.enabled = false;
         p._Attacks = new Player.AttackClass[3];

@@ -61,9 +61,9 @@ public class EnemyTests
         {
             Strike(e);
         }
-        Play.Run(1.5f);
+        Play.Run(0.1f);
         Assert.True(Live<Prop>().Length + Live<moveToPlay>().Length > 0);
-        Assert.True(Until(() => FightUI.fighUI.bosslaile.activeSelf, 2));
+        Assert.True(Until(() => FightUI.fighUI.bosslaile.activeSelf, 3.5f));
         Assert.True(Until(() => Data.Self._Enemys.Count == 1, 4));
         Enemy boss = Data.Self._Enemys[0];
         Assert.Equal(EnemyType.Boss, boss.enemyType);
@@ -90,16 +90,19 @@ public class EnemyTests
         Player hero = Player.Self;
         hero.curHp = 1;
         hero.curMp = 0;
-        foreach (Enemy e in Living())
+        Enemy[] grunts = Living();
+        for (int i = 0; i < 3; i++)
         {
-            Strike(e);
+            grunts[i].ThisTF.position = hero.ThisTF.position + new Vector3(2.5f * (i - 1), 0, 2); // slain beside the hero
+            Strike(grunts[i]);
         }
-        Assert.True(Until(() => hero.curViolent == 3, 3));
+        Play.Run(0.1f);
         Prop[] drops = Live<Prop>();
         Assert.Equal(3, drops.Length);
+        Assert.True(Until(() => hero.curViolent == 3, 3));
         foreach (Prop p in drops)
         {
-            hero.ThisTF.position = p.transform.position;
+            hero.ThisTF.position = new Vector3(p.transform.position.x, hero.ThisTF.position.y, p.transform.position.z); // standing under it
             Play.Run(0.1f);
             Assert.False(p.gameObject.activeSelf);
         }
@@ -114,7 +117,8 @@ public class EnemyTests
         Strike(Living()[0]);
         Assert.True(Until(() => Player.Self._StateEnum == Player.StateEnum.Win, 3));
         Prop weapon = Live<Prop>().Single(p => p.proptype == PropType.Weapon);
-        Player.Self.ThisTF.position = weapon.transform.position;
+        Assert.True(Until(() => Player.Self.playcoins == 30, 2)); // the boss's coins fly to the winner
+        Player.Self.ThisTF.position = new Vector3(weapon.transform.position.x, 0, weapon.transform.position.z);
         Play.Run(0.1f);
         Assert.True(Player.Self.weapons[1].activeSelf);
         Assert.Equal(damage + 20, Player.Self._Attacks[0].damage);
