@@ -94,7 +94,7 @@ public static partial class SceneBuilders
         }
         BossPrefab = Asset(boss.gameObject);
 
-        // The summon a hero skill spawns: fights beside the hero for 30 s.
+        // The summon a hero's skill 1 spawns: fights beside the hero for 30 s.
         GameObject summon = SceneKit.Obj("Summon");
         summon.AddComponent<Rigidbody>().drag = 10;
         summon.AddComponent<Animator>();
@@ -110,7 +110,7 @@ public static partial class SceneBuilders
             archerPoints = new Transform[0], enemyEffet = new GameObject[0] } };
         SummonerPrefab = Asset(summon);
 
-        // A heal effect a hero skill spawns: +30 % HP.
+        // The heal effect a hero's skill 2 spawns: +30 % HP.
         HealPrefab = Asset(SceneKit.Add<AddHp>("HealEffect", null, false).gameObject);
 
         SceneKit.Finish();

@@ -124,6 +124,12 @@ public static partial class SceneBuilders
         }
 
         MakeEnemyAssets(pool);
+        foreach (GameObject hero in ui.characters)
+        {
+            // Each hero's skill 1 calls up the summon and skill 2 spawns the heal effect.
+            hero.GetComponent<Player>()._playSkill[1].effect = new GameObject[] { SummonerPrefab };
+            hero.GetComponent<Player>()._playSkill[2].effect = new GameObject[] { HealPrefab };
+        }
         SceneKit.Finish();
         List<GameObject> prefabs = new List<GameObject>(ui.characters);
         prefabs.AddRange(PetPrefabs);

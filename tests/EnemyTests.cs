@@ -133,9 +133,17 @@ public class EnemyTests
         Assert.True(Until(() => Data.Self._Enemys.Any(e => e._StateEnum == Enemy.StateEnum.Dead), 30));
         buddy.gameObject.SetActive(false);
         Assert.True(Until(() => Living().Length > 0 && Living().All(e => Vector3.Distance(e.ThisTF.position, Player.Self.ThisTF.position) < 6), 10));
-        UIManager.Self.pool.Spawn(SceneBuilders.SummonerPrefab, Player.Self.ThisTF.position, Quaternion.identity);
-        Assert.Single(Player.Self.Summoners);
-        Assert.True(Until(() => Data.Self._Enemys.Any(e => e._StateEnum == Enemy.StateEnum.Dead), 30));
+        Player hero = Player.Self;
+        hero.invincible = true;
+        Func<bool> free = () => hero._StateEnum == Player.StateEnum.Move || hero._StateEnum == Player.StateEnum.Idle;
+        Assert.True(Until(free, 5));
+        UIManager.Self.SetSkill(1); // calls up the summon
+        Assert.True(Until(() => hero.Summoners.Count == 1, 2));
+        Assert.True(Until(() => hero.Summoners[0].summonerState == Summoner.SummonerState.attack, 10));
+        Assert.True(Until(free, 5));
+        hero.curHp = 1;
+        UIManager.Self.SetSkill(2); // heals
+        Assert.True(Until(() => hero.curHp == 1 + (int)(hero.HP * 0.3f), 2));
         Play.NoErrors();
     }
 
