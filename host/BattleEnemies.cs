@@ -245,6 +245,7 @@ public static partial class SceneBuilders
     {
         GameObject craft = SceneKit.Obj("Guarder", root);
         craft.tag = "Guarder";
+        craft.layer = 10; // out of the hero's obstacle ray (layer 0), as the bodies
         craft.transform.position = new Vector3(0, 0, 5);
         craft.AddComponent<SphereCollider>().radius = 1;
         Guarder guarder = craft.AddComponent<Guarder>();
@@ -260,6 +261,7 @@ public static partial class SceneBuilders
         move.Target.position = new Vector3(0, 0, 45);
         MoveTrg near = SceneKit.Add<MoveTrg>("Near", craft.transform);
         near.guarder = guarder;
+        near.gameObject.layer = 2; // Ignore Raycast
         Trigger(near.gameObject, 4);
         WinTrg win = SceneKit.Add<WinTrg>("WinTrg", move.Target);
         win.gameObject.AddComponent<BoxCollider>().isTrigger = true;

@@ -270,7 +270,7 @@ public static partial class SceneBuilders
         p._Attacks = new Player.AttackClass[3];
         for (int a = 0; a < p._Attacks.Length; a++)
         {
-            p._Attacks[a] = new Player.AttackClass { FireWithAima = 0.3f, endAnima = 0.9f, Distance = 4, Angle = 120, damage_base = 1, Force = 1 };
+            p._Attacks[a] = new Player.AttackClass { FireWithAima = 0.3f, endAnima = 0.9f, Distance = 4, Angle = 120, damage_base = 1, Force = 1, Move = 3 };
         }
         p._playSkill = new Player.PlaySkill[4];
         for (int s = 0; s < p._playSkill.Length; s++)

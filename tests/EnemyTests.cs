@@ -154,16 +154,19 @@ public class EnemyTests
         Assert.Equal(LevelType.SaveGuarder, NpcWave.npcWave.leveType);
         UnityEngine.Object.FindObjectOfType<ClickClose>().Close();
         Guarder craft = Guarder.guarder;
+        Player hero = Player.Self;
+        for (int i = 0; i < 4; i++) // two taps ahead dodge through the craft: its trigger is no obstacle
+        {
+            Engine.SetMouse(Camera.main.WorldToScreenPoint(hero.ThisTF.position + Vector3.forward * 5), i % 2 == 0);
+            Play.Run(0.02f);
+        }
+        Assert.True(Until(() => hero._StateEnum != Player.StateEnum.Dodge, 2));
+        Assert.True(hero.ThisTF.position.z > craft.transform.position.z + 4);
         Assert.True(Until(() => craft.curHp < craft.hp, 20));
         float z = craft.transform.position.z;
-        Assert.True(Until(() =>
-        {
-            foreach (Enemy e in Living())
-            {
-                Strike(e);
-            }
-            return Player.Self._StateEnum == Player.StateEnum.Win;
-        }, 40));
+        PlayerPrefs.SetString("isVip", "true");
+        FightUI.fighUI.autoPlay(); // the hero's swings reach the grunts at the craft
+        Assert.True(Until(() => hero._StateEnum == Player.StateEnum.Win, 40));
         Assert.True(craft.transform.position.z > z + 30);
         Assert.True(craft.curHp > 0);
         Play.NoErrors();
