@@ -44,7 +44,7 @@ public static partial class SceneBuilders
         Enemy boss = MakeEnemy("BossEnemy", EnemyType.Boss, hurtNum, miss, blood);
         boss._Levels = new Enemy.LevelClass { Hp = 3000, addHp = 500, dagame = 10, adddamage = 2 };
         boss.BodyRadius = 1;
-        boss.skillCD = 1;
+        boss.skillCD = 3;
         boss.skills = new Enemy.Skill[3];
         for (int i = 0; i < boss.skills.Length; i++)
         {
@@ -66,8 +66,9 @@ public static partial class SceneBuilders
         crash.trace.destroyTime = 0.3f;
         Trigger(crash.gameObject, 1.5f);
         boss.skills[0].selfEffect = new GameObject[] { crash.gameObject };
+        boss.skills[0].skillcd = 10;
         boss.skills[0].endAnima = 100;
-        // Skill 1: two pools of harm under the player; the boss heals itself by 30 % as it casts.
+        // Skill 1: two pools of harm under the player; the boss heals itself by 30 % as it casts, once in 40 s.
         AoeDamage aoe = SceneKit.Add<AoeDamage>("BossAoe");
         aoe.distance = 3;
         aoe.gameObject.AddComponent<autoDestroy>().t = 2;
@@ -75,6 +76,7 @@ public static partial class SceneBuilders
         heal.isEnemy = true;
         heal.enemy = boss;
         boss.skills[1].isAncher = true;
+        boss.skills[1].skillcd = 40;
         boss.skills[1].AoeGmae = new GameObject[] { Asset(aoe.gameObject) };
         boss.skills[1].selfEffect = new GameObject[] { heal.gameObject };
         // Skill 2: a volley of three bullets from the muzzles.
@@ -84,6 +86,7 @@ public static partial class SceneBuilders
         bullet.durationTime = 2;
         Trigger(bullet.gameObject, 0.5f);
         boss.skills[2].isAncher = true;
+        boss.skills[2].skillcd = 8;
         boss.skills[2].bullet = Asset(bullet.gameObject);
         boss.skills[2].points = new Transform[3];
         for (int i = 0; i < 3; i++)

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -40,7 +41,19 @@ public class ResultTests
         int gold = PlayerPrefs.GetInt("Gold"), books = PlayerPrefs.GetInt("BigBook");
         p.bbooks = 2;
         p.playcoins = 30;
-        p.playerWin();
+        // A new player's level-1 hero clears 1-1 with plain taps on the nearest enemy (issue 16.9).
+        for (float t = 0; t < 90 && p._StateEnum != Player.StateEnum.Win; t += 0.6f)
+        {
+            Enemy e = Data.Self._Enemys.Where(x => x._StateEnum != Enemy.StateEnum.Dead).OrderBy(x => x.distance).FirstOrDefault();
+            if (e != null)
+            {
+                Engine.SetMouse(Camera.main.WorldToScreenPoint(e.ThisTF.position), true);
+                Play.Run(0.02f);
+                Engine.SetMouse(Input.mousePosition, false);
+            }
+            Play.Run(0.58f);
+        }
+        Assert.Equal(Player.StateEnum.Win, p._StateEnum);
         Play.Run(3.5f);
         SuccessUI win = Play.Find<SuccessUI>();
         Assert.True(win.gameObject.activeSelf);
@@ -50,7 +63,7 @@ public class ResultTests
         Assert.Equal(books + 2, PlayerPrefs.GetInt("BigBook"));
         Assert.Equal("+2", win.GetValue[0].text);
         Assert.Equal(gold + SuccessUI.Money, PlayerPrefs.GetInt("Gold"));
-        Assert.Equal(NpcWave.npcWave.levelCoins + 30, SuccessUI.Money);
+        Assert.Equal(NpcWave.npcWave.levelCoins + p.playcoins, SuccessUI.Money);
 
         win.ButtContinue();
         Assert.True(win._clickMe.activeSelf);
