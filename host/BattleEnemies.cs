@@ -25,7 +25,7 @@ public static partial class SceneBuilders
 
         OrbPrefab = SceneKit.Obj("RageOrb");
         OrbPrefab.AddComponent<moveToPlay>();
-        Trigger(OrbPrefab, 1);
+        Trigger(OrbPrefab, 2);
         Asset(OrbPrefab);
 
         PropPrefabs = new GameObject[4];
@@ -44,7 +44,7 @@ public static partial class SceneBuilders
         Enemy boss = MakeEnemy("BossEnemy", EnemyType.Boss, hurtNum, miss, blood);
         boss._Levels = new Enemy.LevelClass { Hp = 3000, addHp = 500, dagame = 10, adddamage = 2 };
         boss.BodyRadius = 1;
-        boss.skillCD = 1;
+        boss.skillCD = 3;
         boss.skills = new Enemy.Skill[3];
         for (int i = 0; i < boss.skills.Length; i++)
         {
@@ -66,8 +66,9 @@ public static partial class SceneBuilders
         crash.trace.destroyTime = 0.3f;
         Trigger(crash.gameObject, 1.5f);
         boss.skills[0].selfEffect = new GameObject[] { crash.gameObject };
+        boss.skills[0].skillcd = 10;
         boss.skills[0].endAnima = 100;
-        // Skill 1: two pools of harm under the player; the boss heals itself by 30 % as it casts.
+        // Skill 1: two pools of harm under the player; the boss heals itself by 30 % as it casts, once in 40 s.
         AoeDamage aoe = SceneKit.Add<AoeDamage>("BossAoe");
         aoe.distance = 3;
         aoe.gameObject.AddComponent<autoDestroy>().t = 2;
@@ -75,6 +76,7 @@ public static partial class SceneBuilders
         heal.isEnemy = true;
         heal.enemy = boss;
         boss.skills[1].isAncher = true;
+        boss.skills[1].skillcd = 40;
         boss.skills[1].AoeGmae = new GameObject[] { Asset(aoe.gameObject) };
         boss.skills[1].selfEffect = new GameObject[] { heal.gameObject };
         // Skill 2: a volley of three bullets from the muzzles.
@@ -84,6 +86,7 @@ public static partial class SceneBuilders
         bullet.durationTime = 2;
         Trigger(bullet.gameObject, 0.5f);
         boss.skills[2].isAncher = true;
+        boss.skills[2].skillcd = 8;
         boss.skills[2].bullet = Asset(bullet.gameObject);
         boss.skills[2].points = new Transform[3];
         for (int i = 0; i < 3; i++)
@@ -94,7 +97,7 @@ public static partial class SceneBuilders
         }
         BossPrefab = Asset(boss.gameObject);
 
-        // The summon a hero skill spawns: fights beside the hero for 30 s.
+        // The summon a hero's skill 1 spawns: fights beside the hero for 30 s.
         GameObject summon = SceneKit.Obj("Summon");
         summon.AddComponent<Rigidbody>().drag = 10;
         summon.AddComponent<Animator>();
@@ -110,7 +113,7 @@ public static partial class SceneBuilders
             archerPoints = new Transform[0], enemyEffet = new GameObject[0] } };
         SummonerPrefab = Asset(summon);
 
-        // A heal effect a hero skill spawns: +30 % HP.
+        // The heal effect a hero's skill 2 spawns: +30 % HP.
         HealPrefab = Asset(SceneKit.Add<AddHp>("HealEffect", null, false).gameObject);
 
         SceneKit.Finish();
@@ -245,6 +248,7 @@ public static partial class SceneBuilders
     {
         GameObject craft = SceneKit.Obj("Guarder", root);
         craft.tag = "Guarder";
+        craft.layer = 10; // out of the hero's obstacle ray (layer 0), as the bodies
         craft.transform.position = new Vector3(0, 0, 5);
         craft.AddComponent<SphereCollider>().radius = 1;
         Guarder guarder = craft.AddComponent<Guarder>();
@@ -260,6 +264,7 @@ public static partial class SceneBuilders
         move.Target.position = new Vector3(0, 0, 45);
         MoveTrg near = SceneKit.Add<MoveTrg>("Near", craft.transform);
         near.guarder = guarder;
+        near.gameObject.layer = 2; // Ignore Raycast
         Trigger(near.gameObject, 4);
         WinTrg win = SceneKit.Add<WinTrg>("WinTrg", move.Target);
         win.gameObject.AddComponent<BoxCollider>().isTrigger = true;

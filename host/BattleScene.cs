@@ -124,6 +124,12 @@ public static partial class SceneBuilders
         }
 
         MakeEnemyAssets(pool);
+        foreach (GameObject hero in ui.characters)
+        {
+            // Each hero's skill 1 calls up the summon and skill 2 spawns the heal effect.
+            hero.GetComponent<Player>()._playSkill[1].effect = new GameObject[] { SummonerPrefab };
+            hero.GetComponent<Player>()._playSkill[2].effect = new GameObject[] { HealPrefab };
+        }
         SceneKit.Finish();
         List<GameObject> prefabs = new List<GameObject>(ui.characters);
         prefabs.AddRange(PetPrefabs);
@@ -233,14 +239,14 @@ public static partial class SceneBuilders
     }
 
     /// <summary>A body for the prefabs: tagged, on layer 10 (out of the ground and scenery masks), with a
-    /// rigidbody, a collider, an audio source and an animator.</summary>
+    /// rigidbody, a collider around the body (not at the feet), an audio source and an animator.</summary>
     static GameObject Body(string name, string tag)
     {
         GameObject go = SceneKit.Obj(name);
         go.tag = tag;
         go.layer = 10;
         go.AddComponent<Rigidbody>();
-        go.AddComponent<CapsuleCollider>();
+        go.AddComponent<CapsuleCollider>().center = Vector3.up;
         go.AddComponent<AudioSource>();
         go.AddComponent<Animator>();
         return go;
@@ -257,12 +263,14 @@ public static partial class SceneBuilders
         p.playViolent = 100;
         p.WaitTime = 0.5f;
         p.canMouveAttack = 2;
+        p.bodyCenter = SceneKit.Obj("Center", go.transform).transform;
+        p.bodyCenter.localPosition = Vector3.up;
         p.tt = SceneKit.Add<test>("Trail", go.transform);
         p.tt.enabled = false;
         p._Attacks = new Player.AttackClass[3];
         for (int a = 0; a < p._Attacks.Length; a++)
         {
-            p._Attacks[a] = new Player.AttackClass { FireWithAima = 0.3f, endAnima = 0.9f, Distance = 4, Angle = 120, damage_base = 1, Force = 1 };
+            p._Attacks[a] = new Player.AttackClass { FireWithAima = 0.3f, endAnima = 0.9f, Distance = 4, Angle = 120, damage_base = 1, Force = 1, Move = 3 };
         }
         p._playSkill = new Player.PlaySkill[4];
         for (int s = 0; s < p._playSkill.Length; s++)

@@ -61,9 +61,9 @@ public class EnemyTests
         {
             Strike(e);
         }
-        Play.Run(1.5f);
+        Play.Run(0.1f);
         Assert.True(Live<Prop>().Length + Live<moveToPlay>().Length > 0);
-        Assert.True(Until(() => FightUI.fighUI.bosslaile.activeSelf, 2));
+        Assert.True(Until(() => FightUI.fighUI.bosslaile.activeSelf, 3.5f));
         Assert.True(Until(() => Data.Self._Enemys.Count == 1, 4));
         Enemy boss = Data.Self._Enemys[0];
         Assert.Equal(EnemyType.Boss, boss.enemyType);
@@ -90,16 +90,19 @@ public class EnemyTests
         Player hero = Player.Self;
         hero.curHp = 1;
         hero.curMp = 0;
-        foreach (Enemy e in Living())
+        Enemy[] grunts = Living();
+        for (int i = 0; i < 3; i++)
         {
-            Strike(e);
+            grunts[i].ThisTF.position = hero.ThisTF.position + new Vector3(2.5f * (i - 1), 0, 2); // slain beside the hero
+            Strike(grunts[i]);
         }
-        Assert.True(Until(() => hero.curViolent == 3, 3));
+        Play.Run(0.1f);
         Prop[] drops = Live<Prop>();
         Assert.Equal(3, drops.Length);
+        Assert.True(Until(() => hero.curViolent == 3, 3));
         foreach (Prop p in drops)
         {
-            hero.ThisTF.position = p.transform.position;
+            hero.ThisTF.position = new Vector3(p.transform.position.x, hero.ThisTF.position.y, p.transform.position.z); // standing under it
             Play.Run(0.1f);
             Assert.False(p.gameObject.activeSelf);
         }
@@ -114,7 +117,8 @@ public class EnemyTests
         Strike(Living()[0]);
         Assert.True(Until(() => Player.Self._StateEnum == Player.StateEnum.Win, 3));
         Prop weapon = Live<Prop>().Single(p => p.proptype == PropType.Weapon);
-        Player.Self.ThisTF.position = weapon.transform.position;
+        Assert.True(Until(() => Player.Self.playcoins == 30, 2)); // the boss's coins fly to the winner
+        Player.Self.ThisTF.position = new Vector3(weapon.transform.position.x, 0, weapon.transform.position.z);
         Play.Run(0.1f);
         Assert.True(Player.Self.weapons[1].activeSelf);
         Assert.Equal(damage + 20, Player.Self._Attacks[0].damage);
@@ -129,9 +133,17 @@ public class EnemyTests
         Assert.True(Until(() => Data.Self._Enemys.Any(e => e._StateEnum == Enemy.StateEnum.Dead), 30));
         buddy.gameObject.SetActive(false);
         Assert.True(Until(() => Living().Length > 0 && Living().All(e => Vector3.Distance(e.ThisTF.position, Player.Self.ThisTF.position) < 6), 10));
-        UIManager.Self.pool.Spawn(SceneBuilders.SummonerPrefab, Player.Self.ThisTF.position, Quaternion.identity);
-        Assert.Single(Player.Self.Summoners);
-        Assert.True(Until(() => Data.Self._Enemys.Any(e => e._StateEnum == Enemy.StateEnum.Dead), 30));
+        Player hero = Player.Self;
+        hero.invincible = true;
+        Func<bool> free = () => hero._StateEnum == Player.StateEnum.Move || hero._StateEnum == Player.StateEnum.Idle;
+        Assert.True(Until(free, 5));
+        UIManager.Self.SetSkill(1); // calls up the summon
+        Assert.True(Until(() => hero.Summoners.Count == 1, 2));
+        Assert.True(Until(() => hero.Summoners[0].summonerState == Summoner.SummonerState.attack, 10));
+        Assert.True(Until(free, 5));
+        hero.curHp = 1;
+        UIManager.Self.SetSkill(2); // heals
+        Assert.True(Until(() => hero.curHp == 1 + (int)(hero.HP * 0.3f), 2));
         Play.NoErrors();
     }
 
@@ -144,16 +156,19 @@ public class EnemyTests
         Assert.True(!Data.GameRun && Guarder.guarder.transform.position.z == 5); // the briefing holds the battle (issue 14.1)
         UnityEngine.Object.FindObjectOfType<ClickClose>().Close();
         Guarder craft = Guarder.guarder;
+        Player hero = Player.Self;
+        for (int i = 0; i < 4; i++) // two taps ahead dodge through the craft: its trigger is no obstacle
+        {
+            Engine.SetMouse(Camera.main.WorldToScreenPoint(hero.ThisTF.position + Vector3.forward * 5), i % 2 == 0);
+            Play.Run(0.02f);
+        }
+        Assert.True(Until(() => hero._StateEnum != Player.StateEnum.Dodge, 2));
+        Assert.True(hero.ThisTF.position.z > craft.transform.position.z + 4);
         Assert.True(Until(() => craft.curHp < craft.hp, 20));
         float z = craft.transform.position.z;
-        Assert.True(Until(() =>
-        {
-            foreach (Enemy e in Living())
-            {
-                Strike(e);
-            }
-            return Player.Self._StateEnum == Player.StateEnum.Win;
-        }, 40));
+        PlayerPrefs.SetString("isVip", "true");
+        FightUI.fighUI.autoPlay(); // the hero's swings reach the grunts at the craft
+        Assert.True(Until(() => hero._StateEnum == Player.StateEnum.Win, 40));
         Assert.True(craft.transform.position.z > z + 30);
         Assert.True(craft.curHp > 0);
         Play.NoErrors();
