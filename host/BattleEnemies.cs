@@ -175,7 +175,7 @@ public static partial class SceneBuilders
         e.AttackCD = 1;
         e._Levels = new Enemy.LevelClass { Hp = 100, addHp = 20, dagame = 10, adddamage = 2 };
         e._Attacks = new Enemy.AttackClass[] { new Enemy.AttackClass { Distance = 3.5f, Angle = 60, attackDamageBase = 1, Weight = 1,
-            domove = new Enemy.DMove { stopDistance = 1 }, dodamage = new Enemy.Damage { Force = 1 },
+            domove = new Enemy.DMove { stopDistance = 1 }, dodamage = new Enemy.Damage { Force = 30 }, // a 3-unit knock-back under the hero's drag
             doanima = new Enemy.Anima { FireWithAima = 0.5f, EndWithAnim = 1 }, attackPoints = new Transform[0],
             selfEffect = new GameObject[0], effects = new GameObject[0] } };
         e._Defense = new Enemy.DefenseClass();
@@ -268,7 +268,10 @@ public static partial class SceneBuilders
         Trigger(near.gameObject, 4);
         WinTrg win = SceneKit.Add<WinTrg>("WinTrg", move.Target);
         win.gameObject.AddComponent<BoxCollider>().isTrigger = true;
-        SceneKit.Add<ClickClose>("Briefing", root);
+        ClickClose briefing = SceneKit.Add<ClickClose>("Briefing", root);
+        Button close = SceneKit.Add<Button>("Close", briefing.transform);
+        close.onClick.AddListener(briefing.Close);
+        close.onClick.AddListener(() => FightUI.fighUI.Continue());
     }
 
     static Transform Points(string name, Transform root, params Vector3[] points)

@@ -256,6 +256,7 @@ public static partial class SceneBuilders
     static GameObject Hero(int i)
     {
         GameObject go = Body("Hero" + i, "Player");
+        go.GetComponent<Rigidbody>().drag = 10; // a lunge or knock-back dies down, as on a Unity ground
         Player p = go.AddComponent<Player>();
         p.playType = i;
         p.MoveSpeed = 6;
@@ -270,7 +271,7 @@ public static partial class SceneBuilders
         p._Attacks = new Player.AttackClass[3];
         for (int a = 0; a < p._Attacks.Length; a++)
         {
-            p._Attacks[a] = new Player.AttackClass { FireWithAima = 0.3f, endAnima = 0.9f, Distance = 4, Angle = 120, damage_base = 1, Force = 1, Move = 3 };
+            p._Attacks[a] = new Player.AttackClass { FireWithAima = 0.3f, endAnima = 0.9f, Distance = 4, Angle = 120, damage_base = 1, Force = 1, Move = 30 }; // a 3-unit lunge under the drag
         }
         p._playSkill = new Player.PlaySkill[4];
         for (int s = 0; s < p._playSkill.Length; s++)

@@ -267,9 +267,15 @@ public class BattleTests
             Play.Run(0.25f);
         }
         Assert.False(Data.Self._Enemys.TrueForAll(e => Field<int>(e, "CurHp") == e.HP));
+        Rigidbody body = hero.GetComponent<Rigidbody>();
+        Until(() => body.velocity.magnitude > 1); // just after a swing's lunge
         FightUI.fighUI.PauseGame();
         Assert.True(UIManager.Self.SettingFace.activeSelf && SettingInterface.isGaming);
         Assert.False(Data.GameRun);
+        Play.Run(0.5f);
+        Vector3 glided = hero.ThisTF.position;
+        Play.Run(1.5f);
+        Assert.True((hero.ThisTF.position - glided).magnitude < 0.05f); // the paused hero holds still (issue 19.2)
         UIManager.Self.SettingFace.GetComponentInChildren<Button>().onClick.Invoke(); // issue 14.3
         Assert.True(!UIManager.Self.SettingFace.activeSelf && Data.GameRun);
         Play.NoErrors();

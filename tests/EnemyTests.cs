@@ -154,7 +154,9 @@ public class EnemyTests
         Assert.Equal(LevelType.SaveGuarder, NpcWave.npcWave.leveType);
         Play.Run(1f);
         Assert.True(!Data.GameRun && Guarder.guarder.transform.position.z == 5); // the briefing holds the battle (issue 14.1)
-        UnityEngine.Object.FindObjectOfType<ClickClose>().Close();
+        UnityEngine.Object.FindObjectOfType<ClickClose>().GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+        FightUI hud = FightUI.fighUI;
+        Assert.True(hud.PlanePos.gameObject.activeSelf && hud.PauseButton.activeSelf && hud.PlayHp.activeSelf && hud.skill.All(s => s.activeSelf)); // issue 19.1
         Guarder craft = Guarder.guarder;
         Player hero = Player.Self;
         for (int i = 0; i < 4; i++) // two taps ahead dodge through the craft: its trigger is no obstacle
