@@ -16,6 +16,8 @@ public class DownloadPrefab : MonoBehaviour
 		// forces a fresh download.
 		WWW bundle = WWW.LoadFromCacheOrDownload(PathURL, Data.Self.nextVersion);	
         yield return bundle;
+        if (bundle.error != null)
+            yield break;
         Object obj1 = bundle.assetBundle.Load("Scene");
         // Unload(false) frees the bundle but keeps assets already loaded from it.
         bundle.assetBundle.Unload(false);
@@ -25,6 +27,8 @@ public class DownloadPrefab : MonoBehaviour
     {
 		WWW bundle = new WWW(path);
         yield return bundle;
+        if (bundle.error != null)
+            yield break;
         Object obj1 = bundle.assetBundle.Load("Scene");
         yield return Instantiate(obj1);
 		bundle.assetBundle.Unload(false);

@@ -110,7 +110,7 @@ public class Loading : MonoBehaviour {
 
         #region make gold
 
-        PlayerPrefs.SetString("isPlayMusic", "True");
+        PlayerPrefs.SetString("isPlayMusic", PlayerPrefs.GetString("isPlayMusic", "True"));
         // This writes the current gold back. 1000 is used only when no Gold key exists yet, so
         // existing gold is kept.
         PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold",1000));

@@ -113,7 +113,7 @@ public class Payment : MonoBehaviour {
 		
 		public void ExitGame()
 		{
-			AndroidJavaClass PaymentJoyClass=new AndroidJavaClass("com.aldenia.PaymentSdkV2.PaymentJoy");
+			using(AndroidJavaClass PaymentJoyClass=new AndroidJavaClass("com.aldenia.PaymentSdkV2.PaymentJoy"))
 			using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
@@ -123,7 +123,7 @@ public class Payment : MonoBehaviour {
 		
 		public string GetAbout()
 		{
-			AndroidJavaClass PaymentJoyClass=new AndroidJavaClass("com.aldenia.PaymentSdkV2.PaymentJoy");
+			using(AndroidJavaClass PaymentJoyClass=new AndroidJavaClass("com.aldenia.PaymentSdkV2.PaymentJoy"))
 			using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
@@ -133,7 +133,7 @@ public class Payment : MonoBehaviour {
 		
 		public string GetHelp()
 		{
-			AndroidJavaClass PaymentJoyClass=new AndroidJavaClass("com.aldenia.PaymentSdkV2.PaymentJoy");
+			using(AndroidJavaClass PaymentJoyClass=new AndroidJavaClass("com.aldenia.PaymentSdkV2.PaymentJoy"))
 			using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
