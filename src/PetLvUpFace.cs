@@ -46,6 +46,8 @@ public class PetLvUpFace : MonoBehaviour
             MaxLevelImg.SetActive(false);
         }
 
+        ExpValue.value = (float)Exp / (float)(pet.exp + lv * pet.addexp);
+
         // Several levels can be gained from one feeding; the cost per level is exp + lv*addexp,
         // paid before lv increases.
         while(Exp>=(pet.exp+lv*pet.addexp) && lv < pet.maxlevel)

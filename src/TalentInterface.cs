@@ -43,6 +43,7 @@ public class TalentInterface : MonoBehaviour {
         if (PlayerPrefs.GetInt("PlayTimes") == 4)
         {
             PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + 600);
+            TopInterface.self.UpdateGold();
         }
         // Cost is level * addmoney + money; e.g. level 2, addmoney 100, money 300 gives 500. The
         // log string carries the next level.

@@ -485,6 +485,7 @@ public class WeaponLvUpFace : MonoBehaviour
         weaponStone += 999;
         UnityEngine.PlayerPrefs.SetInt("WeaponStone", weaponStone);
         WeaponStone.text = UnityEngine.PlayerPrefs.GetInt("WeaponStone", 0).ToString();
+        UpdateWeapon();
 
     }
     public void UpdateWStone()

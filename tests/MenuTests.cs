@@ -151,8 +151,9 @@ public class MenuTests
         Assert.Equal(new[] { 1, 9900, 9 }, new[] { Loading.ReadLevel("迪迦长剑"), PlayerPrefs.GetInt("Gold"), PlayerPrefs.GetInt("WeaponStone") });
         up.MaxLv();
         Assert.Equal(new[] { 5, 0 }, new[] { Loading.ReadLevel("迪迦长剑"), PlayerPrefs.GetInt("Diamond") });
+        up.BuyStone(); // stones bought at a promotion level: the promotion still spends books
         up.ButtLevel("jinjie");
-        Assert.Equal(new[] { 6, 4900, 0 }, new[] { Loading.ReadLevel("迪迦长剑"), PlayerPrefs.GetInt("Gold"), PlayerPrefs.GetInt("BlueBook") });
+        Assert.Equal(new[] { 6, 4900, 0, 1008 }, new[] { Loading.ReadLevel("迪迦长剑"), PlayerPrefs.GetInt("Gold"), PlayerPrefs.GetInt("BlueBook"), PlayerPrefs.GetInt("WeaponStone") });
         up.MaxLv(); // no diamonds left: the top-up window keeps the shortfall's point
         Assert.Equal(103, PopWindow.PayPoint);
         Play.Run(2f);
@@ -174,6 +175,9 @@ public class MenuTests
         Assert.Equal(0, PlayerPrefs.GetInt("Gold"));
         Assert.False(t.BtnLvUp[4].activeSelf);
         Assert.True(t.Maxlv[4].activeSelf);
+        Set("PlayTimes", 4); // the talent tutorial grants 600 gold for its guided 500-gold upgrade
+        t.LvUp(0);
+        Assert.Equal(new[] { 1, 100, 5 }, new[] { Loading.ReadLevel("魔法"), PlayerPrefs.GetInt("Gold"), PlayerPrefs.GetInt("PlayTimes") });
         Play.Run(1f);
         Play.NoErrors();
     }
@@ -181,7 +185,7 @@ public class MenuTests
     [Fact]
     public void APetIsChosenAndFed()
     {
-        Menu(() => Set("PetFood", 5));
+        Menu(() => { Set("PetFood", 5); Set("小雷EXP", 200); });
         Play.Find<TopInterface>().ButtLeft(4);
         PetInterface p = Play.Find<PetInterface>();
         Assert.True(p.gameObject.activeInHierarchy);
@@ -190,9 +194,10 @@ public class MenuTests
         Assert.Equal(0, PlayerPrefs.GetInt("PlayPet"));
         p.LevelUp();
         PetLvUpFace feed = Play.Find<PetLvUpFace>();
+        Assert.Equal(0.4f, feed.ExpValue.value); // 200 of level 1's 500
         feed.ButtLvUp();
-        // Two portions (600 EXP) pay level 1's 500.
-        Assert.Equal(new[] { 1, 100, 3 }, new[] { Loading.ReadLevel("小雷"), Loading.ReadEXP("小雷"), PlayerPrefs.GetInt("PetFood") });
+        // Two portions (600 EXP) with the 200 pay level 1's 500.
+        Assert.Equal(new[] { 1, 300, 3 }, new[] { Loading.ReadLevel("小雷"), Loading.ReadEXP("小雷"), PlayerPrefs.GetInt("PetFood") });
         feed.Exit();
         Assert.Equal("1", p.LVText[0].text);
         Play.NoErrors();
