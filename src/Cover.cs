@@ -270,10 +270,11 @@ public class Cover : MonoBehaviour {
     public string CDKGet(string[] data) {
         // data[1] selects the reward type and data[2] holds the count, so data needs at least 3
         // elements. A non-numeric count makes int.Parse throw before anything is saved.
+        s = string.Empty;
         switch (data[1]) {
             case "1":
             // The text and the grant each parse data[2] separately. A type that is not listed
-            // leaves s at its previous value, so the last message is returned again.
+            // grants nothing and returns no text.
             s = "钻石*" + int.Parse(data[2]) + "个  ";
             PlayerPrefs.SetInt("Diamond", PlayerPrefs.GetInt("Diamond", 0) + Int32.Parse(data[2]));
             break;
@@ -506,8 +507,9 @@ public class Cover : MonoBehaviour {
     /// 开关礼包
     /// </summary>
     public string CDKGet1(string[] data) {
-        // A data[1] of "-1" sets PassPoint to a fixed 40. Any other value besides "1" leaves s
-        // unchanged.
+        // A data[1] of "-1" sets PassPoint to a fixed 40. Any other value besides "1" returns no
+        // text.
+        s = string.Empty;
         switch (data[1]) {
             case "-1":
             PlayerPrefs.SetInt("PassPoint", 40);

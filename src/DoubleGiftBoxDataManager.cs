@@ -83,9 +83,9 @@ public class DoubleGiftBoxDataManager : MonoBehaviour
             return;
 		if (Loading.AutoOpenWindow == false || Application.internetReachability == NetworkReachability.NotReachable)
             return;
-        // Range(0,100) gives 0 to 99, and a roll equal to the probability still shows. A
-        // probability of 10 therefore shows on 11 out of 100 rolls.
-        if (Random.Range(0, 100) > doubleGiftBoxList[index].boxProbability)
+        // Range(0,100) gives 0 to 99, and the box shows on a roll below the probability. A
+        // probability of 10 therefore shows on 10 out of 100 rolls.
+        if (Random.Range(0, 100) >= doubleGiftBoxList[index].boxProbability)
             return;
         Debug.Log(pos);
         DoubleGiftBoxUI.SetActive(true);

@@ -44,8 +44,8 @@ public class DoubleGiftBoxUI : MonoBehaviour
     {
         PlayerPrefs.SetInt("Diamond", PlayerPrefs.GetInt("Diamond")+1);
         PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + 100);
-        // Only the diamond display is refreshed here, even though gold also changed.
         if (TopInterface.self) TopInterface.self.UpdateDiamond();
+        if (TopInterface.self) TopInterface.self.UpdateGold();
         gameObject.SetActive(false);
     }
 

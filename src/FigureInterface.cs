@@ -730,6 +730,7 @@ public class FigureInterface : MonoBehaviour
         // hero, so an unbought hero keeps the buy button from UpdateAtm.
         if (AtmLevel >= 50)
         {
+            EXP = 0;
             Loading.SaveEXP(atm.name, 0);
             ButtLevelup.SetActive(false);
         }
@@ -953,6 +954,7 @@ public class FigureInterface : MonoBehaviour
                 pagelog.type = 2;
                 pagelog.OriPage = "人物界面";
                 pagelog.GoalPage = "在线红包按钮";
+                Logment.self.setPageGoto(pagelog);
                 for (int i = 0; i < 3; i++)
                 {
                     // Three rewards, one per head image: 1000-1499, 1500-1999 and 2000-2499 gold
@@ -1016,6 +1018,7 @@ public class FigureInterface : MonoBehaviour
         pagelog.type = 2;
         pagelog.OriPage = "人物界面";
         pagelog.GoalPage = "每日奖励按钮";
+        Logment.self.setPageGoto(pagelog);
         MainUI.self.DayGiftFace.SetActive(true);
     }
     public void BtnExitMeiriPanel()

@@ -445,6 +445,8 @@ public class LuckyRTFace : MonoBehaviour
         // On the first visit, slot 7 is forced to item[1] to match the forced landing in PlayOnce.
         if (PlayerPrefs.GetInt("LuckyRT")== 0)
         {
+            beSelectItems[7] = 1;
+            PlayerPrefs.SetInt("beSelectItems7", 1);
             beitem[7].name = item[1].name;
             beitem[7].CName = item[1].CName;
             beitem[7].probability = item[1].probability;

@@ -168,8 +168,9 @@ public class PetInterface : MonoBehaviour
         {
             Loading.SaveIsBuy(pet[i].name, true);
             UpdateButt(i);
-            BtnPlay[i].SetActive(true);
+            BtnPlay[i].SetActive(i != PlayPetId);
         }
+        UpdateButt(SelectPet);
     }
 
     public void onDrag(int num)

@@ -79,6 +79,11 @@ public class PetLvUpFace : MonoBehaviour
 
     public void ButtLvUp()
     {
+        // A pet at its top level gains nothing, so no food is spent.
+        if (lv >= pet.maxlevel)
+        {
+            return;
+        }
         if(petfood>=need)
         {
             petfood -= need;

@@ -347,7 +347,7 @@ public class SuccessUI : MonoBehaviour {
             top.DOLocalMoveY(247, 0.5f);
             below.DOLocalMoveY(-14, 0.5f).OnComplete(() =>
             {
-                if (PlayerPrefs.GetInt("PlayTimes") == 0)
+                if (PlayerPrefs.GetInt("PlayTimes") == 1)
                 {
                     Teach.num = 2;
                     UIManager.Self.Teach.SetActive(true);
