@@ -473,6 +473,11 @@ public class SuccessUI : MonoBehaviour {
             Get[j].SetActive(true);
             j++;
         }
+        // Pet food has no slot of its own here; it is saved without being shown.
+        if (PetFood > 0)
+        {
+            PlayerPrefs.SetInt("PetFood", PetFood + PlayerPrefs.GetInt("PetFood"));
+        }
         // At most one colored book is shown in SpecailThing, in blue, then purple, then yellow
         // order. A lower-priority book earned in the same run is neither shown nor saved.
         if (BlueBook > 0)

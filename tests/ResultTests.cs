@@ -38,8 +38,9 @@ public class ResultTests
     public void AWonBattleShowsStarsCreditsLootAndPaysTheChosenBox()
     {
         Player p = Battle();
-        int gold = PlayerPrefs.GetInt("Gold"), books = PlayerPrefs.GetInt("BigBook");
+        int gold = PlayerPrefs.GetInt("Gold"), books = PlayerPrefs.GetInt("BigBook"), food = PlayerPrefs.GetInt("PetFood");
         p.bbooks = 2;
+        p.petfoods = 3;
         p.playcoins = 30;
         // A new player's level-1 hero clears 1-1 with plain taps on the nearest enemy (issue 16.9).
         for (float t = 0; t < 90 && p._StateEnum != Player.StateEnum.Win; t += 0.6f)
@@ -60,7 +61,7 @@ public class ResultTests
         Assert.Equal(3, PlayerPrefs.GetInt(SuccessUI.PointName + "StarNum"));
         Assert.True(win.Stars[2].gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("PassPoint"));
-        Assert.Equal(books + 2, PlayerPrefs.GetInt("BigBook"));
+        Assert.Equal(new[] { books + 2, food + 3 }, new[] { PlayerPrefs.GetInt("BigBook"), PlayerPrefs.GetInt("PetFood") });
         Assert.Equal("+2", win.GetValue[0].text);
         Assert.Equal(gold + SuccessUI.Money, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(NpcWave.npcWave.levelCoins + p.playcoins, SuccessUI.Money);
