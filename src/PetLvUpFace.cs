@@ -46,6 +46,8 @@ public class PetLvUpFace : MonoBehaviour
             MaxLevelImg.SetActive(false);
         }
 
+        ExpValue.value = (float)Exp / (float)(pet.exp + lv * pet.addexp);
+
         // Several levels can be gained from one feeding; the cost per level is exp + lv*addexp,
         // paid before lv increases.
         while(Exp>=(pet.exp+lv*pet.addexp) && lv < pet.maxlevel)
@@ -77,6 +79,11 @@ public class PetLvUpFace : MonoBehaviour
 
     public void ButtLvUp()
     {
+        // A pet at its top level gains nothing, so no food is spent.
+        if (lv >= pet.maxlevel)
+        {
+            return;
+        }
         if(petfood>=need)
         {
             petfood -= need;

@@ -347,7 +347,7 @@ public class SuccessUI : MonoBehaviour {
             top.DOLocalMoveY(247, 0.5f);
             below.DOLocalMoveY(-14, 0.5f).OnComplete(() =>
             {
-                if (PlayerPrefs.GetInt("PlayTimes") == 0)
+                if (PlayerPrefs.GetInt("PlayTimes") == 1)
                 {
                     Teach.num = 2;
                     UIManager.Self.Teach.SetActive(true);
@@ -472,6 +472,11 @@ public class SuccessUI : MonoBehaviour {
             GetImg[j].sprite = WeaponStoneImg;
             Get[j].SetActive(true);
             j++;
+        }
+        // Pet food has no slot of its own here; it is saved without being shown.
+        if (PetFood > 0)
+        {
+            PlayerPrefs.SetInt("PetFood", PetFood + PlayerPrefs.GetInt("PetFood"));
         }
         // At most one colored book is shown in SpecailThing, in blue, then purple, then yellow
         // order. A lower-priority book earned in the same run is neither shown nor saved.
