@@ -116,6 +116,9 @@ public class CrashSKill : MonoBehaviour {
         enemy._Animator.speed = 1;
         delayTime = 0;
             currush = 0;
+        isRush = false;
+        temprun = 0;
+        currushpre = 0;
         Vector3 dis = Player.Self.ThisTF.position - enemy.ThisTF.position;
         dis.y = 0;
         enemy.transform.rotation = Quaternion.LookRotation(dis);

@@ -449,7 +449,11 @@ public class Enemy : MonoBehaviour
         {
             _StateEnum = StateEnum.Idle;
         }
-        if (enemyType != EnemyType.Paotai)
+        if (enemyType == EnemyType.Box)
+        {
+            Data.Self._Boxs.Remove(this);
+        }
+        else if (enemyType != EnemyType.Paotai)
         {
             Data.Self._Enemys.Remove(this);
         }
@@ -1265,8 +1269,8 @@ public class Enemy : MonoBehaviour
                 }
             }
         }
-        // The Walk clip after JumpOut means the enemy has surfaced. The normal body material and
-        // shadow return and the burrow ends.
+        // The Walk clip after JumpOut means the enemy has surfaced. The normal body material,
+        // gravity and shadow return and the burrow ends.
         if (CurAnimatorStateInfo.IsName("Walk"))
         {
             for (int i = 0; i < bodyskinnes.Length; i++)
@@ -1275,6 +1279,7 @@ public class Enemy : MonoBehaviour
             }
             changehidematerial = true;
             hideEffect.SetActive(false);
+            rigidbody.useGravity = true;
             _StateEnum = StateEnum.Walk;
             _Animator.Play("Walk", -1, 0);
             shadow.SetActive(true);
@@ -1425,7 +1430,9 @@ public class Enemy : MonoBehaviour
                 }
                 else
                 {
-                    if (!isdot)
+                    // A non-dot anchored skill spawns its bullets and AoE once per cast, like the
+                    // non-dot skill above.
+                    if (!skills[CurSkillI].isDot)
                     {
                         if (!isDodamage)
                         {
@@ -1455,15 +1462,6 @@ public class Enemy : MonoBehaviour
                                 UIManager.Self.pool.Spawn(skills[CurSkillI].effects[i], transform.position, Quaternion.identity);
                             }
                             isDodamage = true;
-                        }
-                        else if (dotTime > skills[CurSkillI].dotTime)
-                        {
-                            dotTime = 0;
-                            isDodamage = false;
-                        }
-                        else
-                        {
-                            dotTime += Time.deltaTime;
                         }
                     }
                     else
@@ -1559,7 +1557,7 @@ public class Enemy : MonoBehaviour
                     }
                     if (Guarder.guarder && distanceToGuarder <= _Attacks[CurAttackI].Distance)
                     {
-                        Vector3 dir = TargetTF.position - ThisTF.position;
+                        Vector3 dir = Guarder.guarder.transform.position - ThisTF.position;
                         if (_Attacks[CurAttackI].isAncher)
                         {
                             for (int i = 0; i < _Attacks[CurAttackI].attackPoints.Length; i++)
@@ -1575,7 +1573,8 @@ public class Enemy : MonoBehaviour
                     }
                     // The player takes the hit only within Distance and inside Angle degrees of
                     // facing, measured on the ground plane. Anchored attacks spawn SkillBullet
-                    // projectiles at each attack point instead of hitting directly.
+                    // projectiles at each attack point instead of hitting directly, once: not
+                    // again here when the guarded target's check above spawned them.
                     if (distance <= _Attacks[CurAttackI].Distance)
                     {
                         if (!_Attacks[CurAttackI].isAncher)
@@ -1587,7 +1586,7 @@ public class Enemy : MonoBehaviour
                                 Player.Self.SetReceiveAttack(_Attacks[CurAttackI].dodamage.damgage, dir.normalized * _Attacks[CurAttackI].dodamage.Force, true);
                             }
                         }
-                        else
+                        else if (!Guarder.guarder || distanceToGuarder > _Attacks[CurAttackI].Distance)
                         {
                             for (int i = 0; i < _Attacks[CurAttackI].attackPoints.Length; i++)
                             {
@@ -2303,6 +2302,11 @@ public class Enemy : MonoBehaviour
                         {
                             _Attacks[CurAttackI].selfEffect[i].SetActive(false);
                         }
+                    }
+                    // A mini boss's interrupted cast is reset, so the next one starts clean.
+                    if (_StateEnum == StateEnum.Skill)
+                    {
+                        skillrest();
                     }
                     // beatbackRate is a percent. On success the enemy counterattacks with a random
                     // attack instead of flinching.
