@@ -59,6 +59,8 @@ public class Summoner : MonoBehaviour
 		// Lifetime in seconds, counted down in Update only while not paused.
 		t = 30f;
 		run = false;
+		attacked = false;
+		curAttack = 0;
 		for (int i = 0; i < Attacks.Length; i++)
 		{
 			// Every attack copies the damage of the player's first attack on each summon.
@@ -104,6 +106,7 @@ public class Summoner : MonoBehaviour
 			// Scale zero hides the model; OnEnable only resets scale after the intro tween.
 			transform.localScale = Vector3.zero;
 			gameObject.SetActive(false);
+			return;
 		}
 		getDistance();
 		UpdateState();
@@ -189,6 +192,7 @@ public class Summoner : MonoBehaviour
 	{
 		if (target == null || target.GetComponent<Enemy>()._StateEnum == Enemy.StateEnum.Dead)
 		{
+			attacked = false;
 			anima.SetInteger("attack", -1);
 			summonerState = SummonerState.idle;
 			anima.SetBool("idle", true);
@@ -216,8 +220,7 @@ public class Summoner : MonoBehaviour
 					for (int i = 0; i < Data.Self._Enemys.Count; i++)
 					{
 						Enemy enemy = Data.Self._Enemys[i];
-						// Uses the enemy's own distance field, not distance from this summoner.
-						if (enemy.distance < attack.Distance)
+						if (Vector3.Distance(enemy.ThisTF.position, ThisTF.position) < attack.Distance)
 						{
 							Vector3 toEnemy = enemy.ThisTF.position - ThisTF.position;
 							toEnemy.y = 0f;
