@@ -132,8 +132,9 @@ public class NpcWave : MonoBehaviour {
         }
         if (cancreat)
         {
-            // distance is kept across calls, so `area` moves only to an Area closer than the
-            // nearest one found so far, starting from 100 units.
+            // distance starts from 100 units on each call, so `area` is the Area nearest the
+            // player now; with none within 100 it stays as it was.
+            distance = 100;
             for (int i = 0; i < Area.Length; i++)
             {
                 if (Vector3.Distance(Area[i].position, Player.Self.ThisTF.position) < distance)
@@ -250,10 +251,11 @@ public class NpcWave : MonoBehaviour {
         // wave i.
         for (int j = 0; j < roads[i].roadPoint.Count; j++) 
         {
-            Enemy _enemy = UIManager.Self.pool.Spawn(waves[i].enemys[UnityEngine.Random.Range(0,waves[i].enemys.Length)].enemy, roads[i].roadPoint[j].position, Quaternion.identity).GetComponent<Enemy>();
-            _enemy.CurLevel = waves[i].enemys[curwaveindex].level;
+            int k = UnityEngine.Random.Range(0, waves[i].enemys.Length);
+            Enemy _enemy = UIManager.Self.pool.Spawn(waves[i].enemys[k].enemy, roads[i].roadPoint[j].position, Quaternion.identity).GetComponent<Enemy>();
+            _enemy.CurLevel = waves[i].enemys[k].level;
             _enemy.data_instatiate();
-            _enemy.showUIblood = waves[curwave].enemys[curwaveindex].showUIblood;
+            _enemy.showUIblood = waves[i].enemys[k].showUIblood;
         }
     }
 

@@ -14,7 +14,7 @@ public class SplitSprider : MonoBehaviour
     {
         for (int i = 0; i < count; i++)
         {
-            Enemy sp = UIManager.Self.pool.Spawn(sprider, transform.position + new Vector3(UnityEngine.Random.Range(-3, 3), 0, UnityEngine.Random.Range(-3, 3)), Quaternion.identity).GetComponent<Enemy>();
+            Enemy sp = UIManager.Self.pool.Spawn(sprider, transform.position + new Vector3(UnityEngine.Random.Range(-3, 4), 0, UnityEngine.Random.Range(-3, 4)), Quaternion.identity).GetComponent<Enemy>();
             // The level must be copied before data_instatiate so the children build their stats
             // from the parent's level.
             sp.CurLevel = parnt.CurLevel;

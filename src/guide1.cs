@@ -86,11 +86,11 @@ public class guide1 : MonoBehaviour
 
         if (guide1.cancreat)
         {
+            this.distance = 100f;
             for (int i = 0; i < this.Area.Length; i++)
             {
-                // distance is set to 100 only in Start and is never reset, so area only moves when
-                // an area comes closer than the closest one seen so far. If no area is ever within
-                // 100, area stays 0.
+                // distance starts from 100 on each call (reset before this loop), so area is the
+                // one nearest the player now. If no area is within 100, area stays as it was.
                 if (Vector3.Distance(this.Area[i].position, Player.Self.ThisTF.position) < this.distance)
                 {
                     this.distance = Vector3.Distance(this.Area[i].position, Player.Self.ThisTF.position);
