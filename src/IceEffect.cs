@@ -27,8 +27,10 @@ public class IceEffect : MonoBehaviour {
 
     void OnEnable()
     {
-        // Pooled enemies start without the frozen look even if they were disabled while frozen.
+        // Pooled enemies start without the frozen look (Enemy.OnEnable hides the frame and shows the
+        // meshes) and with a free body even if they were disabled while frozen.
         freezeEffect.SetActive(false);
+        rigidbody.isKinematic = false;
     }
 
     void OnDisable()
