@@ -51,6 +51,21 @@ public class EnemyTests
         return UnityEngine.Object.FindObjectsOfType<T>();
     }
 
+    /// <summary>Runs frames until cond holds (at most seconds); the enemy bullets fired meanwhile.</summary>
+    static int Fired(Func<bool> cond, float seconds)
+    {
+        HashSet<SkillBullet> flying = new HashSet<SkillBullet>();
+        int fired = 0;
+        Until(() =>
+        {
+            SkillBullet[] now = Live<SkillBullet>().Where(b => b.bulletType == BulletType.Enemy).ToArray();
+            fired += now.Count(b => !flying.Contains(b));
+            flying = new HashSet<SkillBullet>(now);
+            return cond();
+        }, seconds);
+        return fired;
+    }
+
     [Fact]
     public void WavesSpawnChaseAndHitThePlayerBossesUseSkillsTheLastWaveWins()
     {
@@ -203,5 +218,138 @@ public class EnemyTests
         Play.Run(grunt.MissKeepTime + 0.1f);
         Strike(grunt);
         Assert.Equal(Enemy.StateEnum.Dead, grunt._StateEnum);
+    }
+
+    /// <summary>Issue 24 finds 31, 36, 2: the boss's volley fires once a cast; a mini boss hit mid-cast
+    /// fires its next one; a charge cut short by the hero's rage attack starts the next with its warning.</summary>
+    [Fact]
+    public void BossCastsFireOnceAndStartCleanAfterAnInterruption()
+    {
+        Battle("Boss1");
+        Assert.True(Until(() => Living().Length == 1 && Living()[0]._StateEnum == Enemy.StateEnum.Run, 10));
+        Enemy boss = Living()[0];
+        Player.Self.invincible = true;
+        boss.AttackCD = 1000; // it only casts
+        boss.skills[0].curskillcd = boss.skills[1].curskillcd = 1000; // only the volley is ready
+        boss.skills[2].dotTime = 0.2f; // shorter than its damage window
+        Func<bool> volley = () => boss._StateEnum == Enemy.StateEnum.Skill && boss.CurSkillI == 2;
+        Assert.True(Until(volley, 10));
+        Assert.Equal(3, Fired(() => !volley(), 3));
+        boss.enemyType = EnemyType.miniBoss;
+        boss.skills[2].curskillcd = 0;
+        Assert.True(Until(volley, 10));
+        Assert.Equal(3, Fired(() => false, 0.4f));
+        Strike(boss, 1);
+        Assert.Equal(Enemy.StateEnum.Hurt, boss._StateEnum);
+        boss.skills[2].curskillcd = 0;
+        Assert.True(Until(volley, 10));
+        Assert.Equal(3, Fired(() => !volley(), 3));
+
+        boss.enemyType = EnemyType.Boss;
+        boss.skills[2].curskillcd = 1000;
+        boss.skills[0].curskillcd = 0;
+        CrashSKill crash = boss.GetComponentInChildren<CrashSKill>(true);
+        Assert.True(Until(() => boss._Animator.GetCurrentAnimatorStateInfo(0).IsName("Crash"), 10));
+        boss.skillrest(); // as the hero's rage attack does to the enemies it slices
+        Play.Run(0.1f);
+        Assert.False(crash.gameObject.activeSelf);
+        boss.skills[0].curskillcd = 0;
+        Assert.True(Until(() => crash.gameObject.activeSelf, 10));
+        Vector3 at = boss.ThisTF.position;
+        Play.Run(0.2f); // within the 0.3 s warning
+        Assert.True(Vector3.Distance(at, boss.ThisTF.position) < 0.01f);
+        Play.NoErrors();
+    }
+
+    /// <summary>Issue 24 finds 32, 33: a grunt between the hero and the craft strikes only the one it
+    /// faces, and its anchored attack fires one bullet a point with both in reach.</summary>
+    [Fact]
+    public void AGruntBetweenTheHeroAndTheCraftStrikesTheOneItFaces()
+    {
+        Battle("1-5");
+        UnityEngine.Object.FindObjectOfType<ClickClose>().Close();
+        Assert.True(Until(() => Living().Length == 2, 10));
+        Strike(Living()[1]);
+        Enemy grunt = Living()[0];
+        Guarder craft = Guarder.guarder;
+        Player hero = Player.Self;
+        Vector3 c = craft.transform.position;
+        grunt.ThisTF.position = c + Vector3.forward * 3; // the craft 3 behind it, the hero 2 ahead
+        grunt.ThisTF.rotation = Quaternion.identity;
+        hero.ThisTF.position = c + Vector3.forward * 5;
+        grunt.TargetTF = hero.ThisTF;
+        grunt.GuarderTime = 0;
+        Assert.True(Until(() => hero.curHp < hero.HP, 5));
+        Assert.Equal(craft.hp, craft.curHp);
+
+        Enemy.AttackClass strike = grunt._Attacks[0];
+        strike.isAncher = true;
+        strike.attactPrefab = SceneBuilders.BossPrefab.GetComponent<Enemy>().skills[2].bullet;
+        strike.attackPoints = new Transform[] { grunt.bodyCenter };
+        strike.Distance = 20; // both stay in reach
+        hero.invincible = true;
+        Assert.True(Until(() => grunt._StateEnum == Enemy.StateEnum.Idle, 3));
+        Assert.True(Until(() => grunt._StateEnum == Enemy.StateEnum.Attack, 3));
+        Assert.Equal(1, Fired(() => grunt._StateEnum != Enemy.StateEnum.Attack, 3));
+    }
+
+    /// <summary>Issue 24 finds 12, 26: the summon strikes the grunt beside it far from the hero, and
+    /// after its target falls mid-swing its next target's first swing lands.</summary>
+    [Fact]
+    public void TheSummonStrikesTheGruntBesideItAndItsNextTargetAtOnce()
+    {
+        Battle("1-1");
+        Assert.True(Until(() => Living().Length == 3, 3));
+        Enemy[] grunts = Living();
+        Strike(grunts[2]);
+        Player hero = Player.Self;
+        hero.invincible = true;
+        hero.ThisTF.position = Vector3.zero;
+        grunts[0].ThisTF.position = new Vector3(10, 0, 0); // 10 from the hero, 8 apart
+        grunts[1].ThisTF.position = new Vector3(10, 0, -8);
+        grunts[0].canmove = grunts[1].canmove = false;
+        Assert.True(Until(() => hero._StateEnum == Player.StateEnum.Move || hero._StateEnum == Player.StateEnum.Idle, 5));
+        UIManager.Self.SetSkill(1);
+        Assert.True(Until(() => hero.Summoners.Count == 1, 2));
+        Summoner summon = hero.Summoners[0];
+        Func<Enemy> hit = () => grunts.Take(2).FirstOrDefault(g => g._StateEnum == Enemy.StateEnum.Hurt || g._StateEnum == Enemy.StateEnum.Dead);
+        Assert.True(Until(() => hit() != null, 10));
+        Enemy first = hit(), next = grunts[0] == first ? grunts[1] : grunts[0];
+        Strike(first);
+        Assert.True(Until(() => !first.gameObject.activeSelf, 3));
+        Assert.True(Until(() => summon.summonerState == Summoner.SummonerState.attack, 5));
+        Assert.True(Until(() => next._StateEnum == Enemy.StateEnum.Hurt || next._StateEnum == Enemy.StateEnum.Dead, 1)); // within its first swing
+        Play.NoErrors();
+    }
+
+    /// <summary>Issue 24 find 28: each group spawns at the area nearest the hero now.</summary>
+    [Fact]
+    public void GruntsSpawnAtTheAreaNearestTheHero()
+    {
+        Battle("1-1");
+        Assert.Empty(Data.Self._Enemys);
+        NpcWave npc = NpcWave.npcWave;
+        Transform far = new GameObject("Far").transform;
+        far.position = new Vector3(0, 0, -18);
+        npc.Area = new Transform[] { npc.Area[0], far };
+        npc.roads = new Road[] { npc.roads[0], new Road { roadPoint = new List<Transform> { far } } };
+        Player.Self.ThisTF.position = new Vector3(0, 0, -15);
+        Assert.True(Until(() => Living().Length == 3, 3));
+        Assert.All(Living(), e => Assert.True(Vector3.Distance(e.ThisTF.position, far.position) < 4));
+    }
+
+    /// <summary>Issue 24 find 27: a box leaves the box list when the pool takes it back.</summary>
+    [Fact]
+    public void APooledBoxLeavesTheBoxList()
+    {
+        Battle("1-1");
+        Assert.True(Until(() => Living().Length == 3, 3));
+        Enemy box = Living()[0];
+        box.gameObject.SetActive(false);
+        box.enemyType = EnemyType.Box;
+        box.gameObject.SetActive(true);
+        Assert.Contains(box, Data.Self._Boxs);
+        box.gameObject.SetActive(false);
+        Assert.DoesNotContain(box, Data.Self._Boxs);
     }
 }
