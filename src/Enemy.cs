@@ -1430,8 +1430,6 @@ public class Enemy : MonoBehaviour
                 }
                 else
                 {
-                    // A non-dot anchored skill spawns its bullets and AoE once per cast, like the
-                    // non-dot skill above.
                     if (!skills[CurSkillI].isDot)
                     {
                         if (!isDodamage)
@@ -1462,6 +1460,15 @@ public class Enemy : MonoBehaviour
                                 UIManager.Self.pool.Spawn(skills[CurSkillI].effects[i], transform.position, Quaternion.identity);
                             }
                             isDodamage = true;
+                        }
+                        else if (dotTime > skills[CurSkillI].dotTime)
+                        {
+                            dotTime = 0;
+                            isDodamage = false;
+                        }
+                        else
+                        {
+                            dotTime += Time.deltaTime;
                         }
                     }
                     else

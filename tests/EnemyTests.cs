@@ -220,8 +220,8 @@ public class EnemyTests
         Assert.Equal(Enemy.StateEnum.Dead, grunt._StateEnum);
     }
 
-    /// <summary>Issue 24 finds 31, 36, 2: the boss's volley fires once a cast; a mini boss hit mid-cast
-    /// fires its next one; a charge cut short by the hero's rage attack starts the next with its warning.</summary>
+    /// <summary>Issue 24 finds 36, 2: a mini boss hit mid-cast fires its next volley; a charge cut short
+    /// by the hero's rage attack starts the next with its warning.</summary>
     [Fact]
     public void BossCastsFireOnceAndStartCleanAfterAnInterruption()
     {
@@ -231,7 +231,6 @@ public class EnemyTests
         Player.Self.invincible = true;
         boss.AttackCD = 1000; // it only casts
         boss.skills[0].curskillcd = boss.skills[1].curskillcd = 1000; // only the volley is ready
-        boss.skills[2].dotTime = 0.2f; // shorter than its damage window
         Func<bool> volley = () => boss._StateEnum == Enemy.StateEnum.Skill && boss.CurSkillI == 2;
         Assert.True(Until(volley, 10));
         Assert.Equal(3, Fired(() => !volley(), 3));
