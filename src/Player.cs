@@ -3019,8 +3019,8 @@ public class Player : Host
 
             int k = 0;
             // k counts ticks up to dotCount. The loop also stops early as soon as the attack
-            // animation changes.
-            while (CurAnimatorStateInfo.IsName(attackname[CurAttackI]) && k < _Attacks[CurAttackI].dotCount)
+            // animation changes or the chain ends (CurAttackI -1).
+            while (CurAttackI >= 0 && CurAnimatorStateInfo.IsName(attackname[CurAttackI]) && k < _Attacks[CurAttackI].dotCount)
             {
                 if (CurAnimatorStateInfo.IsName(attackname[CurAttackI]))
                 {

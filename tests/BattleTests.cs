@@ -252,6 +252,29 @@ public class BattleTests
     }
 
     [Fact]
+    public void DotSwingsStopTickingWhenTheChainEnds()
+    {
+        Player hero = Battle();
+        Play.Run(1f);
+        Enemy enemy = Quiet();
+        Free(hero);
+        hero.invincible = true;
+        foreach (Player.AttackClass a in hero._Attacks)
+        {
+            a.isDot = true;
+            a.dottime = 0.5f;
+            a.dotCount = 10;
+        }
+        enemy.ThisTF.position = hero.ThisTF.position + Vector3.forward * 2;
+        enemy.distance = 2;
+        int hp = Field<int>(enemy, "CurHp");
+        Tap(enemy.ThisTF.position);
+        Play.Run(4f);
+        Assert.True(Field<int>(enemy, "CurHp") < hp);
+        Play.NoErrors(); // a tick after the chain ended threw (issue 26.34)
+    }
+
+    [Fact]
     public void AutoBattleIsForVipsAndPauseOpensTheSettings()
     {
         Player hero = Battle(() => PlayerPrefs.SetString("isVip", "false"));
