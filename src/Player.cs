@@ -1142,12 +1142,12 @@ public class Player : Host
                     else
                     {
                         // In auto mode a random skill is tried every 10 s of attacking. If it
-                        // lacks MP, the hero makes a plain attack instead. The timer resets once a
-                        // skill is cast.
+                        // lacks MP or is cooling down, the hero makes a plain attack instead. The
+                        // timer resets once a skill is cast.
                         if (autoskillTime > 10f)
                         {
                             int i = Random.Range(0, _playSkill.Length);
-                            if (_playSkill[i].mp <= curMp)
+                            if (_playSkill[i].mp <= curMp && _playSkill[i].curCDtime >= _playSkill[i].skillCD)
                             {
                                 SetSkill(i);
                             }

@@ -305,6 +305,27 @@ public class BattleTests
     }
 
     [Fact]
+    public void AutoBattleSwingsWhileTheChosenSkillCoolsDown()
+    {
+        Player hero = Battle();
+        Play.Run(1f);
+        Enemy enemy = Quiet();
+        hero.invincible = true;
+        enemy.ThisTF.position = hero.ThisTF.position + Vector3.forward * 2;
+        enemy.distance = 2;
+        FightUI.fighUI.autoPlay();
+        foreach (Player.PlaySkill s in hero._playSkill)
+        {
+            s.curCDtime = 0;
+        }
+        typeof(Player).GetField("autoskillTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(hero, 11f); // 10 s of attacking
+        int hp = Field<int>(enemy, "CurHp");
+        Play.Run(3f);
+        Assert.True(Field<int>(enemy, "CurHp") < hp); // the hero stood still in Attack (issue 26.30)
+        Play.NoErrors();
+    }
+
+    [Fact]
     public void EliteChallengesHaveTwoTriesADayAndLoadTheBoss()
     {
         NormalInterface stages = Stages(() =>
