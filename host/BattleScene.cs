@@ -56,6 +56,13 @@ public static partial class SceneBuilders
         cam.AddComponent<Camera>();
         cam.AddComponent<MotionBlur>();
         follow.mainCamera = cam;
+        // The arena limits are on, as a saved battle scene has them, with the markers at the ground's edges.
+        Transform edges = Points("Edge", null, new Vector3(-200, 0, 0), new Vector3(200, 0, 0), new Vector3(0, 0, 200), new Vector3(0, 0, -200));
+        follow.left = edges.GetChild(0).gameObject;
+        follow.right = edges.GetChild(1).gameObject;
+        follow.front = edges.GetChild(2).gameObject;
+        follow.back = edges.GetChild(3).gameObject;
+        follow.limitarrange = true;
 
         PlayerManager manager = SceneKit.Add<PlayerManager>("PlayerManager");
         manager.cameraFollow = follow.gameObject;
@@ -84,6 +91,8 @@ public static partial class SceneBuilders
 
         ui.GamePanelObj = SceneKit.Add<GamePanel>("GamePanel", root).gameObject;
         ui.cuttcamera = SceneKit.Add<Camera>("cuttcamera", root, false);
+        ui.cuttcamera.gameObject.AddComponent<AudioSource>(); // the slicing rage's swipe sounds
+        ui.cuttrial = SceneKit.Add<AudioSource>("cuttrial", root).gameObject;
         ui.BossPanel = new GameObject[10];
         for (int i = 0; i < ui.BossPanel.Length; i++)
         {

@@ -2336,6 +2336,7 @@ public class Player : Host
                 _Animator.Play("Move", -1, 0);
                 _StateEnum = StateEnum.Idle;
                 play3 = false;
+                CameraFollow.follow.limitarrange = true;
             }
         }
     }
@@ -2345,7 +2346,7 @@ public class Player : Host
     Vector3 groundP = Vector3.zero;
     /// <summary>
     /// Class 3 rage lifts the hero to the sky point, waits for a tap and release, then fires at the
-    /// tapped ground point. It is forced to end after 6 s of accumulated time.
+    /// tapped ground point. It is forced to end after 6 s, counted from the start of each rage.
     /// </summary>
     void play5_Violent()
     {
@@ -2447,6 +2448,7 @@ public class Player : Host
                 CameraFollow.follow.willfollow = true;
                 _Animator.Play("Move", -1, 0);
                 _StateEnum = StateEnum.Idle;
+                violentTime = 0;
 
                 SetMoveData();
             }

@@ -197,6 +197,56 @@ public class BattleTests
         Play.NoErrors();
     }
 
+    /// <summary>The hero screen's free trial of hero id (playType id - 1) begun, with a full rage bar.</summary>
+    static Player Trial(int id)
+    {
+        Play.StartReturning();
+        Cover.self.ButtStart();
+        Play.Run(0.1f);
+        MainUI.self.FigureFace.SetActive(true);
+        FigureInterface figure = Play.Find<FigureInterface>();
+        figure.ChangeAtm(id - FigureInterface.atm.id);
+        figure.shiWan();
+        Play.Run(1.5f);
+        Player hero = Player.Self;
+        Free(hero);
+        hero.invincible = true;
+        hero.curViolent = hero.playViolent;
+        return hero;
+    }
+
+    [Fact]
+    public void RagesThatEndNormallyLeaveTheArenaLimitsOnAndTheNextRageWhole()
+    {
+        Player hero = Trial(5); // class 4: the slicing rage
+        Assert.Equal(4, hero.playType);
+        UIManager.Self.VoilentAttack();
+        Until(() => hero._StateEnum == Player.StateEnum.ViolentAttack);
+        for (int i = 0; i < 3 && hero._StateEnum == Player.StateEnum.ViolentAttack; i++)
+        {
+            Until(() => hero._StateEnum != Player.StateEnum.ViolentAttack);
+        }
+        Assert.Equal(Player.StateEnum.Idle, hero._StateEnum);
+        Assert.True(CameraFollow.follow.limitarrange); // left off after the rage (issue 26.37)
+        Play.NoErrors();
+
+        hero = Trial(4); // class 3: lifted up, a tap fires, then the descent
+        Assert.Equal(3, hero.playType);
+        UIManager.Self.VoilentAttack();
+        Until(() => hero._StateEnum == Player.StateEnum.ViolentAttack);
+        Play.Run(1f);
+        hero._Animator.Play("ViolentKeep", -1, 0); // as the animator controller goes on from Violent
+        Play.Run(0.5f);
+        Tap(hero.ThisTF.position + Vector3.forward * 5);
+        Assert.True(hero._Animator.GetCurrentAnimatorStateInfo(0).IsName("ViolentHit"));
+        Play.Run(0.5f);
+        hero._Animator.Play("ViolentDown", -1, 0);
+        Until(() => hero._StateEnum != Player.StateEnum.ViolentAttack);
+        Assert.Equal(Player.StateEnum.Move, hero._StateEnum);
+        Assert.Equal(0f, Field<float>(hero, "violentTime")); // the next rage was cut short (issue 26.23)
+        Play.NoErrors();
+    }
+
     /// <summary>The grunts held still, all but the first sent far off; the first is returned.</summary>
     static Enemy Quiet()
     {
