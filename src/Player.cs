@@ -367,7 +367,10 @@ public class Player : Host
     void OnEnable()
     {
         reviveCount = 0;
-        Self = this;
+        if (!isBattlePlayer)
+        {
+            Self = this;
+        }
         pause = false;
         starttime = Time.time;
         Data.Self.CurComboNum = 0;
@@ -383,7 +386,10 @@ public class Player : Host
         UIManager.Self.violentBar.fillAmount = 0;
         DataInstatiate();
         comboCD = 0;
-        Self = this;
+        if (!isBattlePlayer)
+        {
+            Self = this;
+        }
         scale = ThisTF.transform.localScale; 
         for (int i = 0; i < weapons.Length; i++)
         {

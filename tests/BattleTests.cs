@@ -81,6 +81,17 @@ public class BattleTests
     }
 
     [Fact]
+    public void ADuelPlayerLeavesTheMainHeroInPlace()
+    {
+        Player hero = Battle();
+        Player duel = UIManager.Self.characters[1].GetComponent<Player>();
+        duel.isBattlePlayer = true; // as a duel prefab is set
+        Object.Instantiate(duel.gameObject);
+        duel.isBattlePlayer = false;
+        Assert.Same(hero, Player.Self); // the duel player took it (issue 26.7)
+    }
+
+    [Fact]
     public void StarGatesPowerAndBossPanelsHoldStagesBackAndTheNewPathOpens()
     {
         NormalInterface stages = Stages(() => { PlayerPrefs.SetInt("PassPoint", 15); PlayerPrefs.SetInt("Opened", 14); });
