@@ -119,8 +119,6 @@ public class Pool : MonoBehaviour
         public UINumber UIGetSpawn(Vector3 pos, Quaternion rot, Transform parentTF, bool isRTF)
         {
             UINumber RetObj = UIGetHideTF(isRTF);
-            RetObj.transform.position = pos;
-            RetObj.transform.rotation = rot;
             // With no parent given, the object goes back under the pool's holder, because an
             // earlier caller may have re-parented it.
             if (parentTF == null)
@@ -134,6 +132,10 @@ public class Pool : MonoBehaviour
             {
                 SetParent(RetObj.transform, parentTF, isRTF);
             }
+            // Placed after parenting, as a UI parent keeps local values and would move a world
+            // position set before.
+            RetObj.transform.position = pos;
+            RetObj.transform.rotation = rot;
             // Activated last, after placing and parenting, which also marks it as taken for later
             // searches.
             RetObj.gameObject.SetActive(true);
@@ -143,8 +145,6 @@ public class Pool : MonoBehaviour
         public Slider SliGetSpawn(Vector3 pos, Quaternion rot, Transform parentTF, bool isRTF)
         {
             Slider RetObj = SliGetHideTF(isRTF);
-            RetObj.transform.position = pos;
-            RetObj.transform.rotation = rot;
             if (parentTF == null)
             {
                 if (RetObj.transform.parent != ObjParentTF)
@@ -156,6 +156,8 @@ public class Pool : MonoBehaviour
             {
                 SetParent(RetObj.transform, parentTF, isRTF);
             }
+            RetObj.transform.position = pos;
+            RetObj.transform.rotation = rot;
             RetObj.gameObject.SetActive(true);
             return RetObj;
         }
@@ -163,8 +165,6 @@ public class Pool : MonoBehaviour
         public SkillBullet BulGetSpawn(Vector3 pos, Quaternion rot, Transform parentTF, bool isRTF)
         {
             SkillBullet RetObj = BulGetHideTF(isRTF);
-            RetObj.transform.position = pos;
-            RetObj.transform.rotation = rot;
             if (parentTF == null)
             {
                 if (RetObj.transform.parent != ObjParentTF)
@@ -176,6 +176,8 @@ public class Pool : MonoBehaviour
             {
                 SetParent(RetObj.transform, parentTF, isRTF);
             }
+            RetObj.transform.position = pos;
+            RetObj.transform.rotation = rot;
             RetObj.gameObject.SetActive(true);
             return RetObj;
         }
@@ -183,8 +185,6 @@ public class Pool : MonoBehaviour
         public Transform GetSpawn(Vector3 pos, Quaternion rot, Transform parentTF, bool isRTF)
         {
             Transform RetObj = GetHideTF(isRTF);
-            RetObj.position = pos;
-            RetObj.rotation = rot;
             if (parentTF == null)
             {
                 if (RetObj.transform.parent != ObjParentTF)
@@ -196,6 +196,8 @@ public class Pool : MonoBehaviour
             {
                 SetParent(RetObj, parentTF, isRTF);
             }
+            RetObj.position = pos;
+            RetObj.rotation = rot;
             RetObj.gameObject.SetActive(true);
             return RetObj;
         }
@@ -227,7 +229,7 @@ public class Pool : MonoBehaviour
                 // was destroyed outside the pool lands in the else branch.
                 if (SpawnObjs[CurI])
                 {
-                    if (!SpawnObjs[CurI].activeInHierarchy)
+                    if (!SpawnObjs[CurI].activeSelf)
                     {
                         // CurI moves past the returned slot first, so the next call begins after
                         // it.
@@ -247,7 +249,7 @@ public class Pool : MonoBehaviour
             {
                 if (SpawnObjs[CurI])
                 {
-                    if (!SpawnObjs[CurI].activeInHierarchy)
+                    if (!SpawnObjs[CurI].activeSelf)
                     {
                         CurI++;
                         return SliSpawnObjs[CurI - 1];
@@ -276,7 +278,7 @@ public class Pool : MonoBehaviour
             {
                 if (SpawnObjs[CurI])
                 {
-                    if (!SpawnObjs[CurI].activeInHierarchy)
+                    if (!SpawnObjs[CurI].activeSelf)
                     {
                         CurI++;
                         return UISpawnObjs[CurI - 1];
@@ -294,7 +296,7 @@ public class Pool : MonoBehaviour
             {
                 if (SpawnObjs[CurI])
                 {
-                    if (!SpawnObjs[CurI].activeInHierarchy)
+                    if (!SpawnObjs[CurI].activeSelf)
                     {
                         CurI++;
                         return UISpawnObjs[CurI - 1];
@@ -319,7 +321,7 @@ public class Pool : MonoBehaviour
             {
                 if (SpawnObjs[CurI])
                 {
-                    if (!SpawnObjs[CurI].activeInHierarchy)
+                    if (!SpawnObjs[CurI].activeSelf)
                     {
                         CurI++;
                         return SpawnObjs[CurI - 1].transform;
@@ -337,7 +339,7 @@ public class Pool : MonoBehaviour
             {
                 if (SpawnObjs[CurI])
                 {
-                    if (!SpawnObjs[CurI].activeInHierarchy)
+                    if (!SpawnObjs[CurI].activeSelf)
                     {
                         CurI++;
                         return SpawnObjs[CurI - 1].transform;
@@ -362,7 +364,7 @@ public class Pool : MonoBehaviour
             {
                 if (SpawnObjs[CurI])
                 {
-                    if (!SpawnObjs[CurI].activeInHierarchy)
+                    if (!SpawnObjs[CurI].activeSelf)
                     {
                         CurI++;
                         return BulSpawnObjs[CurI - 1];
@@ -380,7 +382,7 @@ public class Pool : MonoBehaviour
             {
                 if (SpawnObjs[CurI])
                 {
-                    if (!SpawnObjs[CurI].activeInHierarchy)
+                    if (!SpawnObjs[CurI].activeSelf)
                     {
                         CurI++;
                         return BulSpawnObjs[CurI - 1];

@@ -92,6 +92,20 @@ public class BattleTests
     }
 
     [Fact]
+    public void APooledEffectStaysWithTheEnemyItWasPutOnWhileThatEnemyIsHidden()
+    {
+        Battle();
+        Pool pool = UIManager.Self.pool;
+        GameObject effect = pool._Targets[0].Obj;
+        Enemy enemy = Data.Self._Enemys[0];
+        Transform hit = pool.Spawn(effect, enemy.bodyCenter.position, Quaternion.identity); // as a pet's hit effect is put on an enemy
+        hit.SetParent(enemy.bodyCenter);
+        enemy.gameObject.SetActive(false);
+        Assert.NotSame(hit, pool.Spawn(effect, Vector3.zero, Quaternion.identity)); // it was handed out again (issue 26.25)
+        Assert.Same(enemy.bodyCenter, hit.parent);
+    }
+
+    [Fact]
     public void StarGatesPowerAndBossPanelsHoldStagesBackAndTheNewPathOpens()
     {
         NormalInterface stages = Stages(() => { PlayerPrefs.SetInt("PassPoint", 15); PlayerPrefs.SetInt("Opened", 14); });
