@@ -163,8 +163,8 @@ public class SkillBullet : MonoBehaviour
 				{
 					if (Vector3.Distance(Data.Self._Enemys[i].ThisTF.position, transform.position) < boomR)
 					{
-						Data.Self._Enemys[i].SetReceiveAttack(damage, (other.transform.position - transform.position).normalized * force, enemyHurtType, 0, true);
-						UIManager.Self.pool.Spawn(effect, other.transform.position + Vector3.up, Quaternion.identity);
+						Data.Self._Enemys[i].SetReceiveAttack(damage, (Data.Self._Enemys[i].ThisTF.position - transform.position).normalized * force, enemyHurtType, 0, true);
+						UIManager.Self.pool.Spawn(effect, Data.Self._Enemys[i].ThisTF.position + Vector3.up, Quaternion.identity);
 					}
 				}
 
