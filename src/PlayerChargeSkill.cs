@@ -22,7 +22,7 @@ public class PlayerChargeSkill : MonoBehaviour
                 Vector3 Vector3 = transform.position - Data.Self._Enemys[i].ThisTF.position;
                 Vector3.y = 0f;
                 // Pull speed is 6 units per second on the flat plane, because y was zeroed above.
-                Data.Self._Enemys[i].transform.Translate(Vector3.normalized * 6f * Time.deltaTime);
+                Data.Self._Enemys[i].transform.Translate(Vector3.normalized * 6f * Time.deltaTime, Space.World);
                 // Damage ticks once every 60 frames, so the tick rate depends on frame rate: about
                 // once a second at 60 fps.
                 if (Time.frameCount % 60 == 0)
