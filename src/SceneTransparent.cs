@@ -16,17 +16,17 @@ public class SceneTransparent : MonoBehaviour
         // 分散負載，每30帧检查1次
         if (Tool.FrameCount % 30 == 0 && Player.Self.hideobj == false)
         {
-            if (mesh.material != normal)
+            if (mesh.sharedMaterial != normal)
             {
-                mesh.material = normal;
+                mesh.sharedMaterial = normal;
             }
         }
 
         if (Player.Self.mesh && Player.Self.mesh == mesh)
         { 
-            if (mesh.material != transparent)
+            if (mesh.sharedMaterial != transparent)
             {
-                mesh.material = transparent;
+                mesh.sharedMaterial = transparent;
             }
         }
     }
