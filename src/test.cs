@@ -67,7 +67,10 @@ public class test : MonoBehaviour
         if (!notChangeColor)
         {
             m_meshRenderer.material.DOColor(end.GetColor("_Color"), .4f);
+            // Reading material made this copy its own instance, which goes with the copy.
+            Destroy(m_meshRenderer.material, destroyTime);
         }
         Destroy(gameObject, destroyTime);
+        Destroy(mesh, destroyTime);
     }
 }
