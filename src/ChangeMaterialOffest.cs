@@ -10,8 +10,9 @@ public class ChangeMaterialOffest : MonoBehaviour {
 				thisRenderer = GetComponent<Renderer>();
 		}
 		void Update () {
-				// The offset keeps growing by x and y per second, scaled by Time.deltaTime.
-				V2 = new Vector2(V2.x +x * Time.deltaTime,V2.y+y*Time.deltaTime);
+				// The offset keeps growing by x and y per second, in unscaled time when isIgnoreTimeScale is set.
+				float dt = isIgnoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+				V2 = new Vector2(V2.x +x * dt,V2.y+y*dt);
 				// Reading material makes a per-renderer material instance.
 				thisRenderer.material.mainTextureOffset = V2;
 		}
