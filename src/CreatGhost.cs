@@ -24,7 +24,7 @@ public class CreatGhost : MonoBehaviour
         if (Player.Self._StateEnum != Player.StateEnum.Move && Player.Self._StateEnum != Player.StateEnum.LeapAttack)
             return;
 
-        if (ListLength == 0)
+        if (ListLength <= 1)
             return;
 
 
