@@ -14,6 +14,7 @@ public class PlayerSKillMove : MonoBehaviour
     
     private void OnDisable()
     {
+        CancelInvoke("changeRun");
         //关闭画面残影效果
         Camera.main.gameObject.GetComponent<MotionBlur>().enabled = false;
     }
