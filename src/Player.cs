@@ -2101,6 +2101,7 @@ public class Player : Host
 
                 if (curHp <= 0)
                 {
+                    UIManager.Self.playHpSlider.fillAmount = 0;
                     audio.clip = null;
                     audio.Stop();
                     _Animator.Play("Dead", -1, 0);
