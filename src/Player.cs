@@ -367,7 +367,10 @@ public class Player : Host
     void OnEnable()
     {
         reviveCount = 0;
-        Self = this;
+        if (!isBattlePlayer)
+        {
+            Self = this;
+        }
         pause = false;
         starttime = Time.time;
         Data.Self.CurComboNum = 0;
@@ -383,7 +386,10 @@ public class Player : Host
         UIManager.Self.violentBar.fillAmount = 0;
         DataInstatiate();
         comboCD = 0;
-        Self = this;
+        if (!isBattlePlayer)
+        {
+            Self = this;
+        }
         scale = ThisTF.transform.localScale; 
         for (int i = 0; i < weapons.Length; i++)
         {
@@ -1142,12 +1148,12 @@ public class Player : Host
                     else
                     {
                         // In auto mode a random skill is tried every 10 s of attacking. If it
-                        // lacks MP, the hero makes a plain attack instead. The timer resets once a
-                        // skill is cast.
+                        // lacks MP or is cooling down, the hero makes a plain attack instead. The
+                        // timer resets once a skill is cast.
                         if (autoskillTime > 10f)
                         {
                             int i = Random.Range(0, _playSkill.Length);
-                            if (_playSkill[i].mp <= curMp)
+                            if (_playSkill[i].mp <= curMp && _playSkill[i].curCDtime >= _playSkill[i].skillCD)
                             {
                                 SetSkill(i);
                             }
@@ -2095,6 +2101,7 @@ public class Player : Host
 
                 if (curHp <= 0)
                 {
+                    UIManager.Self.playHpSlider.fillAmount = 0;
                     audio.clip = null;
                     audio.Stop();
                     _Animator.Play("Dead", -1, 0);
@@ -2336,6 +2343,7 @@ public class Player : Host
                 _Animator.Play("Move", -1, 0);
                 _StateEnum = StateEnum.Idle;
                 play3 = false;
+                CameraFollow.follow.limitarrange = true;
             }
         }
     }
@@ -2345,7 +2353,7 @@ public class Player : Host
     Vector3 groundP = Vector3.zero;
     /// <summary>
     /// Class 3 rage lifts the hero to the sky point, waits for a tap and release, then fires at the
-    /// tapped ground point. It is forced to end after 6 s of accumulated time.
+    /// tapped ground point. It is forced to end after 6 s, counted from the start of each rage.
     /// </summary>
     void play5_Violent()
     {
@@ -2447,6 +2455,7 @@ public class Player : Host
                 CameraFollow.follow.willfollow = true;
                 _Animator.Play("Move", -1, 0);
                 _StateEnum = StateEnum.Idle;
+                violentTime = 0;
 
                 SetMoveData();
             }
@@ -3019,8 +3028,8 @@ public class Player : Host
 
             int k = 0;
             // k counts ticks up to dotCount. The loop also stops early as soon as the attack
-            // animation changes.
-            while (CurAnimatorStateInfo.IsName(attackname[CurAttackI]) && k < _Attacks[CurAttackI].dotCount)
+            // animation changes or the chain ends (CurAttackI -1).
+            while (CurAttackI >= 0 && CurAnimatorStateInfo.IsName(attackname[CurAttackI]) && k < _Attacks[CurAttackI].dotCount)
             {
                 if (CurAnimatorStateInfo.IsName(attackname[CurAttackI]))
                 {

@@ -81,6 +81,31 @@ public class BattleTests
     }
 
     [Fact]
+    public void ADuelPlayerLeavesTheMainHeroInPlace()
+    {
+        Player hero = Battle();
+        Player duel = UIManager.Self.characters[1].GetComponent<Player>();
+        duel.isBattlePlayer = true; // as a duel prefab is set
+        Object.Instantiate(duel.gameObject);
+        duel.isBattlePlayer = false;
+        Assert.Same(hero, Player.Self); // the duel player took it (issue 26.7)
+    }
+
+    [Fact]
+    public void APooledEffectStaysWithTheEnemyItWasPutOnWhileThatEnemyIsHidden()
+    {
+        Battle();
+        Pool pool = UIManager.Self.pool;
+        GameObject effect = pool._Targets[0].Obj;
+        Enemy enemy = Data.Self._Enemys[0];
+        Transform hit = pool.Spawn(effect, enemy.bodyCenter.position, Quaternion.identity); // as a pet's hit effect is put on an enemy
+        hit.SetParent(enemy.bodyCenter);
+        enemy.gameObject.SetActive(false);
+        Assert.NotSame(hit, pool.Spawn(effect, Vector3.zero, Quaternion.identity)); // it was handed out again (issue 26.25)
+        Assert.Same(enemy.bodyCenter, hit.parent);
+    }
+
+    [Fact]
     public void StarGatesPowerAndBossPanelsHoldStagesBackAndTheNewPathOpens()
     {
         NormalInterface stages = Stages(() => { PlayerPrefs.SetInt("PassPoint", 15); PlayerPrefs.SetInt("Opened", 14); });
@@ -197,6 +222,56 @@ public class BattleTests
         Play.NoErrors();
     }
 
+    /// <summary>The hero screen's free trial of hero id (playType id - 1) begun, with a full rage bar.</summary>
+    static Player Trial(int id)
+    {
+        Play.StartReturning();
+        Cover.self.ButtStart();
+        Play.Run(0.1f);
+        MainUI.self.FigureFace.SetActive(true);
+        FigureInterface figure = Play.Find<FigureInterface>();
+        figure.ChangeAtm(id - FigureInterface.atm.id);
+        figure.shiWan();
+        Play.Run(1.5f);
+        Player hero = Player.Self;
+        Free(hero);
+        hero.invincible = true;
+        hero.curViolent = hero.playViolent;
+        return hero;
+    }
+
+    [Fact]
+    public void RagesThatEndNormallyLeaveTheArenaLimitsOnAndTheNextRageWhole()
+    {
+        Player hero = Trial(5); // class 4: the slicing rage
+        Assert.Equal(4, hero.playType);
+        UIManager.Self.VoilentAttack();
+        Until(() => hero._StateEnum == Player.StateEnum.ViolentAttack);
+        for (int i = 0; i < 3 && hero._StateEnum == Player.StateEnum.ViolentAttack; i++)
+        {
+            Until(() => hero._StateEnum != Player.StateEnum.ViolentAttack);
+        }
+        Assert.Equal(Player.StateEnum.Idle, hero._StateEnum);
+        Assert.True(CameraFollow.follow.limitarrange); // left off after the rage (issue 26.37)
+        Play.NoErrors();
+
+        hero = Trial(4); // class 3: lifted up, a tap fires, then the descent
+        Assert.Equal(3, hero.playType);
+        UIManager.Self.VoilentAttack();
+        Until(() => hero._StateEnum == Player.StateEnum.ViolentAttack);
+        Play.Run(1f);
+        hero._Animator.Play("ViolentKeep", -1, 0); // as the animator controller goes on from Violent
+        Play.Run(0.5f);
+        Tap(hero.ThisTF.position + Vector3.forward * 5);
+        Assert.True(hero._Animator.GetCurrentAnimatorStateInfo(0).IsName("ViolentHit"));
+        Play.Run(0.5f);
+        hero._Animator.Play("ViolentDown", -1, 0);
+        Until(() => hero._StateEnum != Player.StateEnum.ViolentAttack);
+        Assert.Equal(Player.StateEnum.Move, hero._StateEnum);
+        Assert.Equal(0f, Field<float>(hero, "violentTime")); // the next rage was cut short (issue 26.23)
+        Play.NoErrors();
+    }
+
     /// <summary>The grunts held still, all but the first sent far off; the first is returned.</summary>
     static Enemy Quiet()
     {
@@ -252,6 +327,29 @@ public class BattleTests
     }
 
     [Fact]
+    public void DotSwingsStopTickingWhenTheChainEnds()
+    {
+        Player hero = Battle();
+        Play.Run(1f);
+        Enemy enemy = Quiet();
+        Free(hero);
+        hero.invincible = true;
+        foreach (Player.AttackClass a in hero._Attacks)
+        {
+            a.isDot = true;
+            a.dottime = 0.5f;
+            a.dotCount = 10;
+        }
+        enemy.ThisTF.position = hero.ThisTF.position + Vector3.forward * 2;
+        enemy.distance = 2;
+        int hp = Field<int>(enemy, "CurHp");
+        Tap(enemy.ThisTF.position);
+        Play.Run(4f);
+        Assert.True(Field<int>(enemy, "CurHp") < hp);
+        Play.NoErrors(); // a tick after the chain ended threw (issue 26.34)
+    }
+
+    [Fact]
     public void AutoBattleIsForVipsAndPauseOpensTheSettings()
     {
         Player hero = Battle(() => PlayerPrefs.SetString("isVip", "false"));
@@ -278,6 +376,27 @@ public class BattleTests
         Assert.True((hero.ThisTF.position - glided).magnitude < 0.05f); // the paused hero holds still (issue 19.2)
         UIManager.Self.SettingFace.GetComponentInChildren<Button>().onClick.Invoke(); // issue 14.3
         Assert.True(!UIManager.Self.SettingFace.activeSelf && Data.GameRun);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void AutoBattleSwingsWhileTheChosenSkillCoolsDown()
+    {
+        Player hero = Battle();
+        Play.Run(1f);
+        Enemy enemy = Quiet();
+        hero.invincible = true;
+        enemy.ThisTF.position = hero.ThisTF.position + Vector3.forward * 2;
+        enemy.distance = 2;
+        FightUI.fighUI.autoPlay();
+        foreach (Player.PlaySkill s in hero._playSkill)
+        {
+            s.curCDtime = 0;
+        }
+        typeof(Player).GetField("autoskillTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(hero, 11f); // 10 s of attacking
+        int hp = Field<int>(enemy, "CurHp");
+        Play.Run(3f);
+        Assert.True(Field<int>(enemy, "CurHp") < hp); // the hero stood still in Attack (issue 26.30)
         Play.NoErrors();
     }
 
