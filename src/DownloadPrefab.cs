@@ -18,7 +18,7 @@ public class DownloadPrefab : MonoBehaviour
         yield return bundle;
         if (bundle.error != null)
             yield break;
-        Object obj1 = bundle.assetBundle.Load("Scene");
+        Object sceneAsset = bundle.assetBundle.Load("Scene");
         // Unload(false) frees the bundle but keeps assets already loaded from it.
         bundle.assetBundle.Unload(false);
     }
@@ -29,8 +29,8 @@ public class DownloadPrefab : MonoBehaviour
         yield return bundle;
         if (bundle.error != null)
             yield break;
-        Object obj1 = bundle.assetBundle.Load("Scene");
-        yield return Instantiate(obj1);
+        Object sceneAsset = bundle.assetBundle.Load("Scene");
+        yield return Instantiate(sceneAsset);
 		bundle.assetBundle.Unload(false);
 	}
 }

@@ -238,8 +238,8 @@ public class EDAccountFace : MonoBehaviour
         // Exp and Money.
         if (BigBook > 0)
         {
-            int temp1 = PlayerPrefs.GetInt("BigBook");
-            PlayerPrefs.SetInt("BigBook", BigBook + temp1);
+            int savedBigBook = PlayerPrefs.GetInt("BigBook");
+            PlayerPrefs.SetInt("BigBook", BigBook + savedBigBook);
 
             GetValue[i].text = "+" + BigBook.ToString();
             GetImg[i].sprite = BigBookImg;
@@ -249,8 +249,8 @@ public class EDAccountFace : MonoBehaviour
 
         if (SmallBook > 0)
         {
-            int temp2 = PlayerPrefs.GetInt("SmallBook");
-            PlayerPrefs.SetInt("SmallBook", SmallBook + temp2);
+            int savedSmallBook = PlayerPrefs.GetInt("SmallBook");
+            PlayerPrefs.SetInt("SmallBook", SmallBook + savedSmallBook);
 
             GetValue[i].text = "+" + SmallBook.ToString();
             GetImg[i].sprite = SmallBookImg;
@@ -260,8 +260,8 @@ public class EDAccountFace : MonoBehaviour
 
         if (Diamond > 0)   //Diamond
         {
-            int temp5 = PlayerPrefs.GetInt("Diamond");
-            PlayerPrefs.SetInt("Diamond", Diamond + temp5);
+            int savedDiamond = PlayerPrefs.GetInt("Diamond");
+            PlayerPrefs.SetInt("Diamond", Diamond + savedDiamond);
 
             GetValue[i].text = "+" + Diamond.ToString();
             GetImg[i].sprite = DiamondImg;
@@ -275,13 +275,13 @@ public class EDAccountFace : MonoBehaviour
         GetValue[4].text = "+" + Exp.ToString();
         GetValue[5].text = "+" + Money.ToString();
 
-        int temp11 = Loading.ReadEXP(FigureInterface.CurrAtm.name);
-        Loading.SaveEXP(FigureInterface.CurrAtm.name, temp11 + Exp);
+        int savedExp = Loading.ReadEXP(FigureInterface.CurrAtm.name);
+        Loading.SaveEXP(FigureInterface.CurrAtm.name, savedExp + Exp);
 
         FigureInterface.self.Calcuiate (null);
 
-        int temp12 = PlayerPrefs.GetInt("Gold");
-        PlayerPrefs.SetInt("Gold", temp12 + Money);
+        int savedGold = PlayerPrefs.GetInt("Gold");
+        PlayerPrefs.SetInt("Gold", savedGold + Money);
     }
 
     public void ButtSure()

@@ -71,13 +71,11 @@ public class Loading : MonoBehaviour {
     public static int ReadLevel(string Name)
     {
         // A missing key reads as 0. Awake uses level 0 to mean a hero that has never been set up.
-        int level = PlayerPrefs.GetInt(Name + "level");
-        return level;
+        return PlayerPrefs.GetInt(Name + "level");
     }
     public static int ReadEXP(string Name)
     {
-        int EXP = PlayerPrefs.GetInt(Name + "EXP");
-        return EXP;
+        return PlayerPrefs.GetInt(Name + "EXP");
     }
     public static bool ReadisBuy(string Name)
     {
@@ -227,20 +225,20 @@ public class Loading : MonoBehaviour {
     /// <param name="sprite">array</param>
     public void SetImg(int num, Image[] image,Sprite[] sprite)
     {
-        // num2 is the digit count. The most significant digit goes into image[0]. This assumes num
-        // is not negative and that image has at least num2 slots.
-        int num2 = num.ToString().Length;
-        for (int i = 0; i < num2; i++)
+        // digitCount is the digit count. The most significant digit goes into image[0]. This assumes num
+        // is not negative and that image has at least digitCount slots.
+        int digitCount = num.ToString().Length;
+        for (int i = 0; i < digitCount; i++)
         {
 
             // The digit comes from the suffix value divided by 10^(digits left). With 472:
             // "472"/100 = 4, "72"/10 = 7, "2"/1 = 2. A value of 0 shows one "0".
-            image[i].sprite = sprite[int.Parse(num.ToString().Substring(i)) / (int)Mathf.Pow(10, num2 - 1 - i)];
+            image[i].sprite = sprite[int.Parse(num.ToString().Substring(i)) / (int)Mathf.Pow(10, digitCount - 1 - i)];
             image[i].gameObject.SetActive(true);
 
         }
         // Unused digit images are hidden, so shorter numbers do not leave old digits showing.
-        for (int i = num2; i < image.Length; i++)
+        for (int i = digitCount; i < image.Length; i++)
         {
             image[i].gameObject.SetActive(false);
         }
@@ -292,12 +290,12 @@ public class Loading : MonoBehaviour {
         {
             // Each entry is giftId_faceId_times_probability. specialGiftBox must already hold at
             // least as many slots as there are entries.
-            string[] s = SpecialGiftBox[i].Split('_');
+            string[] fields = SpecialGiftBox[i].Split('_');
             specialGiftBox[i] = new SpecialGiftBoxData();
-            specialGiftBox[i].giftId = int.Parse(s[0]);
-            specialGiftBox[i].faceId = int.Parse(s[1]);
-            specialGiftBox[i].times = int.Parse(s[2]);
-            specialGiftBox[i].probability = int.Parse(s[3]);
+            specialGiftBox[i].giftId = int.Parse(fields[0]);
+            specialGiftBox[i].faceId = int.Parse(fields[1]);
+            specialGiftBox[i].times = int.Parse(fields[2]);
+            specialGiftBox[i].probability = int.Parse(fields[3]);
         }
 
         Debug.Log(specialGiftBox.Length);

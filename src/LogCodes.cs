@@ -1,4 +1,4 @@
-// Stand-in for the game's PageType, ConsumType and ConsumPath log codes, missing from the sources (issue 4).
+// Stand-in for the game's PageType, ConsumType and ConsumPath log codes, missing from the sources.
 /// <summary>
 /// PageLog.type of a jump from a small panel to a page (as LvUpInterface logs its one-key max).
 /// </summary>

@@ -75,8 +75,7 @@ public class PageLog
 public class Logment:MonoBehaviour
 {
     /// <summary>
-    /// Log type codes passed to initLogT and sendLogT; 4 is skipped, and the set methods pass the
-    /// numbers directly rather than these names.
+    /// Log type codes passed to initLogT and sendLogT; 4 is skipped.
     /// </summary>
     public enum LogParam
     {
@@ -127,7 +126,7 @@ public class Logment:MonoBehaviour
         if (Application.platform == RuntimePlatform.Android)
         {
             // The type passed to initLogT must match the type passed to sendLogT, here DEATH_TYPE.
-            mJavaClass.CallStatic("initLogT", new object[]{1});
+            mJavaClass.CallStatic("initLogT", new object[]{(int)LogParam.DEATH_TYPE});
             mJavaClass.CallStatic("setDeathScore", new object[]{deathlog.score});
             mJavaClass.CallStatic("setDeathDistance", new object[]{ deathlog.distance });
             // capterLevel is sent as the road name and hard as the path.
@@ -142,7 +141,7 @@ public class Logment:MonoBehaviour
             mJavaClass.CallStatic("setDeathGameTime", new object[]{ deathlog.capterTime });
             mJavaClass.CallStatic("setDeathPath", new object[]{ deathlog.hard });
             mJavaClass.CallStatic("setDeathHeroId", new object[]{ deathlog.heroProperty });
-            mJavaClass.CallStatic("sendLogT", new object[]{1, string.Empty});
+            mJavaClass.CallStatic("sendLogT", new object[]{(int)LogParam.DEATH_TYPE, string.Empty});
         }
     }
 
@@ -153,7 +152,7 @@ public class Logment:MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            mJavaClass.CallStatic("initLogT", new object[]{2});
+            mJavaClass.CallStatic("initLogT", new object[]{(int)LogParam.CONSUME_TYPE});
             mJavaClass.CallStatic("setConsumeItemId", new object[]{ consumelog.itemID });
             mJavaClass.CallStatic("setConsumeDistance", new object[]{ consumelog.capterLevel });
             mJavaClass.CallStatic("setConsumeMaxLevel", new object[]{ consumelog.capterMaxLevel });
@@ -161,7 +160,7 @@ public class Logment:MonoBehaviour
             mJavaClass.CallStatic("setConsumeDiamondNum", new object[]{ consumelog.consumeDiamond });
             mJavaClass.CallStatic("setConsumeHeroId", new object[]{ consumelog.consumeItem });
             mJavaClass.CallStatic("setConsumePath", new object[]{ consumelog.uiPos });
-            mJavaClass.CallStatic("sendLogT", new object[]{2, string.Empty});
+            mJavaClass.CallStatic("sendLogT", new object[]{(int)LogParam.CONSUME_TYPE, string.Empty});
         }
     }
 
@@ -172,14 +171,14 @@ public class Logment:MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            mJavaClass.CallStatic("initLogT", new object[]{3});
+            mJavaClass.CallStatic("initLogT", new object[]{(int)LogParam.CHARGE_TYPE});
             mJavaClass.CallStatic("setChargeMoney", new object[]{ chargelog.chargeCnt });
             mJavaClass.CallStatic("setChargeId", new object[]{ chargelog.sdkId });
             mJavaClass.CallStatic("setChargeLevel", new object[]{ chargelog.capterLevel });
             mJavaClass.CallStatic("setChargeMaxLevel", new object[]{ chargelog.capterMaxLevel });
             mJavaClass.CallStatic("setChargeHeroId", new object[]{ chargelog.consumeItem });
             mJavaClass.CallStatic("setChargePath", new object[]{ chargelog.uiPos });
-            mJavaClass.CallStatic("sendLogT", new object[]{3 , string.Empty});
+            mJavaClass.CallStatic("sendLogT", new object[]{(int)LogParam.CHARGE_TYPE, string.Empty});
         }
     }
 
@@ -190,12 +189,12 @@ public class Logment:MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            mJavaClass.CallStatic("initLogT", new object[] { 8 });
+            mJavaClass.CallStatic("initLogT", new object[] { (int)LogParam.PAGE_TYPE });
             mJavaClass.CallStatic("setPageType", new object[] { pageLog.type });
             mJavaClass.CallStatic("setPageFrom", new object[] { pageLog.OriPage });
             mJavaClass.CallStatic("setPageTo", new object[] {pageLog.GoalPage});
             mJavaClass.CallStatic("setPageRemark", new object[] {pageLog.remark});
-            mJavaClass.CallStatic("sendLogT", new object[] { 8, string.Empty });
+            mJavaClass.CallStatic("sendLogT", new object[] { (int)LogParam.PAGE_TYPE, string.Empty });
         }
     }
 }

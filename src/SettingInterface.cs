@@ -1,4 +1,4 @@
-// Stand-in for the game's SettingInterface, missing from the sources (issue 4).
+// Stand-in for the game's SettingInterface, missing from the sources.
 using UnityEngine;
 
 /// <summary>

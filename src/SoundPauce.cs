@@ -1,4 +1,4 @@
-// Stand-in for the game's SoundPauce, missing from the sources (issue 4).
+// Stand-in for the game's SoundPauce, missing from the sources.
 /// <summary>
 /// Set while a screen has the sound paused.
 /// </summary>
