@@ -28,8 +28,7 @@ public static partial class SceneBuilders
         }
         foreach (string name in names)
         {
-            string scene = name;
-            Engine.RegisterScene(scene, () => BuildBattle(scene));
+            Engine.RegisterScene(name, () => BuildBattle(name));
         }
     }
 

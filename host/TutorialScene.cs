@@ -77,7 +77,7 @@ public static partial class SceneBuilders
     /// <summary>
     /// A first run reaches the tutorial without ever opening the hero face, whose Calcuiate sets the
     /// hero the battle spawns and its stats (FigureInterface.CurrAtm): the first hero at its level
-    /// (local stand-in until the UI scene computes it; see the report).
+    /// (local stand-in until the UI scene computes it).
     /// </summary>
     static void FirstHero()
     {

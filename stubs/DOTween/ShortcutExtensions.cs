@@ -9,13 +9,13 @@ namespace DG.Tweening
     {
         static readonly System.Random random = new System.Random();
 
-        static Vector3 V3(Vector3 s, Vector3 e, float t, bool snapping)
+        static Vector3 LerpVector(Vector3 s, Vector3 e, float t, bool snapping)
         {
             Vector3 v = new Vector3(s.x + (e.x - s.x) * t, s.y + (e.y - s.y) * t, s.z + (e.z - s.z) * t);
             return snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
         }
 
-        static float F(float s, float e, float t)
+        static float LerpUnclamped(float s, float e, float t)
         {
             return s + (e - s) * t;
         }
@@ -27,7 +27,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () =>
             {
                 Vector3 s = target.position;
-                return t => target.position = V3(s, endValue, t, snapping);
+                return t => target.position = LerpVector(s, endValue, t, snapping);
             });
         }
 
@@ -36,7 +36,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () =>
             {
                 Vector3 s = target.localPosition;
-                return t => target.localPosition = V3(s, endValue, t, snapping);
+                return t => target.localPosition = LerpVector(s, endValue, t, snapping);
             });
         }
 
@@ -48,7 +48,7 @@ namespace DG.Tweening
                 return t =>
                 {
                     Vector3 p = target.localPosition;
-                    p.x = snapping ? (float)Math.Round(F(s, endValue, t)) : F(s, endValue, t);
+                    p.x = snapping ? (float)Math.Round(LerpUnclamped(s, endValue, t)) : LerpUnclamped(s, endValue, t);
                     target.localPosition = p;
                 };
             });
@@ -62,7 +62,7 @@ namespace DG.Tweening
                 return t =>
                 {
                     Vector3 p = target.localPosition;
-                    p.y = snapping ? (float)Math.Round(F(s, endValue, t)) : F(s, endValue, t);
+                    p.y = snapping ? (float)Math.Round(LerpUnclamped(s, endValue, t)) : LerpUnclamped(s, endValue, t);
                     target.localPosition = p;
                 };
             });
@@ -73,7 +73,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () =>
             {
                 Vector3 s = target.localScale;
-                return t => target.localScale = V3(s, endValue, t, false);
+                return t => target.localScale = LerpVector(s, endValue, t, false);
             });
         }
 
@@ -101,7 +101,7 @@ namespace DG.Tweening
             {
                 Vector3 s = target.eulerAngles;
                 Vector3 e = RotateEnd(s, endValue, mode);
-                return t => target.eulerAngles = V3(s, e, t, false);
+                return t => target.eulerAngles = LerpVector(s, e, t, false);
             });
         }
 
@@ -111,7 +111,7 @@ namespace DG.Tweening
             {
                 Vector3 s = target.localEulerAngles;
                 Vector3 e = RotateEnd(s, endValue, mode);
-                return t => target.localEulerAngles = V3(s, e, t, false);
+                return t => target.localEulerAngles = LerpVector(s, e, t, false);
             });
         }
 
@@ -137,7 +137,7 @@ namespace DG.Tweening
                     while (i < lengths.Length - 1 && d > lengths[i])
                         d -= lengths[i++];
                     if (lengths.Length > 0)
-                        target.localPosition = V3(points[i], points[i + 1], lengths[i] > 0 ? d / lengths[i] : 1, false);
+                        target.localPosition = LerpVector(points[i], points[i + 1], lengths[i] > 0 ? d / lengths[i] : 1, false);
                 };
             });
         }
@@ -152,7 +152,7 @@ namespace DG.Tweening
                 {
                     float k = strength * (1 - t);
                     Vector3 o = new Vector3(Rand() * k, Rand() * k, Rand() * k);
-                    target.localPosition = V3(s, s + o, 1, snapping);
+                    target.localPosition = LerpVector(s, s + o, 1, snapping);
                 };
             }).SetEase(Ease.Linear);
         }
@@ -169,7 +169,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () =>
             {
                 Vector3 s = target.anchoredPosition3D;
-                return t => target.anchoredPosition3D = V3(s, endValue, t, snapping);
+                return t => target.anchoredPosition3D = LerpVector(s, endValue, t, snapping);
             });
         }
 
@@ -180,7 +180,7 @@ namespace DG.Tweening
                 Vector2 s = target.sizeDelta;
                 return t =>
                 {
-                    Vector3 v = V3(new Vector3(s.x, s.y, 0), new Vector3(endValue.x, endValue.y, 0), t, snapping);
+                    Vector3 v = LerpVector(new Vector3(s.x, s.y, 0), new Vector3(endValue.x, endValue.y, 0), t, snapping);
                     target.sizeDelta = new Vector2(v.x, v.y);
                 };
             });
@@ -193,7 +193,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () =>
             {
                 float s = target.fieldOfView;
-                return t => target.fieldOfView = F(s, endValue, t);
+                return t => target.fieldOfView = LerpUnclamped(s, endValue, t);
             });
         }
 
@@ -204,7 +204,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () =>
             {
                 Color s = target.color;
-                return t => target.color = new Color(F(s.r, endValue.r, t), F(s.g, endValue.g, t), F(s.b, endValue.b, t), F(s.a, endValue.a, t));
+                return t => target.color = new Color(LerpUnclamped(s.r, endValue.r, t), LerpUnclamped(s.g, endValue.g, t), LerpUnclamped(s.b, endValue.b, t), LerpUnclamped(s.a, endValue.a, t));
             });
         }
 
@@ -213,7 +213,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () =>
             {
                 Vector4 s = target.GetVector(property);
-                return t => target.SetVector(property, new Vector4(F(s.x, endValue.x, t), F(s.y, endValue.y, t), F(s.z, endValue.z, t), F(s.w, endValue.w, t)));
+                return t => target.SetVector(property, new Vector4(LerpUnclamped(s.x, endValue.x, t), LerpUnclamped(s.y, endValue.y, t), LerpUnclamped(s.z, endValue.z, t), LerpUnclamped(s.w, endValue.w, t)));
             });
         }
 
@@ -222,7 +222,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () =>
             {
                 Vector2 s = target.mainTextureOffset;
-                return t => target.mainTextureOffset = new Vector2(F(s.x, endValue.x, t), F(s.y, endValue.y, t));
+                return t => target.mainTextureOffset = new Vector2(LerpUnclamped(s.x, endValue.x, t), LerpUnclamped(s.y, endValue.y, t));
             });
         }
 
@@ -236,7 +236,7 @@ namespace DG.Tweening
                 return t =>
                 {
                     Color c = target.color;
-                    c.a = F(s, endValue, t);
+                    c.a = LerpUnclamped(s, endValue, t);
                     target.color = c;
                 };
             });
@@ -247,7 +247,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () =>
             {
                 float s = target.fillAmount;
-                return t => target.fillAmount = F(s, endValue, t);
+                return t => target.fillAmount = LerpUnclamped(s, endValue, t);
             });
         }
 
@@ -256,7 +256,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () =>
             {
                 float s = target.value;
-                return t => target.value = snapping ? (float)Math.Round(F(s, endValue, t)) : F(s, endValue, t);
+                return t => target.value = snapping ? (float)Math.Round(LerpUnclamped(s, endValue, t)) : LerpUnclamped(s, endValue, t);
             });
         }
 

@@ -17,24 +17,24 @@ namespace UnityEngine
         public float volume = 1;
         private bool playing;
         private bool paused;
-        private float t;
+        private float _time;
 
         public bool isPlaying { get { return playing && !paused; } }
 
-        public float time { get { return t; } set { t = value; } }
+        public float time { get { return _time; } set { _time = value; } }
 
         public void Play()
         {
             playing = clip != null;
             paused = false;
-            t = 0;
+            _time = 0;
         }
 
         public void Stop()
         {
             playing = false;
             paused = false;
-            t = 0;
+            _time = 0;
         }
 
         public void Pause()
@@ -53,12 +53,12 @@ namespace UnityEngine
                 Stop();
                 return;
             }
-            t += dt;
-            if (t >= clip.length)
+            _time += dt;
+            if (_time >= clip.length)
             {
                 if (loop)
                 {
-                    t = clip.length > 0 ? t % clip.length : 0;
+                    _time = clip.length > 0 ? _time % clip.length : 0;
                 }
                 else
                 {

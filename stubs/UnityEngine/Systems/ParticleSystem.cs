@@ -9,11 +9,11 @@ namespace UnityEngine
         public bool playOnAwake = true;
         private bool playing;
         private bool paused;
-        private float t;
+        private float _time;
 
         public bool isPlaying { get { return playing && !paused; } }
 
-        public float time { get { return t; } }
+        public float time { get { return _time; } }
 
         public void Play(bool withChildren = true)
         {
@@ -21,7 +21,7 @@ namespace UnityEngine
             {
                 if (!p.playing)
                 {
-                    p.t = 0;
+                    p._time = 0;
                 }
                 p.playing = true;
                 p.paused = false;
@@ -68,7 +68,7 @@ namespace UnityEngine
             {
                 if (restart)
                 {
-                    p.t = 0;
+                    p._time = 0;
                 }
                 p.playing = true;
                 p.paused = false;
@@ -83,8 +83,8 @@ namespace UnityEngine
             {
                 return;
             }
-            t += dt;
-            if (!loop && t >= duration)
+            _time += dt;
+            if (!loop && _time >= duration)
             {
                 playing = false;
             }

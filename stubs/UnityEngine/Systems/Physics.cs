@@ -137,13 +137,13 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        private Vector3 v;
+        private Vector3 _velocity;
         private bool kinematic;
         public bool useGravity = true;
         public float mass = 1;
         public float drag;
 
-        public Vector3 velocity { get { return v; } set { v = value; } }
+        public Vector3 velocity { get { return _velocity; } set { _velocity = value; } }
 
         // A body made kinematic loses its velocity, as PhysX clears it.
         public bool isKinematic
@@ -154,7 +154,7 @@ namespace UnityEngine
                 kinematic = value;
                 if (value)
                 {
-                    v = Vector3.zero;
+                    _velocity = Vector3.zero;
                 }
             }
         }
@@ -168,10 +168,10 @@ namespace UnityEngine
             float m = mass > 0 ? mass : 1;
             switch (mode)
             {
-                case ForceMode.Force: v += force * (Time.fixedDeltaTime / m); break;
-                case ForceMode.Acceleration: v += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: v += force / m; break;
-                default: v += force; break;
+                case ForceMode.Force: _velocity += force * (Time.fixedDeltaTime / m); break;
+                case ForceMode.Acceleration: _velocity += force * Time.fixedDeltaTime; break;
+                case ForceMode.Impulse: _velocity += force / m; break;
+                default: _velocity += force; break;
             }
         }
 
@@ -181,10 +181,10 @@ namespace UnityEngine
             {
                 return;
             }
-            transform.position += v * dt;
+            transform.position += _velocity * dt;
             if (drag > 0)
             {
-                v *= Math.Max(0f, 1f - drag * dt);
+                _velocity *= Math.Max(0f, 1f - drag * dt);
             }
         }
     }
@@ -273,7 +273,7 @@ namespace UnityEngine
             return new Vector3[] { r * new Vector3(1, 0, 0), r * new Vector3(0, 1, 0), r * new Vector3(0, 0, 1) };
         }
 
-        private static float[] F(Vector3 v)
+        private static float[] ToFloats(Vector3 v)
         {
             return new float[] { v.x, v.y, v.z };
         }
@@ -297,7 +297,7 @@ namespace UnityEngine
                 return true;
             }
             Quaternion inv = Quaternion.Inverse(s.R);
-            float[] lo = F(inv * (o - s.C)), ld = F(inv * d), e = F(s.E);
+            float[] lo = ToFloats(inv * (o - s.C)), ld = ToFloats(inv * d), e = ToFloats(s.E);
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
             int axis = -1;
             float sign = 0;
@@ -347,7 +347,7 @@ namespace UnityEngine
                 return BoxBox(a, b);
             }
             Shape box = a.Box ? a : b, sph = a.Box ? b : a;
-            float[] p = F(Quaternion.Inverse(box.R) * (sph.C - box.C)), e = F(box.E);
+            float[] p = ToFloats(Quaternion.Inverse(box.R) * (sph.C - box.C)), e = ToFloats(box.E);
             float d2 = 0;
             for (int i = 0; i < 3; i++)
             {
@@ -361,7 +361,7 @@ namespace UnityEngine
         private static bool BoxBox(Shape a, Shape b)
         {
             Vector3[] aa = Axes(a.R), ba = Axes(b.R);
-            float[] ae = F(a.E), be = F(b.E);
+            float[] ae = ToFloats(a.E), be = ToFloats(b.E);
             List<Vector3> tests = new List<Vector3>(aa);
             tests.AddRange(ba);
             foreach (Vector3 x in aa)
