@@ -47,17 +47,17 @@ public class CreatGhost : MonoBehaviour
                 ghostPoints.Add(temp);
 
                 curListLength++;
-                Animator fmg = go.GetComponent<Animator>();
+                Animator ghostAnimator = go.GetComponent<Animator>();
                 switch (Player.Self._StateEnum)
                 {
                     case Player.StateEnum.Move:
                         break;
                     case Player.StateEnum.LeapAttack:
-                        fmg.SetBool("IsLeapAttack", true);
+                        ghostAnimator.SetBool("IsLeapAttack", true);
                         // Starts the ghost's LeapAttack clip at the normalized time of the
                         // player's current animator transition.
-                        fmg.Play("LeapAttack", -1, Player.Self.GetComponentInChildren<Animator>().GetAnimatorTransitionInfo(0).normalizedTime);
-                        fmg.speed = 1000;
+                        ghostAnimator.Play("LeapAttack", -1, Player.Self.GetComponentInChildren<Animator>().GetAnimatorTransitionInfo(0).normalizedTime);
+                        ghostAnimator.speed = 1000;
                         break;
                 }
             }

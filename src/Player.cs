@@ -788,19 +788,19 @@ public class Player : Host
         {
             if (NpcWave.npcWave.leveType != LevelType.Newerguide)
             {
-                int pp = 0;
-                // The loop stops at the first on-screen enemy, so pp is only ever 0 or 1.
+                int onScreenCount = 0;
+                // The loop stops at the first on-screen enemy, so onScreenCount is only ever 0 or 1.
                 for (int i = 0; i < Data.Self._Enemys.Count; i++)
                 {
                     if (Data.Self._Enemys[i].inScreen)
                     {
-                        pp += 1;
+                        onScreenCount += 1;
                         break;
                     }
                 }
                 // The arrow points at the first enemy only when none are on screen. In endless
                 // mode it points at the exit door instead.
-                if (pp == 0 && Data.Self._Enemys.Count > 0)
+                if (onScreenCount == 0 && Data.Self._Enemys.Count > 0)
                 {
                     showDir();
                 }
@@ -1899,7 +1899,7 @@ public class Player : Host
             {
                 return;
             }
-            Vector2 v = Input.mousePosition - (Vector3)clickPoint;
+            Vector2 v = Input.mousePosition - clickPoint;
             // A hold that stays within 50 px of the press point for more than 0.25 s enters
             // WaitHeavyHit and starts filling the charge bar.
             if (v.magnitude < 50)
@@ -1961,9 +1961,9 @@ public class Player : Host
             {
                 if ((Time.time - clickTime) < 0.8f)
                 {
-                    Vector3 v3 = (Vector3)Input.mousePosition - (Vector3)clickPoint;
+                    Vector3 v3 = Input.mousePosition - clickPoint;
                     JumpDirect = new Vector3(v3.x, 0, v3.y);
-                    MoveDirect = new Vector3((Input.mousePosition - (Vector3)clickPoint).x, 0, (Input.mousePosition - (Vector3)clickPoint).y);
+                    MoveDirect = new Vector3((Input.mousePosition - clickPoint).x, 0, (Input.mousePosition - clickPoint).y);
                     TargetTF = GetEnemyInComboAttack();
                     if (!TargetTF)
                     {
@@ -2766,9 +2766,7 @@ public class Player : Host
     /// </summary>
     public float GetDistanceDisBody(Transform targetTF, float targetBodyRadius)
     {
-        float Distance = Vector3.Distance(targetTF.position, ThisTF.position) - targetBodyRadius;
-
-        return Distance;
+        return Vector3.Distance(targetTF.position, ThisTF.position) - targetBodyRadius;
     }
 
     int CurWeaponI;

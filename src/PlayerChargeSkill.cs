@@ -19,10 +19,10 @@ public class PlayerChargeSkill : MonoBehaviour
         {
             if (Vector3.Distance(transform.position, Data.Self._Enemys[i].ThisTF.position) < radius && Data.Self._Enemys[i]._StateEnum != Enemy.StateEnum.Dead)
             {
-                Vector3 Vector3 = transform.position - Data.Self._Enemys[i].ThisTF.position;
-                Vector3.y = 0f;
+                Vector3 toCentre = transform.position - Data.Self._Enemys[i].ThisTF.position;
+                toCentre.y = 0f;
                 // Pull speed is 6 units per second on the flat plane, because y was zeroed above.
-                Data.Self._Enemys[i].transform.Translate(Vector3.normalized * 6f * Time.deltaTime, Space.World);
+                Data.Self._Enemys[i].transform.Translate(toCentre.normalized * 6f * Time.deltaTime, Space.World);
                 // Damage ticks once every 60 frames, so the tick rate depends on frame rate: about
                 // once a second at 60 fps.
                 if (Time.frameCount % 60 == 0)
@@ -44,9 +44,9 @@ public class PlayerChargeSkill : MonoBehaviour
         {
             if (Vector3.Distance(transform.position, Data.Self._Enemys[i].ThisTF.position) < radius && Data.Self._Enemys[i]._StateEnum != Enemy.StateEnum.Dead)
             {
-                Vector3 Vector3 = transform.position - Data.Self._Enemys[i].ThisTF.position;
-                Vector3.y = 0f;
-                Data.Self._Enemys[i].SetReceiveAttack(Player.Self._HeavyAttack.damage, -Vector3.normalized * 60f, EnemyHurtType.flyToDown, 0, false);
+                Vector3 toCentre = transform.position - Data.Self._Enemys[i].ThisTF.position;
+                toCentre.y = 0f;
+                Data.Self._Enemys[i].SetReceiveAttack(Player.Self._HeavyAttack.damage, -toCentre.normalized * 60f, EnemyHurtType.flyToDown, 0, false);
             }
         }
     }

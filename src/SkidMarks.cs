@@ -80,10 +80,10 @@ public class SkidMarks : MonoBehaviour
         {
             markSection lastMarkSection = skidmarks[lastIndex % maxMarks];
             //计算长度与方向
-            Vector3 pos1 = markSection.pos - lastMarkSection.pos;
+            Vector3 dir = markSection.pos - lastMarkSection.pos;
             // Width runs across the direction of travel. If the new point equals the last one, the
             // cross product is zero and the section gets zero width.
-            Vector3 tangent = Vector3.Cross(pos1, normal).normalized;
+            Vector3 tangent = Vector3.Cross(dir, normal).normalized;
             //根据宽度设定顶点位置
             markSection.posl = markSection.pos + tangent * markWidth * 0.5f;
             markSection.posr = markSection.pos - tangent * markWidth * 0.5f;

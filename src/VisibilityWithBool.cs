@@ -1,4 +1,4 @@
-// Stand-in for the game's KV.VisibilityWithBool inspector attribute, missing from the sources (issue 4).
+// Stand-in for the game's KV.VisibilityWithBool inspector attribute, missing from the sources.
 namespace KV
 {
     /// <summary>

@@ -69,7 +69,6 @@ public class lookdraw : MonoBehaviour {
         mFrameCount++;
         {
             long now;
-            long diff;
             
             DateTime t = DateTime.Now;
             now = TickToMilliSec(t.Ticks);
@@ -79,8 +78,7 @@ public class lookdraw : MonoBehaviour {
                 mLastFrameTime = TickToMilliSec(System.DateTime.Now.Ticks);
             if (now - mLastFrameTime >= 1000)
             {
-                diff = (long)(mFrameCount * 1.0f / ((now - mLastFrameTime) / 1000.0f));
-                mLastFps = diff;
+                mLastFps = (long)(mFrameCount * 1.0f / ((now - mLastFrameTime) / 1000.0f));
                 mFrameCount = 0;
                 mLastFrameTime = now;
             }

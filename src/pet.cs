@@ -146,14 +146,14 @@ public class pet : MonoBehaviour
         else
         {
             temptime += Time.deltaTime;
-            Vector3 target = targetPosition - transform.position;
+            Vector3 targetV = targetPosition - transform.position;
             if (limitY)
             {
-                target.y = 0;
+                targetV.y = 0;
             }
             // A lerp factor of 30×delta reaches 1 at about 33 ms, so turning is close to instant
             // at normal frame rates.
-            transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(target), Tool.DeltaTime * 30);
+            transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(targetV), Tool.DeltaTime * 30);
 
             transform.Translate(Vector3.forward * speed * Tool.DeltaTime);
             if (Vector3.Distance(targetPosition, transform.position) < 3f) {

@@ -48,20 +48,20 @@ public class test : MonoBehaviour
         mesh.name = "test2";        
         m_skinnedMeshRenderer.BakeMesh(mesh);
 
-        GameObject gameObject = new GameObject("test2");
-        gameObject.name = "test2";
-        gameObject.layer = 11;
-        gameObject.transform.position = this.transform.position;
-        gameObject.transform.rotation = this.transform.rotation;
+        GameObject copy = new GameObject("test2");
+        copy.name = "test2";
+        copy.layer = 11;
+        copy.transform.position = this.transform.position;
+        copy.transform.rotation = this.transform.rotation;
 
         // preGo is replaced only after the copy it holds has been destroyed.
         if (!preGo)
         {
-            preGo = gameObject;
+            preGo = copy;
         }
-        MeshFilter m_meshFilter = gameObject.AddComponent<MeshFilter>();
+        MeshFilter m_meshFilter = copy.AddComponent<MeshFilter>();
         m_meshFilter.mesh = mesh;
-        MeshRenderer m_meshRenderer = gameObject.AddComponent<MeshRenderer>();
+        MeshRenderer m_meshRenderer = copy.AddComponent<MeshRenderer>();
         m_meshRenderer.material = material;
 
         if (!notChangeColor)
@@ -70,7 +70,7 @@ public class test : MonoBehaviour
             // Reading material made this copy its own instance, which goes with the copy.
             Destroy(m_meshRenderer.material, destroyTime);
         }
-        Destroy(gameObject, destroyTime);
+        Destroy(copy, destroyTime);
         Destroy(mesh, destroyTime);
     }
 }
