@@ -11,7 +11,7 @@ public class CrashSKill : MonoBehaviour {
     private int currush;//当前穿刺次数
     private Transform target;
     public float speed;
-    private float temprun;//当前穿刺时间
+    private float currushtime;//当前穿刺时间
     public test trace;
     public GameObject rusheffect;
     private float delayTime=0;
@@ -72,9 +72,9 @@ public class CrashSKill : MonoBehaviour {
                 }
                 else
                 {
-                    if (temprun <= t)
+                    if (currushtime <= t)
                     {
-                        temprun += Time.deltaTime;
+                        currushtime += Time.deltaTime;
                         // Translate works in the boss's local space, so it moves along its facing
                         // at speed units per second.
                         enemy.transform.Translate(Vector3.forward * speed * Time.deltaTime);
@@ -83,13 +83,13 @@ public class CrashSKill : MonoBehaviour {
                     {
                         isRush = false;
                         currush++;
-                        temprun = 0;
+                        currushtime = 0;
                         enemy._Animator.Play("crashPre",-1,0);
-                        Vector3 dis =Player.Self.ThisTF.position-enemy.ThisTF.position;
+                        Vector3 toPlayer =Player.Self.ThisTF.position-enemy.ThisTF.position;
                         // Dropping y keeps the boss upright when turning toward a player at
                         // another height.
-                        dis.y = 0;
-                        enemy.transform.rotation = Quaternion.LookRotation(dis);
+                        toPlayer.y = 0;
+                        enemy.transform.rotation = Quaternion.LookRotation(toPlayer);
                         skillshowPre.SetActive(true);
                         rush.SetActive(false);
                     }
@@ -117,11 +117,11 @@ public class CrashSKill : MonoBehaviour {
         delayTime = 0;
             currush = 0;
         isRush = false;
-        temprun = 0;
+        currushtime = 0;
         currushpre = 0;
-        Vector3 dis = Player.Self.ThisTF.position - enemy.ThisTF.position;
-        dis.y = 0;
-        enemy.transform.rotation = Quaternion.LookRotation(dis);
+        Vector3 toPlayer = Player.Self.ThisTF.position - enemy.ThisTF.position;
+        toPlayer.y = 0;
+        enemy.transform.rotation = Quaternion.LookRotation(toPlayer);
         // The boss collider stays off during the skill; every exit branch turns it back on.
         enemy.GetComponent<Collider>().enabled = false;
         trace.enabled = true;

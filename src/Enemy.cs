@@ -144,10 +144,10 @@ public class Enemy : MonoBehaviour
     public float GuarderTime;
     public float distance;
     public float stopDistance;
-    private float tempTime;
+    private float clipTime;
     private float curskillTime;
     private float curmp;
-    private float tempDistance;
+    private float targetDistance;
     private Vector3 hideMoveDir;
     public float hideTime;
     private float curHidetime;
@@ -478,14 +478,14 @@ public class Enemy : MonoBehaviour
                 if (show && CurHp > 0)
                 {
                     var point = Camera.main.WorldToScreenPoint(head.position + Vector3.up * 1.5f);
-                    var dir = UIManager.Self.UICamera.ScreenToWorldPoint(point);
+                    var uiPos = UIManager.Self.UICamera.ScreenToWorldPoint(point);
                     if (!bloodUI)
                     {
                         bloodUI = UIManager.Self.pool.SliSpawn(bloodPfe, Vector3.zero, Quaternion.identity);
                         bloodUI.transform.SetParent(UIManager.Self.GamePanelObj.transform);
                         bloodUI.transform.localScale = Vector3.one;
                     }
-                    bloodUI.transform.position = new Vector3(dir.x, dir.y, 0);
+                    bloodUI.transform.position = new Vector3(uiPos.x, uiPos.y, 0);
                     bloodUI.value = CurHp * 1f / HP;
                 }
                 else
@@ -565,14 +565,14 @@ public class Enemy : MonoBehaviour
             Data.Self._Enemys.Remove(this);
             gameObject.SetActive(false);
         }
-        if (t <= 0)
+        if (bloodShowTime <= 0)
         {
             isShowBlood = false;
         }
         else
         {
             isShowBlood = true;
-            t -= Time.deltaTime;
+            bloodShowTime -= Time.deltaTime;
         }
         // The floating bar is hidden during a combo.
         if (_StateEnum != StateEnum.BeComboAttacked)
@@ -683,7 +683,7 @@ public class Enemy : MonoBehaviour
             return;
         }
         CurAnimatorStateInfo = _Animator.GetCurrentAnimatorStateInfo(0);
-        tempTime = CurAnimatorStateInfo.normalizedTime;
+        clipTime = CurAnimatorStateInfo.normalizedTime;
         // Only these three types cast skills. Every per-skill cooldown ticks down even while the
         // enemy is busy, but a cast can only start from Idle, Run or Walk.
         if (enemyType == EnemyType.miniBoss || enemyType == EnemyType.Boss || enemyType == EnemyType.BattlePlayer)
@@ -783,25 +783,25 @@ public class Enemy : MonoBehaviour
                 }
                 if (TargetTF == Player.Self.ThisTF)
                 {
-                    tempDistance = distance;
+                    targetDistance = distance;
                 }
                 else
                 {
-                    tempDistance = distanceToGuarder;
+                    targetDistance = distanceToGuarder;
                 }
                 // Assumes runR > attackR: beyond runR the enemy runs, between the two it walks,
                 // inside attackR it attacks once AttackCD has elapsed.
-                if (tempDistance > runR)
+                if (targetDistance > runR)
                 {
                     _StateEnum = StateEnum.Run;
                     _Animator.Play("Run", -1, 0);
                 }
-                else if (tempDistance > attackR)
+                else if (targetDistance > attackR)
                 {
                     _Animator.Play("Walk", -1, 0);
                     _StateEnum = StateEnum.Walk;
                 }
-                else if (CurAttackCD >= AttackCD && tempDistance < attackR)
+                else if (CurAttackCD >= AttackCD && targetDistance < attackR)
                 {
                     // Regular enemies pick any attack at random. Boss and BattlePlayer always open
                     // their chain at attack 0.
@@ -826,24 +826,24 @@ public class Enemy : MonoBehaviour
                 SetRotationToTarget();
                 if (TargetTF == Player.Self.ThisTF)
                 {
-                    tempDistance = distance;
+                    targetDistance = distance;
                 }
                 else
                 {
-                    tempDistance = distanceToGuarder;
+                    targetDistance = distanceToGuarder;
                 }
-                if (tempDistance > runR)
+                if (targetDistance > runR)
                 {
                     ThisTF.Translate(Vector3.forward * RunSpeed * Tool.DeltaTime);
                 }
-                else if (tempDistance > attackR)
+                else if (targetDistance > attackR)
                 {
                     _Animator.SetBool("IsRun", false);
                     _Animator.SetBool("IsWalk", true);
                     _Animator.Play("Walk", -1, 0);
                     _StateEnum = StateEnum.Walk;
                 }
-                else if (tempDistance < attackR)
+                else if (targetDistance < attackR)
                 {
                     _Animator.SetBool("IsRun", false);
                     _Animator.SetBool("IsWalk", false);
@@ -878,13 +878,13 @@ public class Enemy : MonoBehaviour
                 }
                 if (TargetTF == Player.Self.ThisTF)
                 {
-                    tempDistance = distance;
+                    targetDistance = distance;
                 }
                 else
                 {
-                    tempDistance = distanceToGuarder;
+                    targetDistance = distanceToGuarder;
                 }
-                if (tempDistance > attackR)
+                if (targetDistance > attackR)
                 {
 
                     if (!isAutoDestroy)
@@ -929,7 +929,7 @@ public class Enemy : MonoBehaviour
                     {
                         // Auto-destroy enemies walk straight at the target and stop at
                         // stopDistance.
-                        if (tempDistance > stopDistance)
+                        if (targetDistance > stopDistance)
                         {
                             ThisTF.Translate(Vector3.forward * WalkSpeed * Tool.DeltaTime);
                         }
@@ -953,7 +953,7 @@ public class Enemy : MonoBehaviour
                     _StateEnum = StateEnum.Attack;
                     CurAttackCD = 0;
                 }
-                else if (tempDistance > stopDistance)
+                else if (targetDistance > stopDistance)
                 {
                     if (isAutoDestroy)
                     {
@@ -1289,7 +1289,7 @@ public class Enemy : MonoBehaviour
             // HideAttack lunges at double run speed until 0.6 of the clip. It can hit once, within
             // 6 units, before the clip ends. After one loop it jumps out and restarts the burrow
             // timer.
-            if (tempTime < 0.6f)
+            if (clipTime < 0.6f)
             {
                 hideattack = false;
                 ThisRigidbody.isKinematic = true;
@@ -1298,7 +1298,7 @@ public class Enemy : MonoBehaviour
                     ThisTF.Translate(Vector3.forward * RunSpeed * 2 * Time.deltaTime);
                 }
             }
-            else if (tempTime < 1 && !hideattack)
+            else if (clipTime < 1 && !hideattack)
             {
                 if (distance < 6)
                 {
@@ -1306,7 +1306,7 @@ public class Enemy : MonoBehaviour
                     hideattack = true;
                 }
             }
-            else if (tempTime > 1)
+            else if (clipTime > 1)
             {
                 hideattack = false;
                 _Animator.Play("JumpOut", -1, 0);
@@ -1328,7 +1328,7 @@ public class Enemy : MonoBehaviour
             showPre = true;
         }
         // skillName has four entries, so skill indices must stay below 4 or this lookup throws.
-        if (CurAnimatorStateInfo.IsName(skillName[CurSkillI]) && tempTime > skills[CurSkillI].fireAnima)
+        if (CurAnimatorStateInfo.IsName(skillName[CurSkillI]) && clipTime > skills[CurSkillI].fireAnima)
         {
             for (int i = 0; i < skills[CurSkillI].preskills.Length; i++)
             {
@@ -1341,7 +1341,7 @@ public class Enemy : MonoBehaviour
             {
                 Vector3 targt = TargetTF.position - ThisTF.position;
                 targt.y = 0;
-                if (targt.magnitude > skills[CurSkillI].Move && tempTime < skills[CurSkillI].damageAnima)
+                if (targt.magnitude > skills[CurSkillI].Move && clipTime < skills[CurSkillI].damageAnima)
                 {
                     transform.rotation = Quaternion.LookRotation(TargetTF.position - ThisTF.position);
                     transform.DOMove((targt.magnitude - skills[CurSkillI].Move) * targt.normalized + ThisTF.position, skills[CurSkillI].yieldMove).OnComplete(() => { });
@@ -1354,7 +1354,7 @@ public class Enemy : MonoBehaviour
             }
             // Damage is only dealt strictly between damageAnima and endAnima, in normalized clip
             // time.
-            if (tempTime > skills[CurSkillI].damageAnima && tempTime < skills[CurSkillI].endAnima)
+            if (clipTime > skills[CurSkillI].damageAnima && clipTime < skills[CurSkillI].endAnima)
             {
                 if (!skills[CurSkillI].isAncher)
                 {
@@ -1510,7 +1510,7 @@ public class Enemy : MonoBehaviour
                     }
                 }
             }
-            else if (tempTime >= skills[CurSkillI].endAnima)
+            else if (clipTime >= skills[CurSkillI].endAnima)
             {
                 curskillTime = 0;
                 dotTime = 0;
@@ -1534,12 +1534,12 @@ public class Enemy : MonoBehaviour
     {
         if (TargetTF == Player.Self.ThisTF)
         {
-            tempDistance = distance;
+            targetDistance = distance;
         }
-        else { tempDistance = distanceToGuarder; }
+        else { targetDistance = distanceToGuarder; }
         // Non-boss attacks keep stepping forward for the whole clip while farther than the
         // attack's stopDistance. Bosses only move before the fire point.
-        if (tempDistance > _Attacks[CurAttackI].domove.stopDistance)
+        if (targetDistance > _Attacks[CurAttackI].domove.stopDistance)
         {
             transform.Translate(Vector3.forward * _Attacks[CurAttackI].domove.moveSpeed * Time.deltaTime);
         }
@@ -1551,11 +1551,11 @@ public class Enemy : MonoBehaviour
                 // isAttack is armed while the clip is before FireWithAima and fires exactly once
                 // on the first frame past it. A clip that starts past that point never deals
                 // damage.
-                if (tempTime <= _Attacks[CurAttackI].doanima.FireWithAima)
+                if (clipTime <= _Attacks[CurAttackI].doanima.FireWithAima)
                 {
                     isAttack = true;
                 }
-                else if (isAttack && tempTime >= _Attacks[CurAttackI].doanima.FireWithAima)
+                else if (isAttack && clipTime >= _Attacks[CurAttackI].doanima.FireWithAima)
                 {
                     isAttack = false;
                     for (int j = 0; j < _Attacks[CurAttackI].selfEffect.Length; j++)
@@ -1633,7 +1633,7 @@ public class Enemy : MonoBehaviour
         {
             if (CurAnimatorStateInfo.IsName(attackName[CurAttackI]))
             {
-                if (tempTime > _Attacks[CurAttackI].doanima.EndWithAnim)
+                if (clipTime > _Attacks[CurAttackI].doanima.EndWithAnim)
                 {
                     for (int i = 0; i < _Attacks[CurAttackI].selfEffect.Length; i++)
                     {
@@ -1641,7 +1641,7 @@ public class Enemy : MonoBehaviour
                     }
                     _StateEnum = StateEnum.Idle;
                 }
-                else if (tempTime >= _Attacks[CurAttackI].doanima.FireWithAima && tempTime < _Attacks[CurAttackI].doanima.EndWithAnim)
+                else if (clipTime >= _Attacks[CurAttackI].doanima.FireWithAima && clipTime < _Attacks[CurAttackI].doanima.EndWithAnim)
                 {
                     if (isAttack)
                     {
@@ -1697,7 +1697,7 @@ public class Enemy : MonoBehaviour
                         }
                     }
                 }
-                else if (tempTime < _Attacks[CurAttackI].doanima.FireWithAima)
+                else if (clipTime < _Attacks[CurAttackI].doanima.FireWithAima)
                 {
                     isAttack = true;
                 }
@@ -1721,20 +1721,20 @@ public class Enemy : MonoBehaviour
     {
         if (TargetTF == Player.Self.ThisTF)
         {
-            tempDistance = distance;
+            targetDistance = distance;
         }
-        else { tempDistance = distanceToGuarder; }
+        else { targetDistance = distanceToGuarder; }
         if (!_Attacks[CurAttackI].isDot)
         {
-            if (tempTime <= _Attacks[CurAttackI].doanima.FireWithAima && CurAnimatorStateInfo.IsName("Attack" + CurAttackI))
+            if (clipTime <= _Attacks[CurAttackI].doanima.FireWithAima && CurAnimatorStateInfo.IsName("Attack" + CurAttackI))
             {
                 isAttack = true;
-                if (tempDistance > _Attacks[CurAttackI].domove.stopDistance)
+                if (targetDistance > _Attacks[CurAttackI].domove.stopDistance)
                 {
                     transform.Translate(Vector3.forward * _Attacks[CurAttackI].domove.moveSpeed * Time.deltaTime);
                 }
             }
-            else if (isAttack && tempTime >= _Attacks[CurAttackI].doanima.FireWithAima && CurAnimatorStateInfo.IsName("Attack" + CurAttackI))
+            else if (isAttack && clipTime >= _Attacks[CurAttackI].doanima.FireWithAima && CurAnimatorStateInfo.IsName("Attack" + CurAttackI))
             {
                 isAttack = false;
                 for (int j = 0; j < _Attacks[CurAttackI].selfEffect.Length; j++)
@@ -1770,7 +1770,7 @@ public class Enemy : MonoBehaviour
                     }
                 }
             }
-            else if (tempTime > _Attacks[CurAttackI].doanima.EndWithAnim)
+            else if (clipTime > _Attacks[CurAttackI].doanima.EndWithAnim)
             {
                 isAttack = true;
                 for (int j = 0; j < _Attacks[CurAttackI].selfEffect.Length; j++)
@@ -1802,7 +1802,7 @@ public class Enemy : MonoBehaviour
         }
         else
         {
-            if (tempTime >= _Attacks[CurAttackI].doanima.FireWithAima && CurAnimatorStateInfo.IsName("Attack" + CurAttackI))
+            if (clipTime >= _Attacks[CurAttackI].doanima.FireWithAima && CurAnimatorStateInfo.IsName("Attack" + CurAttackI))
             {
                 if (isAttack)
                 {
@@ -1850,7 +1850,7 @@ public class Enemy : MonoBehaviour
                     }
                 }
             }
-            else if (tempTime > _Attacks[CurAttackI].doanima.EndWithAnim)
+            else if (clipTime > _Attacks[CurAttackI].doanima.EndWithAnim)
             {
 
                 isAttack = true;
@@ -1876,7 +1876,7 @@ public class Enemy : MonoBehaviour
                     _StateEnum = StateEnum.Idle;
                 }
             }
-            else if (tempTime < _Attacks[CurAttackI].doanima.FireWithAima && CurAnimatorStateInfo.IsName("Attack" + CurAttackI))
+            else if (clipTime < _Attacks[CurAttackI].doanima.FireWithAima && CurAnimatorStateInfo.IsName("Attack" + CurAttackI))
             {
                 isAttack = true;
             }
@@ -1937,7 +1937,7 @@ public class Enemy : MonoBehaviour
     private Vector3 cuttstart;
     private Vector3 cuttend;
 
-    float t;
+    float bloodShowTime;
     void SetAttackChoose()
     {
         CurAttackSelectCD -= Tool.DeltaTime;
@@ -2088,11 +2088,11 @@ public class Enemy : MonoBehaviour
         CurHp -= Player.Self._Attacks[0].damage;
         UINumber uino;
         Vector3 point = UIManager.Self.cuttcamera.WorldToScreenPoint(head.position);
-        Vector3 dir2 = UIManager.Self.cuttcamera.ScreenToWorldPoint(point);
+        Vector3 uiPos = UIManager.Self.cuttcamera.ScreenToWorldPoint(point);
         uino = UIManager.Self.pool.UISpawn(HurtNumOgj, Vector3.zero, Quaternion.identity);
         uino.gameObject.SetActive(true);
         uino.transform.SetParent(UIManager.Self.CutObj.transform);
-        uino.transform.position = new Vector3(dir2.x, dir2.y, 0);
+        uino.transform.position = new Vector3(uiPos.x, uiPos.y, 0);
         uino.transform.localScale = Vector3.one;
         uino.SetImaNum((int)(Player.Self._Attacks[0].damage * 0.6f));
         if (CurHp < 0)
@@ -2168,9 +2168,9 @@ public class Enemy : MonoBehaviour
             misstime = MissKeepTime;
             return;
         }
-        // t drives the floating health bar in Update. Each landed hit keeps the bar visible for 2
+        // bloodShowTime drives the floating health bar in Update. Each landed hit keeps the bar visible for 2
         // more seconds.
-        t = 2;
+        bloodShowTime = 2;
         if (_StateEnum != StateEnum.Bounded)
         {
             if (canBeAttackAway)
@@ -2464,11 +2464,11 @@ public class Enemy : MonoBehaviour
     {
         GameObject uito;
         Vector3 point = Camera.main.WorldToScreenPoint(head.position + Vector3.up * 2);
-        Vector3 dir = UIManager.Self.UICamera.ScreenToWorldPoint(point);
+        Vector3 uiPos = UIManager.Self.UICamera.ScreenToWorldPoint(point);
         uito = UIManager.Self.pool.Spawn(missPre, Vector3.zero, Quaternion.identity).gameObject;
         uito.SetActive(true);
         uito.transform.SetParent(UIManager.Self.GamePanelObj.transform);
-        uito.transform.position = new Vector3(dir.x, dir.y, 0);
+        uito.transform.position = new Vector3(uiPos.x, uiPos.y, 0);
         uito.transform.localScale = Vector3.one;
         // The miss label drifts 5 units up over 0.4 s.
         uito.GetComponent<RectTransform>().DOAnchorPos3D(uito.GetComponent<RectTransform>().anchoredPosition3D + Vector3.up * 5, 0.4f, false).OnComplete(() => { });
@@ -2481,11 +2481,11 @@ public class Enemy : MonoBehaviour
         }
         UINumber uito;
         Vector3 point = Camera.main.WorldToScreenPoint(head.position);
-        Vector3 dir = UIManager.Self.UICamera.ScreenToWorldPoint(point);
+        Vector3 uiPos = UIManager.Self.UICamera.ScreenToWorldPoint(point);
         uito = UIManager.Self.pool.UISpawn(critPre, Vector3.zero, Quaternion.identity);
         uito.gameObject.SetActive(true);
         uito.transform.SetParent(UIManager.Self.GamePanelObj.transform);
-        uito.transform.position = new Vector3(dir.x, dir.y, 0);
+        uito.transform.position = new Vector3(uiPos.x, uiPos.y, 0);
         uito.transform.localScale = Vector3.one;
         uito.SetImaNum(attack);
     }
@@ -2497,11 +2497,11 @@ public class Enemy : MonoBehaviour
         }
         UINumber uito;
         Vector3 point = Camera.main.WorldToScreenPoint(head.position);
-        Vector3 dir = UIManager.Self.UICamera.ScreenToWorldPoint(point);
+        Vector3 uiPos = UIManager.Self.UICamera.ScreenToWorldPoint(point);
         uito = UIManager.Self.pool.UISpawn(HurtNumOgj, Vector3.zero, Quaternion.identity);
         uito.gameObject.SetActive(true);
         uito.transform.SetParent(UIManager.Self.GamePanelObj.transform);
-        uito.transform.position = new Vector3(dir.x, dir.y, 0);
+        uito.transform.position = new Vector3(uiPos.x, uiPos.y, 0);
         uito.transform.localScale = Vector3.one;
         uito.SetImaNum(attack);
     }
@@ -2565,8 +2565,7 @@ public class Enemy : MonoBehaviour
         // Height is never clamped.
         if (CameraFollow.follow.limitarrange)
         {
-            Vector3 dir = ThisTF.position;
-            if (dir.x > CameraFollow.follow.right.transform.position.x)
+            if (ThisTF.position.x > CameraFollow.follow.right.transform.position.x)
             {
                 ThisTF.position = new Vector3(CameraFollow.follow.right.transform.position.x, ThisTF.position.y, ThisTF.position.z);
             }

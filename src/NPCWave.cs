@@ -175,8 +175,8 @@ public class NpcWave : MonoBehaviour {
                                 {
                                     // Entries with a health bar spawn at the boss point farthest
                                     // from the player.
-                                    int num = getBossPoint();
-                                    Enemy _enemy = UIManager.Self.pool.Spawn(waves[curwave].enemys[curwaveindex].enemy, bossPoints[num].position, bossPoints[num].rotation).GetComponent<Enemy>();
+                                    int bossPoint = getBossPoint();
+                                    Enemy _enemy = UIManager.Self.pool.Spawn(waves[curwave].enemys[curwaveindex].enemy, bossPoints[bossPoint].position, bossPoints[bossPoint].rotation).GetComponent<Enemy>();
                                     _enemy.CurLevel = waves[curwave].enemys[curwaveindex].level;
                                     _enemy.data_instatiate();
                                     _enemy.showUIblood = waves[curwave].enemys[curwaveindex].showUIblood;

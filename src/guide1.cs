@@ -117,10 +117,10 @@ public class guide1 : MonoBehaviour
                         for (int j = 0; j < this.waves[guide1.curwave].enemys[this.curwaveindex].count; j++)
                         {
                             Enemy enemy =
-                                ((Component) UIManager.Self.pool.Spawn(
+                                UIManager.Self.pool.Spawn(
                                     this.waves[guide1.curwave].enemys[this.curwaveindex].enemy,
                                     (this.roads[this.area].roadPoint[Random.Range(0, this.roads[this.area].roadPoint.Count)].position + new Vector3(Random.Range(-4, 4), 0.0F, Random.Range(-4, 4))),
-                                    Quaternion.identity)).GetComponent<Enemy>();
+                                    Quaternion.identity).GetComponent<Enemy>();
                             enemy.CurLevel = this.waves[guide1.curwave].enemys[this.curwaveindex].level;
                             // CurLevel is assigned before data_instatiate runs on the pooled
                             // enemy.

@@ -28,14 +28,14 @@ public class testIce : MonoBehaviour
         mesh.name = "test2";
         m_skinnedMeshRenderer.BakeMesh(mesh);
 
-        GameObject gameObject = new GameObject("test2");
-        gameObject.name = "test2";
-        gameObject.transform.position = this.transform.position;
-        gameObject.transform.rotation = this.transform.rotation;
+        GameObject copy = new GameObject("test2");
+        copy.name = "test2";
+        copy.transform.position = this.transform.position;
+        copy.transform.rotation = this.transform.rotation;
 
-        MeshFilter m_meshFilter = gameObject.AddComponent<MeshFilter>();
+        MeshFilter m_meshFilter = copy.AddComponent<MeshFilter>();
         m_meshFilter.mesh = mesh;
-        meshRenderer = gameObject.AddComponent<MeshRenderer>();
+        meshRenderer = copy.AddComponent<MeshRenderer>();
         meshRenderer.material = material;        
         StartCoroutine(show());
     }
