@@ -58,13 +58,13 @@ public class FigureInterface : MonoBehaviour
     public static float AtmPower = 0;
     public static int PetAttack = 0;
 
-    ATMData A;
-    HatData W;
-    EquipmentData E;
-    TalentData T;
-    HatData H;
-    HatData C;
-    HatData S;
+    ATMData heroStats;
+    HatData weaponStats;
+    EquipmentData hollowStats;
+    TalentData talentStats;
+    HatData hatStats;
+    HatData clothesStats;
+    HatData shoesStats;
     public static ATMData atm = new ATMData();
     public static float expValue = 0;
     public GameObject[] Rmb;
@@ -678,25 +678,25 @@ public class FigureInterface : MonoBehaviour
         CurrAtm.id = atm.id;
         CurrAtm.name = atm.name;
         // Base attributes are looked up with a zero-based level, hence the minus one.
-        A = ATMData.CalculateEquipmentAttribute(atm, Loading.ReadLevel(atm.name) - 1);
-        W = WeaponData.CalculateWeaponsAttribute(atm.weapon[PlayerPrefs.GetInt(atm.name + "EquippedID")]);
-        E = EquipmentData.CalculateEquipmentAttribute(hollows);
-        T = TalentData.CalculateTalentAttribute(talent);
+        heroStats = ATMData.CalculateEquipmentAttribute(atm, Loading.ReadLevel(atm.name) - 1);
+        weaponStats = WeaponData.CalculateWeaponsAttribute(atm.weapon[PlayerPrefs.GetInt(atm.name + "EquippedID")]);
+        hollowStats = EquipmentData.CalculateEquipmentAttribute(hollows);
+        talentStats = TalentData.CalculateTalentAttribute(talent);
         // Each slot's saved index picks the item, and the same key read with a -1 default is
         // passed as the second argument so an unset slot can be told apart from index 0.
-        H = HatData.CalculateHatAttribute(atm.hat[PlayerPrefs.GetInt(atm.name + "HatID")], PlayerPrefs.GetInt(atm.name + "HatID", -1));
-        C = HatData.CalculateHatAttribute(atm.clothes[PlayerPrefs.GetInt(atm.name + "ClothesID")], PlayerPrefs.GetInt(atm.name + "ClothesID", -1));
-        S = HatData.CalculateHatAttribute(atm.shoes[PlayerPrefs.GetInt(atm.name + "ShoesID")], PlayerPrefs.GetInt(atm.name + "ShoesID", -1));
+        hatStats = HatData.CalculateHatAttribute(atm.hat[PlayerPrefs.GetInt(atm.name + "HatID")], PlayerPrefs.GetInt(atm.name + "HatID", -1));
+        clothesStats = HatData.CalculateHatAttribute(atm.clothes[PlayerPrefs.GetInt(atm.name + "ClothesID")], PlayerPrefs.GetInt(atm.name + "ClothesID", -1));
+        shoesStats = HatData.CalculateHatAttribute(atm.shoes[PlayerPrefs.GetInt(atm.name + "ShoesID")], PlayerPrefs.GetInt(atm.name + "ShoesID", -1));
 
         // Each stat sums only the sources that contribute to it; hat adds hp and hit, clothes hp
         // and dodge, shoes hp and speed.
-        CurrAtm.hp = A.hp + E.hp + T.hp + H.hp + C.hp + S.hp;
-        CurrAtm.mp = A.mp + E.mp + T.mp;
-        CurrAtm.attack = A.attack + E.attack + W.attack;
-        CurrAtm.crit = A.crit + W.crit + T.crit;
-        CurrAtm.hit = A.hit + W.hit + T.hit + H.hit;
-        CurrAtm.dodge = A.dodge + E.dodge + T.dodge + C.dodge;
-        CurrAtm.speed = A.speed + E.speed + S.speed;
+        CurrAtm.hp = heroStats.hp + hollowStats.hp + talentStats.hp + hatStats.hp + clothesStats.hp + shoesStats.hp;
+        CurrAtm.mp = heroStats.mp + hollowStats.mp + talentStats.mp;
+        CurrAtm.attack = heroStats.attack + hollowStats.attack + weaponStats.attack;
+        CurrAtm.crit = heroStats.crit + weaponStats.crit + talentStats.crit;
+        CurrAtm.hit = heroStats.hit + weaponStats.hit + talentStats.hit + hatStats.hit;
+        CurrAtm.dodge = heroStats.dodge + hollowStats.dodge + talentStats.dodge + clothesStats.dodge;
+        CurrAtm.speed = heroStats.speed + hollowStats.speed + shoesStats.speed;
 
         // Power score: hp counts once, mp and attack ten times, hit, crit and dodge 500 times,
         // speed 300 times. It is computed from the totals before the level loop below, so it

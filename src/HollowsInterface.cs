@@ -1,4 +1,4 @@
-// Stand-in for the game's HollowsInterface, missing from the sources (issue 4).
+// Stand-in for the game's HollowsInterface, missing from the sources.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -289,7 +289,7 @@ public class LvUpInterface : MonoBehaviour
     public void MaxLevel()
     {
         PageLog Pagelog = new PageLog();
-        Pagelog.type = 2;
+        Pagelog.type = (int)PageType.小页面跳转大页面;
         Pagelog.OriPage = "人物升级界面";
         Pagelog.GoalPage = "一键满级";
         Pagelog.remark = atm0.name;

@@ -53,7 +53,7 @@ public class NormalInterface : MonoBehaviour
 	public Transform selectImg;
 	private int level;
 	private int WId = 0;
-	Tweener T;
+	Tweener selectTween;
 	public static bool isSelecting = false;
 	public Text tip;
 	public DownLoadMap downmap;
@@ -107,7 +107,7 @@ public class NormalInterface : MonoBehaviour
 			{
 				switch(normalBox[0].giftId)
 				{
-				case 1:
+				case (int)GiftBoxType.FirstGift:
 					if(PlayerPrefs.GetString("isShouchong") !="true")
 					{
 						UIManager.Self.FBPanel.SetActive(true);
@@ -117,7 +117,7 @@ public class NormalInterface : MonoBehaviour
 						normalBox[0].times = 0;
 					}
 					break;
-				case 2:
+				case (int)GiftBoxType.CamparitGitf:
 					if(PlayerPrefs.GetString("BargainGift") !="true")
 					{
 						UIManager.Self.BarGiftPanel.SetActive(true);
@@ -127,7 +127,7 @@ public class NormalInterface : MonoBehaviour
 						normalBox[0].times = 0;
 					}
 					break;
-				case 3:
+				case (int)GiftBoxType.VipGift:
 					if(PlayerPrefs.GetString("isVip") !="true")
 					{
 						UIManager.Self.VIPFace.SetActive(true);
@@ -181,7 +181,7 @@ public class NormalInterface : MonoBehaviour
 	void OnDisable()
 	{
 		MainUI.self.Top_downFace.SetActive(true);
-		T.Kill();
+		selectTween.Kill();
 		isSelecting = false;
 	}
 	void IconShow(int id)
@@ -250,7 +250,7 @@ public class NormalInterface : MonoBehaviour
 		}
 		if(id>=0)
 		{
-			int tp = 0;
+			int anyChallengeOpen = 0;
 			for(int i=0;i<4;i++)
 			{
 				// Elite challenge i counts only once chapter i+1 is cleared: PassPoint 25 gives
@@ -259,10 +259,10 @@ public class NormalInterface : MonoBehaviour
 				if(PlayerPrefs.GetInt("chanllengeTimes"+i)>0&&PlayerPrefs.GetInt("PassPoint")/10-1>=i)
 				{
 					BtnEliteRedP.SetActive(true);
-					tp = 1;
+					anyChallengeOpen = 1;
 				}
 			}
-			if(tp==0)
+			if(anyChallengeOpen==0)
 			{
 				BtnEliteRedP.SetActive(false);
 			}
@@ -283,18 +283,18 @@ public class NormalInterface : MonoBehaviour
 	}
 	int CStars(int panel)
 	{
-		int temp = 0;
+		int total = 0;
 		// panel is 1-based and covers ten stages: panel 2 sums indices 10..19. With OpenAll each
 		// stage adds 100 more, so a chapter totals at least 1000 and clears any star gate.
 		for(int i = panel * 10 - 10; i < panel * 10; i++)
 		{
-			temp += PlayerPrefs.GetInt(checkPoint[i].name + "StarNum");
+			total += PlayerPrefs.GetInt(checkPoint[i].name + "StarNum");
 			if(OpenAll)
 			{
-				temp += 100;
+				total += 100;
 			}
 		}
-        return temp;
+        return total;
 	}
 	public void UpdateDisplay()
 	{
@@ -352,11 +352,11 @@ public class NormalInterface : MonoBehaviour
 		}
 		if(Opened < OpenPoint - 1)
 		{
-			float tp = PointImg[Opened].rectTransform.sizeDelta.x;
+			float fullWidth = PointImg[Opened].rectTransform.sizeDelta.x;
 			PointImg[Opened].rectTransform.sizeDelta = new Vector2(0, PointImg[Opened].rectTransform.sizeDelta.y);
 			PointImg[Opened].gameObject.SetActive(true);
 			
-			PointImg[Opened].rectTransform.DOSizeDelta(new Vector2(tp, PointImg[Opened].rectTransform.sizeDelta.y),2).OnComplete(
+			PointImg[Opened].rectTransform.DOSizeDelta(new Vector2(fullWidth, PointImg[Opened].rectTransform.sizeDelta.y),2).OnComplete(
 				()=>
 				{
 					checkPoint[Opened + 1].image.sprite = OpenImg;
@@ -416,13 +416,13 @@ public class NormalInterface : MonoBehaviour
 			// OnComplete path runs either way.
 			if(Vector2.Distance(selectImg.position, checkPoint[names - 1].image.transform.position) <= 0.5f)
 			{
-				T = selectImg.DOLocalMove(Vector3.zero, 0).SetEase(Ease.OutQuart);
+				selectTween = selectImg.DOLocalMove(Vector3.zero, 0).SetEase(Ease.OutQuart);
 			}
 			else
 			{
-				T = selectImg.DOLocalMove(Vector3.zero, 1).SetEase(Ease.OutQuart);
+				selectTween = selectImg.DOLocalMove(Vector3.zero, 1).SetEase(Ease.OutQuart);
 			}
-			T.OnComplete(()=>
+			selectTween.OnComplete(()=>
 			             {
 				isSelecting = false;
 				FightUI.SetFree = 0;
@@ -660,7 +660,7 @@ public class NormalInterface : MonoBehaviour
 		_PopPage.GoalPage = "选择无尽关卡按钮";
 		_PopPage.remark = " ";
 		Logment.self.setPageGoto(_PopPage); 
-		T.Rewind();
+		selectTween.Rewind();
 		isSelecting = false;
 		MainUI.self.EndlessFace.SetActive(true);
 	}
@@ -712,7 +712,7 @@ public class NormalInterface : MonoBehaviour
 
 	public void SelectElite()
 	{
-		T.Rewind();
+		selectTween.Rewind();
 		isSelecting = false;
 		Normal.SetActive(false);
 		setTiems ();

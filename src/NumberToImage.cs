@@ -21,7 +21,7 @@ public class NumberToImage : MonoBehaviour
 	/// Shared by every instance and valid only within one SetNum2Image call.
 	/// </summary>
 	private static string NumberText;
-	private static string[] s;
+	private static string[] parts;
 	public static NumberToImage self;
 
 	void OnEnable()
@@ -41,8 +41,8 @@ public class NumberToImage : MonoBehaviour
 		{
 			// Without a shared array, the text is split on '*'. Each part picks a sprite from its
 			// own imageArray slot, and a negative part hides that image.
-			s = NumberText.Split('*');
-			for(int i = 0; i < s.Length; i++)
+			parts = NumberText.Split('*');
+			for(int i = 0; i < parts.Length; i++)
 			{
 				Num2Ima(i);
 			}
@@ -53,8 +53,8 @@ public class NumberToImage : MonoBehaviour
 			// "aa42", and the blanks show 0 or are hidden.
 			if(NumberText.Length < image.Length)//补足长度
 			{
-				int tp = image.Length - NumberText.Length;
-				for(int i=0;i<tp;i++)
+				int padCount = image.Length - NumberText.Length;
+				for(int i=0;i<padCount;i++)
 				{
 					NumberText = "a" + NumberText;
 				}
@@ -65,23 +65,23 @@ public class NumberToImage : MonoBehaviour
 				for(int i=0;i<image.Length;i++)
 					NumberText = "9" + NumberText;
 			}
-			s = new string[NumberText.Length];
+			parts = new string[NumberText.Length];
 			for(int i = 0; i < NumberText.Length; i++)
 			{
-				s[i] = NumberText.Substring(i,1);
-				if(s[i].Equals("a"))
+				parts[i] = NumberText.Substring(i,1);
+				if(parts[i].Equals("a"))
 				{
 					if(SetBlankToZero)
 					{
-						s[i] = "0";
+						parts[i] = "0";
 					}
 					else
 					{
-						s[i] = "-1";
+						parts[i] = "-1";
 					}
 				}
 			}
-			for(int i=0;i<s.Length;i++)
+			for(int i=0;i<parts.Length;i++)
 			{
 				Num2ImaUseSame(i);
 			}
@@ -92,9 +92,9 @@ public class NumberToImage : MonoBehaviour
 	}
 	public void Num2Ima(int n)
 	{
-		if(int.Parse(s[n])>=0)
+		if(int.Parse(parts[n])>=0)
 		{
-			image[n].sprite = imageArray[n].sprite[int.Parse(s[n])];
+			image[n].sprite = imageArray[n].sprite[int.Parse(parts[n])];
 			image[n].gameObject.SetActive(true);
 		}
 		else
@@ -104,9 +104,9 @@ public class NumberToImage : MonoBehaviour
 	}
 	public void Num2ImaUseSame(int n)
 	{
-		if (int.Parse (s [n]) >= 0)
+		if (int.Parse (parts [n]) >= 0)
 		{
-			image [n].sprite = imageArray [0].sprite [int.Parse (s [n])];
+			image [n].sprite = imageArray [0].sprite [int.Parse (parts [n])];
 			image [n].gameObject.SetActive (true);
 		} else
 		{

@@ -46,7 +46,7 @@ public class PetLvUpFace : MonoBehaviour
             MaxLevelImg.SetActive(false);
         }
 
-        ExpValue.value = (float)Exp / (float)(pet.exp + lv * pet.addexp);
+        ExpValue.value = (float)Exp / (pet.exp + lv * pet.addexp);
 
         // Several levels can be gained from one feeding; the cost per level is exp + lv*addexp,
         // paid before lv increases.
@@ -62,7 +62,7 @@ public class PetLvUpFace : MonoBehaviour
             }
             ExpValue.DOKill();
             // The slider fills to 1, then snaps to the new level's fraction once the tween ends.
-            ExpValue.DOValue(1, 0.3f).OnComplete(() => { ExpValue.value = (float)Exp / (float)(pet.exp + lv * pet.addexp); });
+            ExpValue.DOValue(1, 0.3f).OnComplete(() => { ExpValue.value = (float)Exp / (pet.exp + lv * pet.addexp); });
         }
 
         PetName.sprite = PetNameImg[PetId];

@@ -1,4 +1,4 @@
-// Stand-in for the game's TalentData, missing from the sources (issue 3).
+// Stand-in for the game's TalentData, missing from the sources.
 using UnityEngine;
 using System.Security;
 

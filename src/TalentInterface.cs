@@ -102,30 +102,30 @@ public class TalentInterface : MonoBehaviour {
     /// </summary>
     TalentData[] SortTalent(TalentData[] talent)
     {
-        TalentData[] temp = new TalentData[talent.Length];
+        TalentData[] sorted = new TalentData[talent.Length];
         for (int x = 0; x < talent.Length; x++)
         {
             if (talent[x].name == "魔法")
             {
-                temp[0] = talent[x];
+                sorted[0] = talent[x];
             }
             if (talent[x].name == "暴击")
             {
-                temp[1] = talent[x];
+                sorted[1] = talent[x];
             }
             if (talent[x].name == "生命")
             {
-                temp[2] = talent[x];
+                sorted[2] = talent[x];
             }
             if (talent[x].name == "命中")
             {
-                temp[3] = talent[x];
+                sorted[3] = talent[x];
             }
             if (talent[x].name == "闪避")
             {
-                temp[4] = talent[x];
+                sorted[4] = talent[x];
             }
         }
-        return temp;
+        return sorted;
     }
 }

@@ -384,9 +384,9 @@ public class TopInterface : MonoBehaviour {
 			timeshow.gameObject.SetActive(false);
 		}
 
-		if (TimeSpan.TryParse(PlayerPrefs.GetString("timeShow"), out time0))
+		if (TimeSpan.TryParse(PlayerPrefs.GetString("timeShow"), out parsedTime))
 		{
-			time = time0;
+			time = parsedTime;
 		}
 		else
 		{
@@ -455,7 +455,7 @@ public class TopInterface : MonoBehaviour {
     }
 
     System.TimeSpan time;
-    System.TimeSpan time0;
+    System.TimeSpan parsedTime;
     public  float CurrSec;
     public int Num;
 }

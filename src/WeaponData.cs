@@ -15,12 +15,12 @@ public class WeaponData : HatData
         p.LoadXml(Resources.Load(xmlName).ToString());
         SecurityElement root = p.ToXml();
         //构建数组，长度和文件中保持一致
-        WeaponData[] peoples = new WeaponData[Length];
+        WeaponData[] weapons = new WeaponData[Length];
         // Every slot is filled up front, so a slot with no matching node is left as a default
         // object with zero stats, not null.
         for (int i = 0; i < Length; i++)
         {
-            peoples[i] = new WeaponData();
+            weapons[i] = new WeaponData();
         }
         int LightCount = 1; //用于计数，后面用来保存到每个对象中
         //xml的属性节点，将它保存到对象中，如果节点发生变化这里也需要改变
@@ -33,31 +33,31 @@ public class WeaponData : HatData
             {
                 // Id n fills slot n-1. If the file has more matching ids than Length, this index
                 // runs past the array and throws.
-                peoples[LightCount - 1].id = int.Parse(item.Attribute("id"));
-                peoples[LightCount - 1].name = item.Attribute("name");
-                peoples[LightCount - 1].attack = int.Parse(item.Attribute("attack"));
-                peoples[LightCount - 1].addattack = int.Parse(item.Attribute("addattack"));
-                peoples[LightCount - 1].hit = int.Parse(item.Attribute("hit"));
-                peoples[LightCount - 1].crit = int.Parse(item.Attribute("crit"));
-                peoples[LightCount - 1].level = int.Parse(item.Attribute("level"));
-                peoples[LightCount - 1].diamond = int.Parse(item.Attribute("diamond"));
-                peoples[LightCount - 1].money = int.Parse(item.Attribute("money"));
-                peoples[LightCount - 1].addmoney = int.Parse(item.Attribute("addmoney"));
-                peoples[LightCount - 1].weaponstone = int.Parse(item.Attribute("Crystal"));
-                peoples[LightCount - 1].addweaponstone = int.Parse(item.Attribute("addCrystal"));
+                weapons[LightCount - 1].id = int.Parse(item.Attribute("id"));
+                weapons[LightCount - 1].name = item.Attribute("name");
+                weapons[LightCount - 1].attack = int.Parse(item.Attribute("attack"));
+                weapons[LightCount - 1].addattack = int.Parse(item.Attribute("addattack"));
+                weapons[LightCount - 1].hit = int.Parse(item.Attribute("hit"));
+                weapons[LightCount - 1].crit = int.Parse(item.Attribute("crit"));
+                weapons[LightCount - 1].level = int.Parse(item.Attribute("level"));
+                weapons[LightCount - 1].diamond = int.Parse(item.Attribute("diamond"));
+                weapons[LightCount - 1].money = int.Parse(item.Attribute("money"));
+                weapons[LightCount - 1].addmoney = int.Parse(item.Attribute("addmoney"));
+                weapons[LightCount - 1].weaponstone = int.Parse(item.Attribute("Crystal"));
+                weapons[LightCount - 1].addweaponstone = int.Parse(item.Attribute("addCrystal"));
 
-                peoples[LightCount - 1].c2 = int.Parse(item.Attribute("c2"));
-                peoples[LightCount - 1].c3 = int.Parse(item.Attribute("c3"));
-                peoples[LightCount - 1].c4 = int.Parse(item.Attribute("c4"));
-                peoples[LightCount - 1].c2money = int.Parse(item.Attribute("c2money"));
-                peoples[LightCount - 1].c3money = int.Parse(item.Attribute("c3money"));
-                peoples[LightCount - 1].c4money = int.Parse(item.Attribute("c4money"));
-                peoples[LightCount - 1].addcrit = int.Parse(item.Attribute("addcrit"));
-                peoples[LightCount - 1].addhit = int.Parse(item.Attribute("addhit"));
+                weapons[LightCount - 1].c2 = int.Parse(item.Attribute("c2"));
+                weapons[LightCount - 1].c3 = int.Parse(item.Attribute("c3"));
+                weapons[LightCount - 1].c4 = int.Parse(item.Attribute("c4"));
+                weapons[LightCount - 1].c2money = int.Parse(item.Attribute("c2money"));
+                weapons[LightCount - 1].c3money = int.Parse(item.Attribute("c3money"));
+                weapons[LightCount - 1].c4money = int.Parse(item.Attribute("c4money"));
+                weapons[LightCount - 1].addcrit = int.Parse(item.Attribute("addcrit"));
+                weapons[LightCount - 1].addhit = int.Parse(item.Attribute("addhit"));
                 LightCount++;
             }
         }
-        return peoples;
+        return weapons;
     }
 
     public static WeaponData CalculateWeaponsAttribute(HatData weapon)

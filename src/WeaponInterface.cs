@@ -92,7 +92,7 @@ public class WeaponInterface : MonoBehaviour
     public GameObject[] beSelectEquipmentStar;
     public Text AtmPowerText;
     public int AtmPower;
-    WeaponData W;
+    WeaponData weaponStats;
     public GameObject[] weaponsjiage;
     public GameObject[] BeEquiped;
     public GameObject[] MoneyShow;
@@ -225,7 +225,7 @@ public class WeaponInterface : MonoBehaviour
                 {
                     switch (weaponBox[0].giftId)
                     {
-                        case 1:
+                        case (int)GiftBoxType.FirstGift:
                             if (PlayerPrefs.GetString("isShouchong") != "true")
                             {
                                 UIManager.Self.FBPanel.SetActive(true);
@@ -238,7 +238,7 @@ public class WeaponInterface : MonoBehaviour
                             }
 
                             break;
-                        case 2:
+                        case (int)GiftBoxType.CamparitGitf:
                             if (PlayerPrefs.GetString("BargainGift") != "true")
                             {
                                 UIManager.Self.BarGiftPanel.SetActive(true);
@@ -249,7 +249,7 @@ public class WeaponInterface : MonoBehaviour
                             }
 
                             break;
-                        case 3:
+                        case (int)GiftBoxType.VipGift:
                             if (PlayerPrefs.GetString("isVip") != "true")
                             {
                                 UIManager.Self.VIPFace.SetActive(true);
@@ -445,13 +445,13 @@ public class WeaponInterface : MonoBehaviour
         }
         SetNeedLVImage(atm.weapon[select].level,Need,NeedLv);
 
-        W = WeaponData.CalculateWeaponsAttribute(atm.weapon[select]);
-        WAttack.text = W.attack.ToString();
-        WHit.text = W.hit.ToString();
-        WCrit.text = W.crit.ToString();
+        weaponStats = WeaponData.CalculateWeaponsAttribute(atm.weapon[select]);
+        WAttack.text = weaponStats.attack.ToString();
+        WHit.text = weaponStats.hit.ToString();
+        WCrit.text = weaponStats.crit.ToString();
         // Weapon power is attack*10 + 500*(hit + crit). Example: attack 120, hit 2, crit 1 → 1200
         // + 1500 = 2700.
-        WPower.text = (W.attack*10+500*(W.hit+W.crit)).ToString();
+        WPower.text = (weaponStats.attack*10+500*(weaponStats.hit+weaponStats.crit)).ToString();
         // The text must be set before SetNum2Image, which renders the digits from it.
         WPower.GetComponent<NumberToImage>().SetNum2Image();
 

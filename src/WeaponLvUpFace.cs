@@ -84,8 +84,7 @@ public class WeaponLvUpFace : MonoBehaviour
             }
         }
         weapon = WeaponInterface.weapon;
-        int selecty = WeaponInterface.PayId;
-        switch (selecty)
+        switch (WeaponInterface.PayId)
         {
             case 0:
                 _attackG.SetActive(true);
@@ -172,31 +171,31 @@ public class WeaponLvUpFace : MonoBehaviour
                 crit1.text = nwd.crit.ToString();
                 break;
             case 1:
-                HatData wd1 = HatData.CalculateHatAttribute(weapon);
-                hit0.text = wd1.hp.ToString();
-                crit0.text = wd1.hit.ToString();
+                HatData hat = HatData.CalculateHatAttribute(weapon);
+                hit0.text = hat.hp.ToString();
+                crit0.text = hat.hit.ToString();
 
-                HatData nwd1 = HatData.CalculateHatAttribute(weapon, 0, (currLv + 1));
-                hit1.text = nwd1.hp.ToString();
-                crit1.text = nwd1.hit.ToString();
+                HatData nextHat = HatData.CalculateHatAttribute(weapon, 0, (currLv + 1));
+                hit1.text = nextHat.hp.ToString();
+                crit1.text = nextHat.hit.ToString();
                 break;
             case 2:
-                HatData wd2 = HatData.CalculateHatAttribute(weapon);
-                hit0.text = wd2.hp.ToString();
-                crit0.text = wd2.dodge.ToString();
+                HatData clothes = HatData.CalculateHatAttribute(weapon);
+                hit0.text = clothes.hp.ToString();
+                crit0.text = clothes.dodge.ToString();
 
-                HatData nwd2 = HatData.CalculateHatAttribute(weapon, 0, (currLv + 1));
-                hit1.text = nwd2.hp.ToString();
-                crit1.text = nwd2.dodge.ToString();
+                HatData nextClothes = HatData.CalculateHatAttribute(weapon, 0, (currLv + 1));
+                hit1.text = nextClothes.hp.ToString();
+                crit1.text = nextClothes.dodge.ToString();
                 break;
             case 3:
-                HatData wd3 = HatData.CalculateHatAttribute(weapon);
-                hit0.text = wd3.hp.ToString();
-                crit0.text = wd3.speed.ToString();
+                HatData shoes = HatData.CalculateHatAttribute(weapon);
+                hit0.text = shoes.hp.ToString();
+                crit0.text = shoes.speed.ToString();
 
-                HatData nwd3 = HatData.CalculateHatAttribute(weapon, 0, (currLv + 1));
-                hit1.text = nwd3.hp.ToString();
-                crit1.text = nwd3.speed.ToString();
+                HatData nextShoes = HatData.CalculateHatAttribute(weapon, 0, (currLv + 1));
+                hit1.text = nextShoes.hp.ToString();
+                crit1.text = nextShoes.speed.ToString();
                 break;
             default:
                 break;
@@ -395,7 +394,7 @@ public class WeaponLvUpFace : MonoBehaviour
                     {
                         Jinjie.gameObject.SetActive(true);
                         // Delays the refresh by 1.5 s, presumably so it follows the promotion
-                        // effect. UpdateWeapon also runs right away at line 390.
+                        // effect. UpdateWeapon also runs right away further down.
                         Invoke("UpdateWeapon", 1.5f);
                     }
                     else
@@ -411,7 +410,7 @@ public class WeaponLvUpFace : MonoBehaviour
                         });
                     }
 
-                    // Must run before UpdateWeapon at line 390, which reloads weaponStone from
+                    // Must run before the UpdateWeapon call below, which reloads weaponStone from
                     // storage.
                     weaponStone -= int.Parse(needStoneNum.text);
 
@@ -490,8 +489,7 @@ public class WeaponLvUpFace : MonoBehaviour
     }
     public void UpdateWStone()
     {
-        int selectStone = UnityEngine.PlayerPrefs.GetInt("WeaponStone", 0);
-        WeaponStone.text = selectStone.ToString();
+        WeaponStone.text = UnityEngine.PlayerPrefs.GetInt("WeaponStone", 0).ToString();
     }
     public void Exit()
     {
