@@ -24,7 +24,7 @@ public class DayGiftFace : MonoBehaviour {
     public GameObject yilingqu;
     public GameObject Get;
     public Transform Get_get;
-    private Transform g;
+    private Transform claimedIcon;
     void OnEnable() {
         Received = PlayerPrefs.GetInt("Received",0);
         // A count above 5 means all six claimable rewards are taken, so the button stays off.
@@ -94,10 +94,10 @@ public class DayGiftFace : MonoBehaviour {
         PlayerPrefs.SetInt("Received", Received + 1);
         // This uses the count from before the increment, so the copy shown is the icon of the day
         // just claimed.
-        g = UnityEngine.Object.Instantiate(GiftImg[Received].transform) as Transform;
-        g.SetParent(Get_get);
-        g.localPosition = UnityEngine.Vector3.zero;
-        g.localScale = Vector3.one;
+        claimedIcon = UnityEngine.Object.Instantiate(GiftImg[Received].transform) as Transform;
+        claimedIcon.SetParent(Get_get);
+        claimedIcon.localPosition = UnityEngine.Vector3.zero;
+        claimedIcon.localScale = Vector3.one;
         SetGet();
     }
     void SetGet() {

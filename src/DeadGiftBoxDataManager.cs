@@ -32,9 +32,9 @@ public class DeadGiftBoxDataManager : MonoBehaviour
 	/// field throws IndexOutOfRangeException, and a non-numeric field throws FormatException.
 	/// </summary>
 	void AnalysisArgs(string args){		
-		string[] args1 = args.Split('_');		
-		probability = int.Parse(args1[0]);
-		clickTimes = float.Parse(args1[1]);
-		showTimes = int.Parse(args1[2]);
+		string[] fields = args.Split('_');		
+		probability = int.Parse(fields[0]);
+		clickTimes = float.Parse(fields[1]);
+		showTimes = int.Parse(fields[2]);
     }
 }

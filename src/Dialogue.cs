@@ -22,7 +22,7 @@ public class DialogueMG : MonoBehaviour {
 
     public Dialogue[] dia;
     public GameObject img;
-    int a = 1;
+    int clickState = 1;
     int CurrNum;
     int Num;
     bool isPlay = false;
@@ -59,15 +59,15 @@ public class DialogueMG : MonoBehaviour {
             // A line that is already complete forces the value to -1, which the negation below
             // turns into 1, so one click moves on.
             if (dia[Num].conte[CurrNum].diaText.text == dia[Num].conte[CurrNum].content) {
-                a = -1;//点击的时候如果已经是完整的句子
+                clickState = -1;//点击的时候如果已经是完整的句子
             }
             // Otherwise the value alternates: a click while typing reaches -1 and completes the
             // line, and the next click reaches 1 and advances.
-            a = -a;
+            clickState = -clickState;
             isPlay = true;
         }
         if (isPlay) {
-            switch (a) {
+            switch (clickState) {
                 case -1:
                 StopCoroutine("PrintContent");
                 dia[Num].conte[CurrNum].diaText.text = dia[Num].conte[CurrNum].content;

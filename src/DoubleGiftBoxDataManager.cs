@@ -42,17 +42,17 @@ public class DoubleGiftBoxDataManager : MonoBehaviour
     /// </summary>
     void AnalysisArgs(string args)  //120002_0_10_2,200002_1_10_2,400002_2_10_2,500002_3_10_1,10017_4_10_3,10018_5_10_3
     {
-        string[] temp = args.Split(',');
-        foreach (string item in temp)
+        string[] entries = args.Split(',');
+        foreach (string item in entries)
         {
-            string[] temp1 = item.Split('_');
-            DoubleGiftBoxInfo temp2 = new DoubleGiftBoxInfo();
-            temp2.boxType = int.Parse(temp1[0]);
-            temp2.boxPosition = int.Parse(temp1[1]);
-            temp2.boxProbability = int.Parse(temp1[2]);
-            temp2.boxShowTimes = int.Parse(temp1[3]);
+            string[] fields = item.Split('_');
+            DoubleGiftBoxInfo info = new DoubleGiftBoxInfo();
+            info.boxType = int.Parse(fields[0]);
+            info.boxPosition = int.Parse(fields[1]);
+            info.boxProbability = int.Parse(fields[2]);
+            info.boxShowTimes = int.Parse(fields[3]);
             // Entries are appended, never replaced, so calling GetArgs twice adds duplicates.
-            doubleGiftBoxList.Add(temp2);
+            doubleGiftBoxList.Add(info);
         }
     }
 

@@ -188,8 +188,7 @@ public class FailUI : MonoBehaviour {
 	}
 
 	public void UpdateStone(){
-		int temp = PlayerPrefs.GetInt ("ReLiveStone", 0);
-		StoneTxt.text = temp.ToString ();
+		StoneTxt.text = PlayerPrefs.GetInt ("ReLiveStone", 0).ToString ();
 	}
 
 	/// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's Goods, ItemsRange and BoxData, missing from the sources (issue 4).
+// Stand-in for the game's Goods, ItemsRange and BoxData, missing from the sources.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's SpecialGiftBoxData and GiftBoxType, missing from the sources (issue 4).
+// Stand-in for the game's SpecialGiftBoxData and GiftBoxType, missing from the sources.
 /// <summary>
 /// One special gift-box entry from the remote config, "giftId_faceId_times_probability": which gift
 /// (GiftBoxType), on which screen (faceId), how many times and with what percent chance it pops up.

@@ -96,7 +96,7 @@ public class SuccessUI : MonoBehaviour {
     private int SelectId;
 
     //盒子随机数
-    private int[] a = new int[7];
+    private int[] boxRolls = new int[7];
     //个数
     private BoxData[] boxData = new BoxData[7];
 
@@ -448,8 +448,8 @@ public class SuccessUI : MonoBehaviour {
 
         if (SmallBook > 0)
         {
-            int OldBigBook = PlayerPrefs.GetInt("SmallBook");
-            PlayerPrefs.SetInt("SmallBook", SmallBook + OldBigBook);
+            int OldSmallBook = PlayerPrefs.GetInt("SmallBook");
+            PlayerPrefs.SetInt("SmallBook", SmallBook + OldSmallBook);
             GetValue[j].text = "+" + SmallBook;
             GetImg[j].sprite = SmallBookImg;
             Get[j].SetActive(true);
@@ -457,8 +457,8 @@ public class SuccessUI : MonoBehaviour {
         }
         if (Diamond > 0)
         {
-            int OldBigBook = PlayerPrefs.GetInt("Diamond");
-            PlayerPrefs.SetInt("Diamond", Diamond + OldBigBook);
+            int OldDiamond = PlayerPrefs.GetInt("Diamond");
+            PlayerPrefs.SetInt("Diamond", Diamond + OldDiamond);
             GetValue[j].text = "+" + Diamond;
             GetImg[j].sprite = DiamondImg;
             Get[j].SetActive(true);
@@ -466,8 +466,8 @@ public class SuccessUI : MonoBehaviour {
         }
         if (WeaponStone > 0)
         {
-            int OldBigBook = PlayerPrefs.GetInt("WeaponStone");
-            PlayerPrefs.SetInt("WeaponStone", WeaponStone + OldBigBook);
+            int OldWeaponStone = PlayerPrefs.GetInt("WeaponStone");
+            PlayerPrefs.SetInt("WeaponStone", WeaponStone + OldWeaponStone);
             GetValue[j].text = "+" + WeaponStone;
             GetImg[j].sprite = WeaponStoneImg;
             Get[j].SetActive(true);
@@ -482,22 +482,22 @@ public class SuccessUI : MonoBehaviour {
         // order. A lower-priority book earned in the same run is neither shown nor saved.
         if (BlueBook > 0)
         {
-            int OldBigBook = PlayerPrefs.GetInt("BlueBook");
-            PlayerPrefs.SetInt("BlueBook", BlueBook + OldBigBook);
+            int OldBlueBook = PlayerPrefs.GetInt("BlueBook");
+            PlayerPrefs.SetInt("BlueBook", BlueBook + OldBlueBook);
             SpecailThing.sprite = BlueBookImg;
             SpecailThing.transform.parent.gameObject.SetActive(true);
         }
         else if (PurpleBook > 0)
         {
-            int OldBigBook = PlayerPrefs.GetInt("PurpleBook");
-            PlayerPrefs.SetInt("PurpleBook", PurpleBook + OldBigBook);
+            int OldPurpleBook = PlayerPrefs.GetInt("PurpleBook");
+            PlayerPrefs.SetInt("PurpleBook", PurpleBook + OldPurpleBook);
             SpecailThing.sprite = PurpleBookImg;
             SpecailThing.transform.parent.gameObject.SetActive(true);
         }
         else if (YellowBook > 0)
         {
-            int OldBigBook = PlayerPrefs.GetInt("YellowBook");
-            PlayerPrefs.SetInt("YellowBook", YellowBook + OldBigBook);
+            int OldYellowBook = PlayerPrefs.GetInt("YellowBook");
+            PlayerPrefs.SetInt("YellowBook", YellowBook + OldYellowBook);
             SpecailThing.sprite = YellowBookImg;
             SpecailThing.transform.parent.gameObject.SetActive(true);
         }
@@ -554,25 +554,25 @@ public class SuccessUI : MonoBehaviour {
         {
             // Range(0, 101) on ints gives 0 to 100 inclusive. NDetermine maps the roll onto a
             // half-open [Min, Max) table entry.
-            a[i] = UnityEngine.Random.Range(0, 101);
+            boxRolls[i] = UnityEngine.Random.Range(0, 101);
             goods[i].good.GetComponent<Image>().sprite = BeSelectBox;
             // NDetermine is called again for each field, but it is deterministic for the same
-            // a[i], so sprite, text, name and count all agree.
-            goods[i].GoodsImg.sprite = NormalBox[NDetermine(a[i])].sprite;
-            goods[i].GoodsText.text = NormalBox[NDetermine(a[i])].num.ToString();
-            boxData[i].name = NormalBox[NDetermine(a[i])].name;
-            boxData[i].num = NormalBox[NDetermine(a[i])].num;
+            // boxRolls[i], so sprite, text, name and count all agree.
+            goods[i].GoodsImg.sprite = NormalBox[NDetermine(boxRolls[i])].sprite;
+            goods[i].GoodsText.text = NormalBox[NDetermine(boxRolls[i])].num.ToString();
+            boxData[i].name = NormalBox[NDetermine(boxRolls[i])].name;
+            boxData[i].num = NormalBox[NDetermine(boxRolls[i])].num;
         }
         #endregion
 
         #region VIP盒子随机
         //开VIP箱子
-        int b = UnityEngine.Random.Range(0, 111);
+        int vipRoll = UnityEngine.Random.Range(0, 111);
         goods[GoodsBoxs.Length - 1].good.GetComponent<Image>().sprite = BeVipBox;
-        goods[GoodsBoxs.Length - 1].GoodsImg.sprite = VIPBox[VDetermine(b)].sprite;
-        goods[GoodsBoxs.Length - 1].GoodsText.text = VIPBox[VDetermine(b)].num.ToString();
-        boxData[GoodsBoxs.Length - 1].name = VIPBox[VDetermine(b)].name;
-        boxData[GoodsBoxs.Length - 1].num = VIPBox[VDetermine(b)].num;
+        goods[GoodsBoxs.Length - 1].GoodsImg.sprite = VIPBox[VDetermine(vipRoll)].sprite;
+        goods[GoodsBoxs.Length - 1].GoodsText.text = VIPBox[VDetermine(vipRoll)].num.ToString();
+        boxData[GoodsBoxs.Length - 1].name = VIPBox[VDetermine(vipRoll)].name;
+        boxData[GoodsBoxs.Length - 1].num = VIPBox[VDetermine(vipRoll)].num;
         #endregion
 
         SetGet0();
@@ -670,35 +670,35 @@ public class SuccessUI : MonoBehaviour {
 
     public void SetDeathLog()
     {
-        DeathLog i = new DeathLog();
-        i.score = 0;//出现0分
-        i.distance = 0;//出现0米
+        DeathLog deathlog = new DeathLog();
+        deathlog.score = 0;//出现0分
+        deathlog.distance = 0;//出现0米
         if (NormalInterface.BossGuanqia != 0)
         {
-            i.capterLevel = NormalInterface.BossGuanqia;
+            deathlog.capterLevel = NormalInterface.BossGuanqia;
             NormalInterface.BossGuanqia = 0;
         }
         else
         {
-            i.capterLevel = NormalInterface.CurrPoint;
+            deathlog.capterLevel = NormalInterface.CurrPoint;
         }
-        i.reviveCnt = Player.Self.reviveCount;
+        deathlog.reviveCnt = Player.Self.reviveCount;
         // Item 28 in these log strings is paired with the revive count used and with the
         // ReLiveStone count held.
-        i.itemConsume = "28_" + Player.Self.reviveCount;
-        i.diamond = TopInterface.Diamond;
-        i.result = 1;//胜利
-        i.itemHave = "28_" + PlayerPrefs.GetInt("ReLiveStone");
-        i.achieveStar = StarNum;
-        i.coinGet = Player.Self.playcoins;
-        i.capterTime = (int)(Time.time - Player.Self.starttime);
-        i.hard = 0;//玩家选择的难度
-        i.heroProperty = Player.Self.playType + "_" +
+        deathlog.itemConsume = "28_" + Player.Self.reviveCount;
+        deathlog.diamond = TopInterface.Diamond;
+        deathlog.result = 1;//胜利
+        deathlog.itemHave = "28_" + PlayerPrefs.GetInt("ReLiveStone");
+        deathlog.achieveStar = StarNum;
+        deathlog.coinGet = Player.Self.playcoins;
+        deathlog.capterTime = (int)(Time.time - Player.Self.starttime);
+        deathlog.hard = 0;//玩家选择的难度
+        deathlog.heroProperty = Player.Self.playType + "_" +
             FigureInterface.AtmLevel + "_0_0_" +
             Loading.atm[FigureInterface.CurrAtm.id - 1].weapon[FigureInterface.WeaponId].id + "_" +
             Loading.ReadLevel(Loading.atm[FigureInterface.CurrAtm.id - 1].weapon[FigureInterface.WeaponId].name) + "_0_0_" +
-            i.capterLevel;
-        Logment.self.setDeathLog(i);
+            deathlog.capterLevel;
+        Logment.self.setDeathLog(deathlog);
     }
 
     private bool Account()

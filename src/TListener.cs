@@ -31,7 +31,7 @@ public class Teach:MonoBehaviour
     public Image BlackS;
     private Transform trans;
     private int dontShowButton;
-    private Transform finger1;
+    private Transform overlayFinger;
     //====================
     void OnEnable()
     {
@@ -103,9 +103,9 @@ public class Teach:MonoBehaviour
         // hidden; taps are counted in Update.
         if (Step[n].DontShowButton)
         {
-            finger1 = Instantiate(finger, finger.position, Quaternion.identity) as Transform;
-            finger1.SetParent(this.transform);
-            finger1.localScale = Vector3.one;
+            overlayFinger = Instantiate(finger, finger.position, Quaternion.identity) as Transform;
+            overlayFinger.SetParent(this.transform);
+            overlayFinger.localScale = Vector3.one;
             trans.gameObject.SetActive(false);
             BlackS.gameObject.SetActive(false);
             dontShowButton = 0;
@@ -135,9 +135,9 @@ public class Teach:MonoBehaviour
                 if (dontShowButton >= 2)
                 {
                     this.gameObject.SetActive(false);
-                    if (finger1.gameObject)
+                    if (overlayFinger.gameObject)
                     {
-                        Destroy(finger1.gameObject);
+                        Destroy(overlayFinger.gameObject);
                     }
                     if (trans.gameObject)
                     {

@@ -234,7 +234,7 @@ public class UIManager : MonoBehaviour
                 FightUI.fighUI.violentTip.SetActive(false);
             }
             showSkillUI();
-		    FightUI.fighUI.SetFalse(4);
+		    FightUI.fighUI.SetFalse(FightUI.UINum.ViolenceUI);
 		    Player.Self.skillsound[4].SetActive(true);
         }else{Data.Self.UiPool.Spawn(FightUI.fighUI.nuqi,FightUI.fighUI.nuqi.transform.position,Quaternion.identity);}
     }
