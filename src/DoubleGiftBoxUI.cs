@@ -44,8 +44,11 @@ public class DoubleGiftBoxUI : MonoBehaviour
     {
         PlayerPrefs.SetInt("Diamond", PlayerPrefs.GetInt("Diamond")+1);
         PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + 100);
-        if (TopInterface.self) TopInterface.self.UpdateDiamond();
-        if (TopInterface.self) TopInterface.self.UpdateGold();
+        if (TopInterface.self)
+        {
+            TopInterface.self.UpdateDiamond();
+            TopInterface.self.UpdateGold();
+        }
         gameObject.SetActive(false);
     }
 
